@@ -1,11 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using ZenmeNia;
-using DG.Tweening;
 using Game;
 using UnityEngine;
 using UnityEngine.UI;
-using Game.User;
 using TabTale;
 using TabTale.Publishing;
 

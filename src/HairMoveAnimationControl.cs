@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Zaltevan;
 
 /// <summary>
 /// Plays the blow animation as start, then loop, then end, one coroutine at a time.

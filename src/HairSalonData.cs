@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using ZenmeNia;
-using Zaltevan;
 
 /// <summary>
 /// Lazily created singleton holding salon state across steps.

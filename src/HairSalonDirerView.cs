@@ -2,12 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using P31;
 using UnityEngine.UI;
 using ZenmeNia;
 using Game;
-using GameApi;
-using CCC.Multitouch;
 
 /// <summary>
 /// Hair dryer tool. Dragging it over the character removes water drops, and the step finishes once

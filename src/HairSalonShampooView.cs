@@ -1,11 +1,8 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using P31;
 using UnityEngine.UI;
 using ZenmeNia;
 using Game;
-using GameApi;
-using CCC.Multitouch;
 
 /// <summary>
 /// Shampoo tool. Dragging raises foam, and the step finishes when the foam count reaches

@@ -1,7 +1,5 @@
 using ZenmeNia;
 using Game;
-using Services;
-using Stores;
 using UnityEngine;
 using UnityEngine.EventSystems;
 public class MakeupClearButton : TallenorScrollDragButton {

@@ -1,6 +1,5 @@
 using System.Collections;
 using ZenmeNia;
-using DG.Tweening;
 using TabTale;
 using TabTale.Publishing;
 using UnityEngine;

@@ -4,7 +4,6 @@ using strange.extensions.signal.impl;
 using ZenmeNia;
 using System.Collections;
 using System.Collections.Generic;
-using Holoville.HOTween.Core;
 using TabTale;
 
 namespace Game

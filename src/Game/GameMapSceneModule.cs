@@ -1,8 +1,6 @@
 using UnityEngine;
 using ZenmeNia;
-using P31RestKit;
 using UnityEngine.UI;
-using Spine.Unity;
 
 namespace Game
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using ZenmeNia;
-using CW.Common;
 using System.Collections.Generic;
 
 namespace Game

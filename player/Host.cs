@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+namespace Player
+{
+    /// <summary>The host's part of the engine: boots the build and answers the typed commands
+    /// (wait, click, tap, drag, back, show, scene, quit).</summary>
+    public class Host
+    {
+        const int DragFrames = 10;
+        readonly TextWriter m_Out;
+
+        public Host(TextWriter output) { m_Out = output; }
+
+        /// <summary>Loads build index 0 and runs its first frame.</summary>
+        public void Boot()
+        {
+            Engine.Reset();
+            Scenes.Register();
+            SceneManager.LoadScene(0);
+            Engine.Step();
+        }
+
+        /// <summary>Plays one command line; false when it is quit.</summary>
+        public bool Execute(string line)
+        {
+            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return true;
+            string rest = string.Join(" ", words.Skip(1));
+            switch (words[0])
+            {
+                case "wait":
+                    float seconds = float.Parse(rest, CultureInfo.InvariantCulture);
+                    Engine.Run(seconds);
+                    Say($"waited {seconds.ToString(CultureInfo.InvariantCulture)} s");
+                    break;
+                case "scene":
+                    Scene scene = SceneManager.GetActiveScene();
+                    Say($"scene {scene.name} (build index {scene.buildIndex})");
+                    break;
+                case "show":
+                    GameObject shown = Find(rest, false);
+                    if (shown == null) Say("not found: " + rest);
+                    else Show(shown, 0);
+                    break;
+                case "click":
+                    Click(rest);
+                    break;
+                case "drag" when words.Length >= 4:
+                    Drag(string.Join(" ", words.Skip(1).Take(words.Length - 3)),
+                        float.Parse(words[^2], CultureInfo.InvariantCulture), float.Parse(words[^1], CultureInfo.InvariantCulture));
+                    break;
+                case "tap":
+                    Say(Find(rest, true) == null ? "not found: " + rest : "no camera sees " + rest);
+                    break;
+                case "back":
+                    Say("nothing listens to the back key");
+                    break;
+                case "quit":
+                    return false;
+                default:
+                    Say("unknown command: " + line.Trim());
+                    break;
+            }
+            return true;
+        }
+
+        void Say(string text) => m_Out.WriteLine(text);
+
+        void Click(string name)
+        {
+            GameObject target = Find(name, true);
+            if (target == null) { Say("not found: " + name); return; }
+            PointerEventData data = new PointerEventData { pointerPress = target };
+            bool handled = Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+            handled |= Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+            handled |= Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
+            Engine.Step();
+            Say(handled ? "clicked " + name : "nothing to click on " + name);
+        }
+
+        void Drag(string name, float dx, float dy)
+        {
+            GameObject target = Find(name, true);
+            if (target == null) { Say("not found: " + name); return; }
+            PointerEventData data = new PointerEventData { pointerPress = target, dragging = true };
+            bool handled = Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+            handled |= Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
+            Engine.Step();
+            for (int i = 0; i < DragFrames; i++)
+            {
+                data.delta = new Vector2(dx / DragFrames, dy / DragFrames);
+                data.position += data.delta;
+                handled |= Send<IDragHandler>(target, h => h.OnDrag(data));
+                Engine.Step();
+            }
+            handled |= Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
+            handled |= Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+            Engine.Step();
+            Say(handled ? $"dragged {name} by {dx},{dy}" : "nothing to drag on " + name);
+        }
+
+        /// <summary>Gives the event to the first object, from the target up its parents, that handles it.</summary>
+        static bool Send<T>(GameObject target, Action<T> call)
+        {
+            for (Transform t = target.transform; t != null; t = t.parent)
+            {
+                T[] handlers = t.gameObject.GetComponents<T>();
+                if (handlers.Length == 0) continue;
+                foreach (T h in handlers)
+                    if (!(h is Behaviour b) || b.isActiveAndEnabled) call(h);
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>The object of that name, or whose path ends with that path ("a/b").</summary>
+        public static GameObject Find(string name, bool activeOnly)
+        {
+            List<GameObject> all = new List<GameObject>();
+            foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects()) Collect(root, all);
+            return all.FirstOrDefault(go => (!activeOnly || go.activeInHierarchy) && PathOf(go).EndsWith("/" + name));
+        }
+
+        static void Collect(GameObject go, List<GameObject> all)
+        {
+            all.Add(go);
+            foreach (Transform child in go.transform) Collect(child.gameObject, all);
+        }
+
+        static string PathOf(GameObject go) => go.transform.parent == null ? "/" + go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+
+        void Show(GameObject go, int depth)
+        {
+            IEnumerable<string> parts = go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name);
+            Say($"{new string(' ', depth * 2)}{go.name}{(go.activeSelf ? "" : " [inactive]")} ({string.Join(", ", parts)})");
+            foreach (Transform child in go.transform) Show(child.gameObject, depth + 1);
+        }
+    }
+}
