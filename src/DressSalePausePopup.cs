@@ -3,9 +3,6 @@ using UnityEngine;
 using TabTale;
 using Game;
 using System;
-using strange.extensions.mediation.impl;
-using strange.extensions.injector.api;
-using strange.extensions.implicitBind.api;
 
 public class DressSalePausePopup : TallenorGenericPopupBase
 {

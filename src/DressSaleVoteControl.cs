@@ -6,7 +6,6 @@ using TabTale;
 using UnityEngine;
 using UnityEngine.UI;
 using strange.extensions.signal.impl;
-using strange.extensions.dispatcher.eventdispatcher.api;
 
 /// <summary>
 /// Drives the tapping minigame: spawns rising good and bad tokens, routes taps to the topmost

@@ -1,7 +1,4 @@
 using UnityEngine;
-using strange.extensions.context.api;
-using strange.extensions.mediation.impl;
-using strange.extensions.dispatcher.api;
 using ZenmeNia;
 
 /// <summary>
