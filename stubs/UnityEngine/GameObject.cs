@@ -57,6 +57,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            if (type == typeof(RectTransform) || typeof(UI.Graphic).IsAssignableFrom(type)) transform.ToRect();
+            if (type == typeof(RectTransform)) return transform;
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             Engine.Added(c);

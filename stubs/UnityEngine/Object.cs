@@ -123,6 +123,7 @@ namespace UnityEngine
             copy.m_ActiveSelf = source.m_ActiveSelf;
             copy.layer = source.layer;
             copy.tag = source.tag;
+            if (source.transform is RectTransform sr) copy.transform.ToRect().CopyRect(sr);
             Transform st = source.transform, ct = copy.transform;
             map[st] = ct;
             if (parent != null) ct.SetParent(parent, false);

@@ -47,6 +47,23 @@ namespace UnityEngine
             Engine.ActiveChanged(gameObject, was);
         }
 
+        /// <summary>Puts a RectTransform in this transform's place, as adding a UI component does.</summary>
+        internal RectTransform ToRect()
+        {
+            if (this is RectTransform r) return r;
+            RectTransform rect = new RectTransform
+            {
+                m_Parent = m_Parent, m_LocalPosition = m_LocalPosition, m_LocalRotation = m_LocalRotation,
+                m_LocalScale = m_LocalScale, m_EulerHint = m_EulerHint,
+            };
+            rect.m_Children.AddRange(m_Children);
+            foreach (Transform child in m_Children) child.m_Parent = rect;
+            if (m_Parent != null) m_Parent.m_Children[m_Parent.m_Children.IndexOf(this)] = rect;
+            rect.m_GameObject = m_GameObject;
+            m_GameObject.m_Components[0] = rect;
+            return rect;
+        }
+
         internal void DetachFromParent()
         {
             m_Parent?.m_Children.Remove(this);
