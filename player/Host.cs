@@ -77,10 +77,13 @@ namespace Player
         {
             GameObject target = Find(name, true);
             if (target == null) { Say("not found: " + name); return; }
+            if (EventSystem.current == null) { Say("touch is off: " + name); return; }
             PointerEventData data = new PointerEventData { pointerPress = target };
+            EventSystem.current.pointerOverObject = target;
             bool handled = Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
             handled |= Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
             handled |= Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
+            if (EventSystem.current != null) EventSystem.current.pointerOverObject = null;
             Engine.Step();
             Say(handled ? "clicked " + name : "nothing to click on " + name);
         }
@@ -89,7 +92,9 @@ namespace Player
         {
             GameObject target = Find(name, true);
             if (target == null) { Say("not found: " + name); return; }
+            if (EventSystem.current == null) { Say("touch is off: " + name); return; }
             PointerEventData data = new PointerEventData { pointerPress = target, dragging = true };
+            EventSystem.current.pointerOverObject = target;
             bool handled = Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
             handled |= Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
             Engine.Step();
@@ -102,6 +107,7 @@ namespace Player
             }
             handled |= Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
             handled |= Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+            if (EventSystem.current != null) EventSystem.current.pointerOverObject = null;
             Engine.Step();
             Say(handled ? $"dragged {name} by {dx},{dy}" : "nothing to drag on " + name);
         }

@@ -1,0 +1,121 @@
+using Game;
+using strange.extensions.context.impl;
+using strange.extensions.injector.impl;
+using TabTale;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// The game's root, on the boot scene and kept across scenes. It makes the injection context
+	/// with the global bindings and modules, enters scenes, and shows popups over Canvas_UI.
+	/// </summary>
+	public class TallenorMainController : MonoBehaviour
+	{
+		[SerializeField]
+		private Camera m_UICamera;
+
+		[SerializeField]
+		private GameObject m_CanvasUI;
+
+		[SerializeField]
+		private EventSystem m_EventSystem;
+
+		public static TallenorMainController Instance { get; private set; }
+
+		public static Camera UICamera
+		{
+			get { return Instance.m_UICamera; }
+		}
+
+		public static GameObject Canvas_UI
+		{
+			get { return Instance.m_CanvasUI; }
+		}
+
+		public static bool isPopupShowing
+		{
+			get { return Instance.popManager.IsShowing; }
+		}
+
+		public ModalityManager popManager { get; private set; }
+
+		/// <summary>
+		/// While false no touch reaches the UI.
+		/// </summary>
+		public bool TouchEnable
+		{
+			get { return m_EventSystem.enabled; }
+			set { m_EventSystem.enabled = value; }
+		}
+
+		/// <summary>
+		/// Whether the pointer is pressed on a UI object.
+		/// </summary>
+		public bool IsUITouched
+		{
+			get { return m_EventSystem.IsPointerOverGameObject(); }
+		}
+
+		private void Awake()
+		{
+			Instance = this;
+			DontDestroyOnLoad(gameObject);
+			InjectionBinder binder = new Context().injectionBinder;
+			popManager = new ModalityManager { Root = m_CanvasUI.transform };
+			binder.Bind<IModalityManager>().ToValue(popManager);
+			binder.Bind<TallenorUIButtonClickSignal>().ToSingleton();
+			binder.Bind<TallenorPopupClosedSignal>().ToSingleton();
+			popManager.Closed += handle => TallenorRoot.GetInstance<TallenorPopupClosedSignal>().Dispatch(handle.Path);
+		}
+
+		public void AddModule<T>() where T : TallenorModuleBase
+		{
+			if (GetComponent<T>() == null)
+				gameObject.AddComponent<T>();
+		}
+
+		/// <summary>
+		/// Unbinds the module at once and removes it.
+		/// </summary>
+		public void RemoveModule<T>() where T : TallenorModuleBase
+		{
+			T module = GetComponent<T>();
+			if (module == null)
+				return;
+			module.Clean();
+			Destroy(module);
+		}
+
+		/// <summary>
+		/// Closes the popups and loads the scene of that id.
+		/// </summary>
+		public static void EnterScene(TallenorSceneID sceneId)
+		{
+			Instance.popManager.CloseAllModals();
+			SceneManager.LoadScene(sceneId.ToString());
+		}
+
+		public static TallenorGenericPopupBase ShowPopup(string key, IModalMaskType maskType, TallenorAudioID audioId)
+		{
+			return ShowPopup<TallenorGenericPopupBase>(key, maskType, audioId);
+		}
+
+		/// <summary>
+		/// Shows the popup prefab of that key over the UI and returns its T.
+		/// </summary>
+		public static T ShowPopup<T>(string key, IModalMaskType maskType, TallenorAudioID audioId) where T : Component
+		{
+			TallenorAudio.PlaySound(audioId);
+			AppModalHandle handle = Instance.popManager.Add(new AppModalHandle(key, maskType), true, false);
+			if (handle == null)
+				return null;
+			TallenorGenericPopupBase popup = handle.Parent.GetComponentInChildren<TallenorGenericPopupBase>(true);
+			if (popup != null)
+				popup.m_Handle = handle;
+			return handle.Parent.GetComponentInChildren<T>(true);
+		}
+	}
+}
