@@ -42,6 +42,8 @@ namespace ZenmeNia
 
 		public ModalityManager popManager { get; private set; }
 
+		public static TallenorFingerControl FingerControl { get; private set; }
+
 		/// <summary>
 		/// While false no touch reaches the UI.
 		/// </summary>
@@ -68,6 +70,13 @@ namespace ZenmeNia
 			binder.Bind<IModalityManager>().ToValue(popManager);
 			binder.Bind<TallenorUIButtonClickSignal>().ToSingleton();
 			binder.Bind<TallenorPopupClosedSignal>().ToSingleton();
+			binder.Bind<DownEventSignal>().ToSingleton();
+			binder.Bind<UpEventSignal>().ToSingleton();
+			binder.Bind<TapGestureSignal>().ToSingleton();
+			binder.Bind<DragGestureSignal>().ToSingleton();
+			binder.Bind<TwoFingerDragGestureSignal>().ToSingleton();
+			binder.Bind<PinchGestureSignal>().ToSingleton();
+			FingerControl = gameObject.AddComponent<TallenorFingerControl>();
 			popManager.Closed += handle => TallenorRoot.GetInstance<TallenorPopupClosedSignal>().Dispatch(handle.Path);
 		}
 

@@ -1,5 +1,5 @@
 // Part of the Unity engine stand-in, not an engine class: the frame loop and the life cycle of the scripts.
-// Each Step is one frame of Time.FrameStep: a pending scene load, Start for new scripts, Update, the coroutines
+// Each Step is one frame of Time.FrameStep: a pending scene load, Start for new scripts, the rigidbodies, Update, the coroutines
 // whose wait is over, LateUpdate, the end-of-frame coroutines, then the objects destroyed during the frame.
 using System;
 using System.Collections.Generic;
@@ -25,6 +25,7 @@ namespace UnityEngine
             SceneManager.LoadPending();
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 if (mb.m_Live && !mb.m_Started) { mb.m_Started = true; Send(mb, "Start"); }
+            Physics.Simulate(Time.deltaTime);
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 if (mb.m_Live && mb.m_Started) Send(mb, "Update");
             Coroutine.ResumeWaiting();
@@ -61,6 +62,8 @@ namespace UnityEngine
             Time.Reset();
             SceneManager.Reset();
             Resources.Reset();
+            Random.Reset();
+            Input.Reset();
             Debug.errorCount = 0;
         }
 

@@ -1,0 +1,11 @@
+using strange.extensions.signal.impl;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// A short touch without moving.
+	/// </summary>
+	public class TapGestureSignal : Signal<TapGesture>
+	{
+	}
+}
