@@ -9,6 +9,8 @@ namespace Game
 		CollectTutorial = 1,
 		TapTutorial,
 		ADRewardGetNothing,
+		DailyGift,
+		MapCoupon,
 	}
 	public class GameGLDTimerTargetReachedSignal : Signal<GameGLDTimerID>
 	{

@@ -5,6 +5,7 @@ using ZenmeNia;
 using System.Collections;
 using System.Collections.Generic;
 using TabTale;
+using Augmentations;
 
 namespace Game
 {
@@ -257,7 +258,7 @@ namespace Game
 		/// </summary>
 		protected void OnChangeMainRoleHandler(GameRoleID pRoleId)
 		{
-			TallenorRoleEntity roleEntity = roleControl.GetOrCreateMainRole(gameGlobalData.GetRoleConfigID(pRoleId), pRoleId.ToString(), true);
+			TallenorRoleEntity roleEntity = roleControl.GetOrCreateMainRole(GlobalData.GetRoleConfigID(pRoleId), pRoleId.ToString(), true);
 			Vector3 rotation = roleEntity.transform.localEulerAngles;
 			Vector3 position = roleEntity.transform.position;
 

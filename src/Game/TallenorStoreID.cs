@@ -1,13 +1,13 @@
 namespace Game
 {
 	/// <summary>
-	/// The store's products; the name is the product id asked of the store.
+	/// The store's products; the name is the product id asked of the store. FullVersion (the VIP
+	/// product) is 0 and NoAds 1, which the daily bonus picks between by number.
 	/// </summary>
 	public enum TallenorStoreID
 	{
-		None = 0,
-		NoAds,
-		FullVersion,
+		FullVersion = 0,
+		NoAds = 1,
 		AllItems,
 		BuyGolds_B,
 		BuyGolds_New,
@@ -15,5 +15,6 @@ namespace Game
 		TallenorStoreTypeES,
 		IAP_GEMS_2,
 		IAP_GEMS_6,
+		None,
 	}
 }

@@ -4,7 +4,6 @@ using strange.extensions.injector.impl;
 using TabTale;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 
 namespace ZenmeNia
 {
@@ -44,6 +43,18 @@ namespace ZenmeNia
 
 		public static TallenorFingerControl FingerControl { get; private set; }
 
+		public static TallenorAdsControl AdsControl { get; private set; }
+
+		public static TallenorPluginManager PluginManager { get; private set; }
+
+		/// <summary>
+		/// The scene switch that runs now, or null.
+		/// </summary>
+		public static TallenorSceneSwitchControl sceneSwitchControl
+		{
+			get { return Instance.GetComponent<TallenorSceneSwitchControl>(); }
+		}
+
 		/// <summary>
 		/// While false no touch reaches the UI.
 		/// </summary>
@@ -76,7 +87,19 @@ namespace ZenmeNia
 			binder.Bind<DragGestureSignal>().ToSingleton();
 			binder.Bind<TwoFingerDragGestureSignal>().ToSingleton();
 			binder.Bind<PinchGestureSignal>().ToSingleton();
+			binder.Bind<StoreClickSignal>().ToSingleton();
+			binder.Bind<TallenorStoreUpdateStateSignal>().ToSingleton();
+			binder.Bind<UpdateRvStatusSignal>().ToSingleton();
+			binder.Bind<NetworkCheck>().ToSingleton();
+			binder.Bind<TallenorStoreControl>().ToSingleton();
+			binder.Bind<TallenorGlobalRecordModel>().ToSingleton();
+			binder.Bind<TallenorAssetControl>().ToSingleton();
+			binder.Bind<TallenorRoleControl>().ToSingleton();
+			binder.Bind<GameGlobalData>().ToSingleton();
 			FingerControl = gameObject.AddComponent<TallenorFingerControl>();
+			AdsControl = new TallenorAdsControl();
+			PluginManager = new TallenorPluginManager();
+			AddModule<GameGLDModule>();
 			popManager.Closed += handle => TallenorRoot.GetInstance<TallenorPopupClosedSignal>().Dispatch(handle.Path);
 		}
 
@@ -99,12 +122,29 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// Closes the popups and loads the scene of that id.
+		/// Closes the popups and switches to the scene of that id, which becomes the current scene
+		/// and the one before it the front scene.
 		/// </summary>
 		public static void EnterScene(TallenorSceneID sceneId)
 		{
+			GameGlobalData globalData = TallenorRoot.GetInstance<GameGlobalData>();
+			globalData.FrontSceneID = globalData.CurSceneID;
+			globalData.CurSceneID = sceneId;
 			Instance.popManager.CloseAllModals();
-			SceneManager.LoadScene(sceneId.ToString());
+			Instance.gameObject.AddComponent<TallenorSceneSwitchControl>().Switch(sceneId);
+		}
+
+		/// <summary>
+		/// The main store, over the UI.
+		/// </summary>
+		public void ShowMainStorePopup(Vector3 position, TallenorStoreID storeId)
+		{
+			ShowPopup("MainStorePopup", IModalMaskType.Masked, TallenorAudioID.None);
+		}
+
+		public void ShowMiniStorePopup(TallenorStoreID storeId, TallenorMiniStoreOpenType openType)
+		{
+			ShowPopup("MiniStorePopup", IModalMaskType.Masked, TallenorAudioID.None);
 		}
 
 		public static TallenorGenericPopupBase ShowPopup(string key, IModalMaskType maskType, TallenorAudioID audioId)

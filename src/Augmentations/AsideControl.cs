@@ -1,0 +1,90 @@
+using System;
+using UnityEngine;
+using ZenmeNia;
+
+namespace Augmentations
+{
+	/// <summary>
+	/// An aside shown over the UI (Resources "aside/" + its type). With a mask, the rest of the
+	/// UI waits behind it and a tap anywhere hides it; unless auto-hide is turned off, it hides by
+	/// itself after AutoHideTime seconds. onFinish runs when it hides.
+	/// </summary>
+	public class AsideControl : MonoBehaviour
+	{
+		private const float AutoHideTime = 3f;
+		private static int s_ShowingCount;
+
+		public Action onFinish;
+		private bool m_AutoHide = true;
+		private bool m_Hidden;
+		private float m_ShownTime;
+
+		public static bool isShowing
+		{
+			get { return s_ShowingCount > 0; }
+		}
+
+		public AsideType Type { get; private set; }
+
+		public static AsideControl Create(AsideType type, bool masked = true)
+		{
+			AsideControl aside = TallenorLoad.InstantiateOrCreate<AsideControl>("aside/" + type, TallenorMainController.Canvas_UI.transform, TallenorLoad.TransStayOption.Non);
+			aside.Init(type, masked);
+			return aside;
+		}
+
+		public static void Show(AsideType type, bool masked)
+		{
+			Create(type, masked);
+		}
+
+		protected void Init(AsideType type, bool masked)
+		{
+			Type = type;
+			s_ShowingCount++;
+			m_ShownTime = Time.unscaledTime;
+			if (masked)
+			{
+				TallenorUINormalButton mask = TallenorLoad.InstantiateOrCreate<TallenorUINormalButton>(string.Empty, transform);
+				mask.name = "aside_mask";
+				mask.transform.SetAsFirstSibling();
+				mask.ButtonKey = "aside_mask";
+			}
+			TallenorRoot.GetInstance<TallenorUIButtonClickSignal>().AddListener(OnButtonClick);
+		}
+
+		public void SetAutoHideEnable(bool enable)
+		{
+			m_AutoHide = enable;
+		}
+
+		private void OnButtonClick(TallenorUINormalButton button)
+		{
+			if (button.transform.IsChildOf(transform))
+				HideAside();
+		}
+
+		private void Update()
+		{
+			if (m_AutoHide && Time.unscaledTime - m_ShownTime >= AutoHideTime)
+				HideAside();
+		}
+
+		public void HideAside()
+		{
+			if (m_Hidden)
+				return;
+			m_Hidden = true;
+			s_ShowingCount--;
+			TallenorRoot.GetInstance<TallenorUIButtonClickSignal>().RemoveListener(OnButtonClick);
+			Destroy(gameObject);
+			if (onFinish != null)
+				onFinish();
+		}
+
+		private void OnDestroy()
+		{
+			HideAside();
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+namespace Game
+{
+	/// <summary>
+	/// The game's logic data: the units that keep the player's progress, loaded from the saved
+	/// state when the control wakes.
+	/// </summary>
+	public class GameGLDControl : MonoBehaviour
+	{
+		public GameGLDClientUnit ClientUnit { get; private set; }
+		public GameGLDStateUnit StateUnit { get; private set; }
+		public GameGLDCouponUnit CouponUnit { get; private set; }
+		public GameGLDTimerUnit TimerUnit { get; private set; }
+		public GameGLDMiniGameUnit MiniGameUnit { get; private set; }
+
+		private void Awake()
+		{
+			ClientUnit = GameGLDUnit.Load<GameGLDClientUnit>();
+			StateUnit = GameGLDUnit.Load<GameGLDStateUnit>();
+			CouponUnit = GameGLDUnit.Load<GameGLDCouponUnit>();
+			TimerUnit = GameGLDUnit.Load<GameGLDTimerUnit>();
+			MiniGameUnit = GameGLDUnit.Load<GameGLDMiniGameUnit>();
+		}
+
+		public void SaveState()
+		{
+			ClientUnit.Save();
+			StateUnit.Save();
+			CouponUnit.Save();
+			TimerUnit.Save();
+			MiniGameUnit.Save();
+		}
+	}
+}

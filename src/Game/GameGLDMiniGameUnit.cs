@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace Game
+{
+	/// <summary>
+	/// How many times each mini-game was finished.
+	/// </summary>
+	public class GameGLDMiniGameUnit : GameGLDUnit
+	{
+		public Dictionary<string, int> FinishCounts = new Dictionary<string, int>();
+
+		public int GetMiniGameFinishCount(GameGLDMiniGameType type)
+		{
+			int count;
+			return FinishCounts.TryGetValue(type.ToString(), out count) ? count : 0;
+		}
+
+		public void IncreaseMiniGameFinishCount(GameGLDMiniGameType type, bool save)
+		{
+			FinishCounts[type.ToString()] = GetMiniGameFinishCount(type) + 1;
+			if (save)
+				Save();
+		}
+	}
+}

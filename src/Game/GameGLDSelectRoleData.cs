@@ -1,0 +1,10 @@
+namespace Game
+{
+	/// <summary>
+	/// The role the player plays.
+	/// </summary>
+	public class GameGLDSelectRoleData
+	{
+		public GameRoleID RoleId;
+	}
+}

@@ -1,0 +1,66 @@
+using ZenmeNia;
+
+namespace Game
+{
+	/// <summary>
+	/// Game-wide state: the scene now and before, the A/B version, how the next scene is entered,
+	/// and the venue locks, which the full version lifts.
+	/// </summary>
+	public class GameGlobalData
+	{
+		/// <summary>
+		/// Whether this is the B version of the A/B test; the A version unless set.
+		/// </summary>
+		public static bool IsBVersion { get; set; }
+
+		/// <summary>
+		/// How the next scene is entered, for its analytics.
+		/// </summary>
+		public static SceneEntryFrom m_SpecialSceneEntryFrom;
+
+		[Inject]
+		public TallenorStoreControl StoreControl { get; set; }
+
+		public TallenorSceneID CurSceneID { get; set; }
+		public TallenorSceneID FrontSceneID { get; set; }
+
+		/// <summary>
+		/// The scene's name in the analytics.
+		/// </summary>
+		public static string GetFlurrySceneName(TallenorSceneID sceneId)
+		{
+			return sceneId.ToString();
+		}
+
+		/// <summary>
+		/// All three roles are made from the one role configuration.
+		/// </summary>
+		public string GetRoleConfigID(GameRoleID roleId)
+		{
+			return "tallenor";
+		}
+
+		/// <summary>
+		/// The hair salon and the Supreme, Party Shades and Fashionara venues stay locked until the
+		/// full version is bought.
+		/// </summary>
+		public bool IsSceneLock(TallenorSceneID sceneId)
+		{
+			switch (sceneId)
+			{
+				case TallenorSceneID.Hairsalon:
+				case TallenorSceneID.Dressup_Evening:
+				case TallenorSceneID.Dressup_Clubbing:
+				case TallenorSceneID.Dressup_Designer:
+					return !IsPurchased(TallenorStoreID.FullVersion);
+				default:
+					return false;
+			}
+		}
+
+		public bool IsPurchased(TallenorStoreID storeId)
+		{
+			return StoreControl.IsPurchased(storeId);
+		}
+	}
+}

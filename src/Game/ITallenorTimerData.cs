@@ -1,0 +1,7 @@
+namespace Game
+{
+	public interface ITallenorTimerData
+	{
+		bool IsTargetReached { get; }
+	}
+}

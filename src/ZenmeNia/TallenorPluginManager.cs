@@ -1,0 +1,20 @@
+using Game;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// The game's use of the publisher's plug-ins.
+	/// </summary>
+	public class TallenorPluginManager
+	{
+		/// <summary>
+		/// Runs the game's local notification request.
+		/// </summary>
+		public void RegisterNotifications()
+		{
+			GameGLDNotificationCommand command = new GameGLDNotificationCommand();
+			TallenorRoot.Binder.Inject(command);
+			command.Execute();
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ZenmeNia
+{
+	/// <summary>
+	/// Bones of a role; each is the child object of that name.
+	/// </summary>
+	public enum TallenorRoleBoneID
+	{
+		Head,
+	}
+}
