@@ -7,8 +7,8 @@ using ZenmeNia;
 namespace Game
 {
 	/// <summary>
-	/// The map's sale coupon: it names the coupon's venue, its "coupon_gonow" button runs
-	/// GoNowAction, and CheckAside shows the aside that points at it.
+	/// The map's sale coupon, shown while there is a current coupon: it names the coupon's venue,
+	/// its "coupon_gonow" button runs GoNowAction, and CheckAside shows the aside that points at it.
 	/// </summary>
 	public class GameMapCouponView : GameView
 	{
@@ -25,7 +25,12 @@ namespace Game
 			base.OnEnable();
 			Text title = GetComponentInChildren<Text>(true);
 			GameGLDCouponItemData coupon = GldControl != null ? GldControl.CouponUnit.CurCouponItem : null;
-			if (title != null && coupon != null)
+			if (coupon == null)
+			{
+				gameObject.SetActive(false);
+				return;
+			}
+			if (title != null)
 				title.text = GameMapData.GetDressSceneNameInCoupon(coupon.SceneID);
 		}
 

@@ -3,7 +3,8 @@ using UnityEngine;
 namespace ZenmeNia
 {
 	/// <summary>
-	/// A role's bones and body renderers, found by their names among its children.
+	/// A role's bones and body renderers, found among its children by their names: "bone_" and the
+	/// bone's id, and the renderer's id.
 	/// </summary>
 	public class TallenorRoleBody : MonoBehaviour
 	{
@@ -22,7 +23,7 @@ namespace ZenmeNia
 
 		public Transform GetBone(TallenorRoleBoneID id)
 		{
-			return FindDeep(transform, id.ToString());
+			return FindDeep(transform, "bone_" + id);
 		}
 
 		public SkinnedMeshRenderer GetRenderer(TallenorRoleRendererID id)

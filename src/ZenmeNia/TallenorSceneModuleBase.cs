@@ -1,5 +1,6 @@
 using System;
 using Game;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 
 namespace ZenmeNia
@@ -7,17 +8,30 @@ namespace ZenmeNia
 	/// <summary>
 	/// Base of a scene's module: it sits on the scene's root, so its bindings live as long as the
 	/// scene. It belongs to the scene loaded, whose name is its scene id, and makes that the
-	/// current scene; views can have it injected.
+	/// current scene; views can have it injected. The scene's UI (m_SceneUI) is shown on the
+	/// game's UI canvas while the scene lives.
 	/// </summary>
 	public class TallenorSceneModuleBase : TallenorModuleBase
 	{
+		[SerializeField]
+		private GameObject m_SceneUI;
+
 		public TallenorSceneData Data { get; private set; }
 
 		protected override void Awake()
 		{
 			Data = new TallenorSceneData { sceneId = (TallenorSceneID)Enum.Parse(typeof(TallenorSceneID), SceneManager.GetActiveScene().name) };
 			TallenorRoot.GetInstance<GameGlobalData>().CurSceneID = Data.sceneId;
+			if (m_SceneUI != null)
+				m_SceneUI.transform.SetParent(TallenorMainController.Canvas_UI.transform, false);
 			base.Awake();
+		}
+
+		protected override void OnDestroy()
+		{
+			base.OnDestroy();
+			if (m_SceneUI != null)
+				DestroyImmediate(m_SceneUI);
 		}
 
 		protected override void InitObjects()
