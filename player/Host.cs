@@ -57,7 +57,7 @@ namespace Player
                         float.Parse(words[^2], CultureInfo.InvariantCulture), float.Parse(words[^1], CultureInfo.InvariantCulture));
                     break;
                 case "tap":
-                    Say(Find(rest, true) == null ? "not found: " + rest : "no camera sees " + rest);
+                    Tap(rest);
                     break;
                 case "back":
                     Say("nothing listens to the back key");
@@ -73,11 +73,26 @@ namespace Player
 
         void Say(string text) => m_Out.WriteLine(text);
 
+        /// <summary>UI objects (with a RectTransform) take pointer events from the event system; other objects are
+        /// touched through the pointer, where the main camera sees them.</summary>
+        static bool IsUi(GameObject go) => go.transform is RectTransform;
+
+        /// <summary>Why the UI object takes no pointer event now, or null: no enabled event system (touch is off),
+        /// or a canvas group above it that blocks raycasts.</summary>
+        static string UiRefusal(GameObject target)
+        {
+            if (EventSystem.current == null) return "touch is off";
+            for (Transform t = target.transform; t != null; t = t.parent)
+                if (t.GetComponent<CanvasGroup>() is CanvasGroup g && !g.blocksRaycasts) return "blocked";
+            return null;
+        }
+
         void Click(string name)
         {
             GameObject target = Find(name, true);
             if (target == null) { Say("not found: " + name); return; }
-            if (EventSystem.current == null) { Say("touch is off: " + name); return; }
+            if (!IsUi(target)) { Say("not a UI object, tap it: " + name); return; }
+            if (UiRefusal(target) is string refusal) { Say(refusal + ": " + name); return; }
             PointerEventData data = new PointerEventData { pointerPress = target };
             EventSystem.current.pointerOverObject = target;
             bool handled = Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
@@ -88,11 +103,50 @@ namespace Player
             Say(handled ? "clicked " + name : "nothing to click on " + name);
         }
 
+        /// <summary>Where the main camera sees the 3-D object on the screen, or null when it does not.</summary>
+        static Vector2? ScreenPoint(GameObject target)
+        {
+            Camera camera = Camera.main;
+            if (camera == null) return null;
+            Vector3 p = camera.WorldToScreenPoint(target.transform.position);
+            if (p.z <= 0f || p.x < 0f || p.y < 0f || p.x > Screen.width || p.y > Screen.height) return null;
+            return new Vector2(p.x, p.y);
+        }
+
+        void Tap(string name)
+        {
+            GameObject target = Find(name, true);
+            if (target == null) { Say("not found: " + name); return; }
+            if (IsUi(target)) { Say("a UI object, click it: " + name); return; }
+            if (!(ScreenPoint(target) is Vector2 at)) { Say("not seen: " + name); return; }
+            Input.SetPointer(at, true);
+            Engine.Step();
+            Input.SetPointer(at, false);
+            Engine.Step();
+            Engine.Step();
+            Say("tapped " + name);
+        }
+
         void Drag(string name, float dx, float dy)
         {
             GameObject target = Find(name, true);
             if (target == null) { Say("not found: " + name); return; }
-            if (EventSystem.current == null) { Say("touch is off: " + name); return; }
+            if (!IsUi(target))
+            {
+                if (!(ScreenPoint(target) is Vector2 at)) { Say("not seen: " + name); return; }
+                Input.SetPointer(at, true);
+                Engine.Step();
+                for (int i = 1; i <= DragFrames; i++)
+                {
+                    Input.SetPointer(at + new Vector2(dx, dy) * ((float)i / DragFrames), true);
+                    Engine.Step();
+                }
+                Input.SetPointer(at + new Vector2(dx, dy), false);
+                Engine.Step();
+                Say($"dragged {name} by {dx},{dy}");
+                return;
+            }
+            if (UiRefusal(target) is string refusal) { Say(refusal + ": " + name); return; }
             PointerEventData data = new PointerEventData { pointerPress = target, dragging = true };
             EventSystem.current.pointerOverObject = target;
             bool handled = Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));

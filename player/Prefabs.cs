@@ -12,8 +12,15 @@ namespace Player
         public static void Register()
         {
             Resources.RegisterPrefab("role/tallenor", Role);
-            foreach (string key in new[] { "RankPopup", "DailyBonusPopup", "SelectRolePopup", "MainStorePopup", "MiniStorePopup" })
+            foreach (string key in new[] { "RankPopup", "DailyBonusPopup", "MainStorePopup", "MiniStorePopup" })
                 Resources.RegisterPrefab(key, () => Popup<TallenorGenericPopupBase>(key));
+            Resources.RegisterPrefab("SelectRolePopup", () =>
+            {
+                GameObject popup = Popup<SelectRolePopup>("SelectRolePopup");
+                foreach (GameRoleID role in System.Enum.GetValues(typeof(GameRoleID)))
+                    Button(popup.transform.GetChild(0).gameObject, "role_" + role);
+                return popup;
+            });
             Resources.RegisterPrefab("NeedBuyGoldPopup", () =>
             {
                 GameObject popup = Popup<NeedBuyGoldPopupView>("NeedBuyGoldPopup");

@@ -28,7 +28,7 @@ namespace Augmentations
 
 		public static AsideControl Create(AsideType type, bool masked = true)
 		{
-			AsideControl aside = TallenorLoad.InstantiateOrCreate<AsideControl>("aside/" + type, TallenorMainController.Canvas_UI.transform, TallenorLoad.TransStayOption.Non);
+			AsideControl aside = TallenorLoad.InstantiateOrCreate<AsideControl>("aside/" + type, TallenorMainController.Instance.popManager.Root, TallenorLoad.TransStayOption.Non);
 			aside.Init(type, masked);
 			return aside;
 		}

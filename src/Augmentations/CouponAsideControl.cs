@@ -9,7 +9,7 @@ namespace Augmentations
 
 		public static CouponAsideControl Create()
 		{
-			CouponAsideControl aside = ZenmeNia.TallenorLoad.InstantiateOrCreate<CouponAsideControl>("aside/Coupon", ZenmeNia.TallenorMainController.Canvas_UI.transform, ZenmeNia.TallenorLoad.TransStayOption.Non);
+			CouponAsideControl aside = ZenmeNia.TallenorLoad.InstantiateOrCreate<CouponAsideControl>("aside/Coupon", ZenmeNia.TallenorMainController.Instance.popManager.Root, ZenmeNia.TallenorLoad.TransStayOption.Non);
 			aside.Init(AsideType.None, false);
 			instance = aside;
 			aside.onFinish = () => instance = null;

@@ -30,6 +30,10 @@ namespace Game
 			return CurCouponItem != null && CurCouponItem.SceneID == sceneId ? CurCouponItem : null;
 		}
 
+		/// <summary>
+		/// Makes the map's coupon and tells the map (GameMapCreateCouponSignal), which shows its
+		/// balloon.
+		/// </summary>
 		public GameGLDCouponItemData CreateCouponForMap()
 		{
 			TallenorSceneID[] ids = CouponSceneIds;
@@ -37,6 +41,7 @@ namespace Game
 			CurCouponItem = new GameGLDCouponItemData { SceneID = sceneId };
 			CreatedCount++;
 			Save();
+			TallenorRoot.GetInstance<GameMapCreateCouponSignal>().Dispatch();
 			return CurCouponItem;
 		}
 	}

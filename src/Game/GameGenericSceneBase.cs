@@ -67,12 +67,16 @@ namespace Game
 		}
 
 		/// <summary>
-		/// The selected role becomes the current role, shown in the scene.
+		/// The selected role becomes the current role, shown in the scene; a role it replaces is
+		/// hidden.
 		/// </summary>
 		protected virtual void initCharacter()
 		{
 			GameRoleID roleId = gldControl.ClientUnit.SelectRoleData.RoleId;
-			m_CurRole = roleControl.GetOrCreateMainRole(GlobalData.GetRoleConfigID(roleId), roleId.ToString(), true);
+			TallenorRoleEntity role = roleControl.GetOrCreateMainRole(GlobalData.GetRoleConfigID(roleId), roleId.ToString(), true);
+			if (m_CurRole != null && m_CurRole != role)
+				m_CurRole.gameObject.SetActive(false);
+			m_CurRole = role;
 			roleControl.CurRole = m_CurRole;
 			m_CurRole.gameObject.SetActive(true);
 		}

@@ -254,7 +254,7 @@ namespace Game
 
 		/// <summary>
 		/// Switches the map's current role. The entity's position and rotation are read before
-		/// base.initCharacter and written back after it.
+		/// initCharacter and written back after it.
 		/// </summary>
 		protected void OnChangeMainRoleHandler(GameRoleID pRoleId)
 		{
@@ -262,7 +262,7 @@ namespace Game
 			Vector3 rotation = roleEntity.transform.localEulerAngles;
 			Vector3 position = roleEntity.transform.position;
 
-			base.initCharacter();
+			initCharacter();
 			roleEntity.gameObject.SetActive(true);
 			roleEntity.transform.position = position;
 			roleEntity.transform.localEulerAngles = rotation;
@@ -448,7 +448,7 @@ namespace Game
 			{
 				RunFirstFlow();
 			}
-			else if (pKey == "DailyBouns")
+			else if (pKey == "DailyBonusPopup")
 			{
 				if (!gldControl.StateUnit.IsFirstFlowStateCompleted(GameGLDFirstFlowState.DailyBonus))
 				{

@@ -9,7 +9,7 @@ namespace ZenmeNia
 {
 	/// <summary>
 	/// The game's root, on the boot scene and kept across scenes. It makes the injection context
-	/// with the global bindings and modules, enters scenes, and shows popups over Canvas_UI.
+	/// with the global bindings and modules, enters scenes, and shows popups over the UI.
 	/// </summary>
 	public class TallenorMainController : MonoBehaviour
 	{
@@ -18,6 +18,12 @@ namespace ZenmeNia
 
 		[SerializeField]
 		private GameObject m_CanvasUI;
+
+		/// <summary>
+		/// Where popups and asides show, over the UI.
+		/// </summary>
+		[SerializeField]
+		private GameObject m_CanvasPopup;
 
 		[SerializeField]
 		private EventSystem m_EventSystem;
@@ -77,7 +83,7 @@ namespace ZenmeNia
 			Instance = this;
 			DontDestroyOnLoad(gameObject);
 			InjectionBinder binder = new Context().injectionBinder;
-			popManager = new ModalityManager { Root = m_CanvasUI.transform };
+			popManager = new ModalityManager { Root = m_CanvasPopup.transform };
 			binder.Bind<IModalityManager>().ToValue(popManager);
 			binder.Bind<TallenorUIButtonClickSignal>().ToSingleton();
 			binder.Bind<TallenorPopupClosedSignal>().ToSingleton();

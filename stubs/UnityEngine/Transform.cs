@@ -13,7 +13,6 @@ namespace UnityEngine
         Vector3 m_LocalPosition = Vector3.zero;
         Quaternion m_LocalRotation = Quaternion.identity;
         Vector3 m_LocalScale = Vector3.one;
-        Vector3? m_EulerHint;
 
         public Transform parent
         {
@@ -54,7 +53,7 @@ namespace UnityEngine
             RectTransform rect = new RectTransform
             {
                 m_Parent = m_Parent, m_LocalPosition = m_LocalPosition, m_LocalRotation = m_LocalRotation,
-                m_LocalScale = m_LocalScale, m_EulerHint = m_EulerHint,
+                m_LocalScale = m_LocalScale,
             };
             rect.m_Children.AddRange(m_Children);
             foreach (Transform child in m_Children) child.m_Parent = rect;
@@ -81,7 +80,7 @@ namespace UnityEngine
         public Quaternion localRotation
         {
             get => m_LocalRotation;
-            set { m_LocalRotation = value; m_EulerHint = null; }
+            set => m_LocalRotation = value;
         }
 
         public Vector3 localScale
@@ -90,10 +89,11 @@ namespace UnityEngine
             set => m_LocalScale = value;
         }
 
+        /// <summary>Read back from the rotation, so each angle is in 0..360.</summary>
         public Vector3 localEulerAngles
         {
-            get => m_EulerHint ?? m_LocalRotation.eulerAngles;
-            set { m_LocalRotation = Quaternion.Euler(value); m_EulerHint = value; }
+            get => m_LocalRotation.eulerAngles;
+            set => m_LocalRotation = Quaternion.Euler(value);
         }
 
         public Vector3 position

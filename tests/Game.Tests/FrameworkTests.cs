@@ -32,7 +32,7 @@ namespace Game.Tests
             Play play = new Play().Do("wait 4", "click Map_Ranking");
 
             Assert.True(TallenorMainController.isPopupShowing);
-            Assert.NotNull(Play.Find<TallenorGenericPopupBase>("Canvas_UI/RankPopup/RankPopup"));
+            Assert.NotNull(Play.Find<TallenorGenericPopupBase>("Canvas_Popup/RankPopup/RankPopup"));
         }
 
         [Fact]

@@ -4,15 +4,21 @@ using UnityEngine;
 
 namespace Game.Tests
 {
-    /// <summary>Starts the game as the player does, with a data folder of its own, and plays typed commands.</summary>
+    /// <summary>Starts the game as the player does, with a data folder of its own (or one given, to start again
+    /// on the state a run left), and plays typed commands. The player's answers and the game's log go to Output.</summary>
     sealed class Play
     {
         public readonly StringWriter Output = new StringWriter();
+        public readonly string DataDir;
         readonly Player.Host m_Host;
 
-        public Play()
+        /// <param name="arrange">Runs on the data folder before the boot, to set the saved state.</param>
+        public Play(Action arrange = null, string dataDir = null)
         {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game-test").FullName);
+            DataDir = dataDir ?? Directory.CreateTempSubdirectory("game-test").FullName;
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+            Console.SetOut(Output);
+            arrange?.Invoke();
             m_Host = new Player.Host(Output);
             m_Host.Boot();
         }
@@ -23,6 +29,16 @@ namespace Game.Tests
             return this;
         }
 
-        public static T Find<T>(string name) where T : Component => Player.Host.Find(name, false).GetComponent<T>();
+        public static GameObject Find(string name) => Player.Host.Find(name, false);
+        public static T Find<T>(string name) where T : Component => Find(name).GetComponent<T>();
+
+        /// <summary>Saves the first-time flow's steps as done.</summary>
+        public static void StepsDone(params GameGLDFirstFlowState[] steps)
+        {
+            GameGLDStateUnit state = GameGLDUnit.Load<GameGLDStateUnit>();
+            foreach (GameGLDFirstFlowState step in steps) state.SetFirstFlowStateCompleted(step, true);
+        }
+
+        public static void FirstFlowDone() => StepsDone((GameGLDFirstFlowState[])Enum.GetValues(typeof(GameGLDFirstFlowState)));
     }
 }
