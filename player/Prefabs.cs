@@ -14,6 +14,9 @@ namespace Player
             Resources.RegisterPrefab("role/tallenor", Role);
             foreach (string key in new[] { "RankPopup", "DailyBonusPopup", "MainStorePopup", "MiniStorePopup" })
                 Resources.RegisterPrefab(key, () => Popup<TallenorGenericPopupBase>(key));
+            foreach (string aside in System.Enum.GetNames(typeof(Augmentations.AsideType)))
+                Resources.RegisterPrefab("aside/" + aside, () => Aside(aside));
+            Resources.RegisterPrefab("aside/Coupon", () => Aside("Coupon"));
             Resources.RegisterPrefab("SelectRolePopup", () =>
             {
                 GameObject popup = Popup<SelectRolePopup>("SelectRolePopup");
@@ -42,6 +45,17 @@ namespace Player
             foreach (string renderer in new[] { "Head", "Body", "Eyelash" })
                 Child(role, renderer).AddComponent<SkinnedMeshRenderer>();
             return role;
+        }
+
+        /// <summary>An aside: its talking character (an animator with the role animation) and its text.</summary>
+        static GameObject Aside(string name)
+        {
+            GameObject aside = Ui(null, name);
+            GameObject character = Child(aside, "Character");
+            character.AddComponent<Animator>();
+            character.AddComponent<TallenorRoleAnimation>();
+            Ui(aside, "Text").AddComponent<UnityEngine.UI.Text>();
+            return aside;
         }
 
         /// <summary>A popup: the popup component, its scaled panel and a close button (Popup_Close).</summary>

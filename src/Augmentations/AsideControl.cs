@@ -1,13 +1,15 @@
 using System;
+using Game;
 using UnityEngine;
 using ZenmeNia;
 
 namespace Augmentations
 {
 	/// <summary>
-	/// An aside shown over the UI (Resources "aside/" + its type). With a mask, the rest of the
-	/// UI waits behind it and a tap anywhere hides it; unless auto-hide is turned off, it hides by
-	/// itself after AutoHideTime seconds. onFinish runs when it hides.
+	/// An aside shown over the UI (Resources "aside/" + its type): its character talks through
+	/// the AsideAnimationData sequence. With a mask, the rest of the UI waits behind it and a tap
+	/// anywhere hides it; unless auto-hide is turned off, it hides by itself after AutoHideTime
+	/// seconds. onFinish runs when it hides.
 	/// </summary>
 	public class AsideControl : MonoBehaviour
 	{
@@ -51,6 +53,13 @@ namespace Augmentations
 				mask.ButtonKey = "aside_mask";
 			}
 			TallenorRoot.GetInstance<TallenorUIButtonClickSignal>().AddListener(OnButtonClick);
+			TallenorRoleAnimation character = GetComponentInChildren<TallenorRoleAnimation>(true);
+			if (character != null)
+			{
+				character.SetAnimationData(new AsideAnimationData());
+				character.SetAutoSwithEnable(true);
+				character.SwitchAnimation();
+			}
 		}
 
 		public void SetAutoHideEnable(bool enable)

@@ -128,6 +128,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheContestStepTalksFirstThenTakesOnlyATapOnTheContest()
+        {
+            Play play = new Play(() => Play.StepsDone(GameGLDFirstFlowState.SelectRole, GameGLDFirstFlowState.DressUpCoupon)).Do("wait 4");
+            Assert.True(Augmentations.AsideControl.isShowing);
+            Assert.StartsWith("story_", Play.Find<Animator>("MapFtueContest/Character").state);
+
+            play.Do("wait 4", "tap map_covershoot", "wait 3");
+            Assert.Equal("Map", SceneManager.GetActiveScene().name);
+            play.Do("tap map_contest", "wait 3");
+            Assert.Equal("Contest", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
         public void TheRoleStandsAtItsSlotWithItsPortraitSwitchesAndIsCleanedUpOnLeaving()
         {
             Play play = new Play(Play.FirstFlowDone).Do("wait 4");
