@@ -13,6 +13,7 @@ namespace Game
 		public GameGLDCouponUnit CouponUnit { get; private set; }
 		public GameGLDTimerUnit TimerUnit { get; private set; }
 		public GameGLDMiniGameUnit MiniGameUnit { get; private set; }
+		public GameGLDRoleProfileUnit RoleProfileUnit { get; private set; }
 
 		private void Awake()
 		{
@@ -21,6 +22,7 @@ namespace Game
 			CouponUnit = GameGLDUnit.Load<GameGLDCouponUnit>();
 			TimerUnit = GameGLDUnit.Load<GameGLDTimerUnit>();
 			MiniGameUnit = GameGLDUnit.Load<GameGLDMiniGameUnit>();
+			RoleProfileUnit = GameGLDUnit.Load<GameGLDRoleProfileUnit>();
 		}
 
 		public void SaveState()
@@ -30,6 +32,7 @@ namespace Game
 			CouponUnit.Save();
 			TimerUnit.Save();
 			MiniGameUnit.Save();
+			RoleProfileUnit.Save();
 		}
 	}
 }

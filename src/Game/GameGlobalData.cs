@@ -1,3 +1,4 @@
+using UnityEngine;
 using ZenmeNia;
 
 namespace Game
@@ -18,8 +19,18 @@ namespace Game
 		/// </summary>
 		public static SceneEntryFrom m_SpecialSceneEntryFrom;
 
+		private const string ShowRvCountKey = "GlobalData_ShowRvCount";
+
+		/// <summary>
+		/// The debug popup that asks whether to skip a rewarded video.
+		/// </summary>
+		public string RVConfigPopupAssetPath = "debug/SkipRVPopup";
+
 		[Inject]
 		public TallenorStoreControl StoreControl { get; set; }
+
+		[Inject]
+		public GameGLDControl GldControl { get; set; }
 
 		public TallenorSceneID CurSceneID { get; set; }
 		public TallenorSceneID FrontSceneID { get; set; }
@@ -61,6 +72,27 @@ namespace Game
 		public bool IsPurchased(TallenorStoreID storeId)
 		{
 			return StoreControl.IsPurchased(storeId);
+		}
+
+		public int GetCurCoinBallance()
+		{
+			return GldControl.RoleProfileUnit.MainRoleCurrencyAmount;
+		}
+
+		/// <summary>
+		/// Counts a watched rewarded video (kept across runs).
+		/// </summary>
+		public void AddShowRvCount()
+		{
+			PlayerPrefs.SetInt(ShowRvCountKey, PlayerPrefs.GetInt(ShowRvCountKey) + 1);
+		}
+
+		/// <summary>
+		/// In the B version, one watched video unlocks every video-locked item.
+		/// </summary>
+		public bool IsTempUnlockAll
+		{
+			get { return IsBVersion && PlayerPrefs.GetInt(ShowRvCountKey) > 0; }
 		}
 	}
 }

@@ -16,5 +16,17 @@ namespace ZenmeNia
 		{
 			AdsService.ShowMoreApps();
 		}
+
+		/// <summary>
+		/// Shows a rewarded video for the requester, which is told when it was watched.
+		/// </summary>
+		public void RequesetRV(ITallenorLockableStateControl requester)
+		{
+			AdsService.ShowRewardedVideo(watched =>
+			{
+				if (watched)
+					requester.OnRvReleased();
+			});
+		}
 	}
 }

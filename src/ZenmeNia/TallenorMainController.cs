@@ -102,6 +102,11 @@ namespace ZenmeNia
 			binder.Bind<TallenorAssetControl>().ToSingleton();
 			binder.Bind<TallenorRoleControl>().ToSingleton();
 			binder.Bind<GameGlobalData>().ToSingleton();
+			binder.Bind<TallenorDressStateModel>().ToSingleton();
+			binder.Bind<RvTempUnlockAllSignal>().ToSingleton();
+			binder.Bind<GoldBuySignal>().ToSingleton();
+			binder.Bind<GoldUpdateSignal>().ToSingleton();
+			binder.Bind<ReleaseGoldLockSignal>().ToSingleton();
 			FingerControl = gameObject.AddComponent<TallenorFingerControl>();
 			AdsControl = new TallenorAdsControl();
 			PluginManager = new TallenorPluginManager();

@@ -53,13 +53,19 @@ public class LTDescr
 
     public LTDescr setEase(LeanTweenType ease) { m_Ease = ease; return this; }
     public LTDescr setOnComplete(Action callback) { onComplete = callback; return this; }
-    public LTDescr setOnComplete(Action<object> callback) { m_OnCompleteObject = callback; return this; }
+    public LTDescr setOnComplete(Action<object> callback, object param = null)
+    {
+        m_OnCompleteObject = callback;
+        if (param != null) m_OnCompleteParam = param;
+        return this;
+    }
     public LTDescr setOnCompleteParam(object param) { m_OnCompleteParam = param; return this; }
     public LTDescr setOnUpdate(Action<float> callback) { m_OnUpdate = callback; return this; }
     public LTDescr setIgnoreTimeScale(bool ignore) { m_IgnoreTimeScale = ignore; return this; }
     public LTDescr setDestroyOnComplete(bool destroy) { m_DestroyOnComplete = destroy; return this; }
     public LTDescr setOrientToPath(bool orient) { m_OrientToPath = orient; return this; }
-    public LTDescr setLoopPingPong() { m_PingPong = true; m_Loops = -1; return this; }
+    /// <summary>Runs there and back; forever, unless a count was set before.</summary>
+    public LTDescr setLoopPingPong() { m_PingPong = true; if (m_Loops == 0) m_Loops = -1; return this; }
     /// <summary>How many times the tween runs (each leg of a ping-pong counts once); -1 runs forever.</summary>
     public LTDescr setLoopCount(int count) { m_Loops = count; return this; }
     public LTDescr setRepeat(int count) { m_Loops = count; return this; }

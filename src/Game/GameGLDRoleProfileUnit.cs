@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using LitJson;
+using UnityEngine;
+
+namespace Game
+{
+	/// <summary>
+	/// The roles' profiles, starting from Resources "config/role_profiles"; the main role's is the
+	/// player's, with its coins.
+	/// </summary>
+	public class GameGLDRoleProfileUnit : GameGLDUnit
+	{
+		public string MainRoleKey;
+		public List<GameGLDRoleProfileData> Profiles = new List<GameGLDRoleProfileData>();
+
+		protected override void OnLoaded()
+		{
+			if (Profiles.Count > 0)
+				return;
+			GameGLDRoleProfileUnit config = JsonMapper.ToObject<GameGLDRoleProfileUnit>(Resources.Load<TextAsset>("config/role_profiles").text);
+			MainRoleKey = config.MainRoleKey;
+			Profiles = config.Profiles;
+		}
+
+		public GameGLDRoleProfileData GetRoleProfile(string roleKey)
+		{
+			return Profiles.Find(p => p.RoleKey == roleKey);
+		}
+
+		public GameGLDRoleProfileData MainRoleProfile
+		{
+			get { return GetRoleProfile(MainRoleKey); }
+		}
+
+		public int MainRoleCurrencyAmount
+		{
+			get { return MainRoleProfile.Currency.Amount; }
+		}
+
+		public bool IsMainRoleCurrencySufficient(int amount)
+		{
+			return MainRoleProfile.Currency.IsInfinity || MainRoleCurrencyAmount >= amount;
+		}
+
+		public void IncreaseMainRoleCurrency(int amount, bool save, string reason)
+		{
+			MainRoleProfile.Currency.Amount += amount;
+			if (save)
+				Save();
+		}
+
+		/// <summary>
+		/// Spends coins, never below zero; an infinite balance is not spent.
+		/// </summary>
+		public void DecreaseMainRoleCurrency(int amount, bool save)
+		{
+			GameGLDCurrencyData currency = MainRoleProfile.Currency;
+			if (!currency.IsInfinity)
+				currency.Amount = Mathf.Max(0, currency.Amount - amount);
+			if (save)
+				Save();
+		}
+	}
+}
