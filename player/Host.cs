@@ -196,9 +196,21 @@ namespace Player
 
         static string PathOf(GameObject go) => go.transform.parent == null ? "/" + go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 
+        /// <summary>A component's name, with what it shows: a text, a sprite, a button's id or key.</summary>
+        static string Describe(Component c)
+        {
+            switch (c)
+            {
+                case UnityEngine.UI.Text t: return $"Text \"{t.text}\"";
+                case UnityEngine.UI.Image i when i.sprite != null: return $"Image {i.sprite.name}";
+                case ZenmeNia.TallenorUINormalButton b: return $"{b.GetType().Name} [{(b.UseButtonID ? b.ButtonID.ToString() : b.ButtonKey)}]";
+                default: return c.GetType().Name;
+            }
+        }
+
         void Show(GameObject go, int depth)
         {
-            IEnumerable<string> parts = go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name);
+            IEnumerable<string> parts = go.GetComponents<Component>().Where(c => !(c is Transform)).Select(Describe);
             Say($"{new string(' ', depth * 2)}{go.name}{(go.activeSelf ? "" : " [inactive]")} ({string.Join(", ", parts)})");
             foreach (Transform child in go.transform) Show(child.gameObject, depth + 1);
         }

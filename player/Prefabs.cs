@@ -12,6 +12,20 @@ namespace Player
         public static void Register()
         {
             Resources.RegisterPrefab("role/tallenor", Role);
+            Resources.RegisterPrefab("Gold_Prefab", () =>
+            {
+                GameObject coin = Ui(null, "Gold_Prefab");
+                coin.AddComponent<Canvas>();
+                coin.AddComponent<UnityEngine.UI.Image>();
+                return coin;
+            });
+            Resources.RegisterPrefab("debug/SkipRVPopup", () =>
+            {
+                GameObject popup = Popup<GameDebugSkipRVPopup>("SkipRVPopup");
+                Button(popup.transform.GetChild(0).gameObject, "skip");
+                Button(popup.transform.GetChild(0).gameObject, "watch");
+                return popup;
+            });
             foreach (string key in new[] { "RankPopup", "DailyBonusPopup", "MainStorePopup", "MiniStorePopup" })
                 Resources.RegisterPrefab(key, () => Popup<TallenorGenericPopupBase>(key));
             foreach (string aside in System.Enum.GetNames(typeof(Augmentations.AsideType)))
