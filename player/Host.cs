@@ -60,7 +60,9 @@ namespace Player
                     Tap(rest);
                     break;
                 case "back":
-                    Say("nothing listens to the back key");
+                    bool handled = TabTale.BackButtonService.PressBack();
+                    Engine.Step();
+                    Say(handled ? "back" : "nothing listens to the back key");
                     break;
                 case "quit":
                     return false;

@@ -1,4 +1,5 @@
 using Game;
+using UnityEngine.UI;
 using UnityEngine;
 using ZenmeNia;
 using static Player.Scenes;
@@ -19,6 +20,19 @@ namespace Player
                 coin.AddComponent<UnityEngine.UI.Image>();
                 return coin;
             });
+            Resources.RegisterPrefab("DailyBonusPopup", DailyBonusPopup);
+            Resources.RegisterPrefab("CoinGround", () =>
+            {
+                GameObject ground = Ui(null, "CoinGround");
+                GameObject[] coins = new GameObject[5];
+                for (int i = 0; i < coins.Length; i++)
+                {
+                    coins[i] = Ui(ground, "coin_" + i);
+                    coins[i].transform.localScale = Vector3.zero;
+                }
+                Set(ground.AddComponent<DailyRewardCoinView>(), ("Allcoins", coins));
+                return ground;
+            });
             Resources.RegisterPrefab("debug/SkipRVPopup", () =>
             {
                 GameObject popup = Popup<GameDebugSkipRVPopup>("SkipRVPopup");
@@ -26,7 +40,7 @@ namespace Player
                 Button(popup.transform.GetChild(0).gameObject, "watch");
                 return popup;
             });
-            foreach (string key in new[] { "RankPopup", "DailyBonusPopup", "MainStorePopup", "MiniStorePopup" })
+            foreach (string key in new[] { "RankPopup", "MainStorePopup", "MiniStorePopup" })
                 Resources.RegisterPrefab(key, () => Popup<TallenorGenericPopupBase>(key));
             foreach (string aside in System.Enum.GetNames(typeof(Augmentations.AsideType)))
                 Resources.RegisterPrefab("aside/" + aside, () => Aside(aside));
@@ -60,6 +74,44 @@ namespace Player
                 Child(role, renderer).AddComponent<SkinnedMeshRenderer>();
             return role;
         }
+
+        /// <summary>The daily bonus: its panel ("BackGround") with the help text, the six day markers, three gift boxes
+        /// (100, 200 and 300 coins), the MoreAward, HaveDone and OpenAllItem buttons, the close button, the spot the
+        /// coins fly to, the anchor it flies in from, and the guide hand's holder.</summary>
+        static GameObject DailyBonusPopup()
+        {
+            GameObject popup = Ui(null, "DailyBonusPopup");
+            GameObject panel = Ui(popup, "BackGround");
+            Text help = Ui(panel, "HelpText").AddComponent<Text>();
+            for (int day = 1; day <= DailyBonusData.DayCount; day++)
+            {
+                GameObject marker = Ui(panel, "Day" + day);
+                GameObject symbol = Ui(marker, "CompleteSymbol");
+                symbol.AddComponent<Image>();
+                Set(marker.AddComponent<DailyBonusProgressView>(), ("m_HaveCompletePanel", Panel(marker, "Done")),
+                    ("m_ActivePanel", Panel(marker, "Today")), ("m_WillshowPanel", Panel(marker, "Coming")),
+                    ("m_TextTitle", Ui(marker, "Title").AddComponent<Text>()), ("m_DayIndex", day), ("m_CompleteSymbol", symbol));
+            }
+            System.Collections.Generic.List<DailyRewardItemView> gifts = new System.Collections.Generic.List<DailyRewardItemView>();
+            for (int i = 1; i <= 3; i++)
+            {
+                GameObject gift = Ui(panel, "Gift" + i);
+                GameObject opened = Ui(gift, "Opened");
+                opened.SetActive(false);
+                gifts.Add(Set(gift.AddComponent<DailyRewardItemView>(), ("m_CoinNum", 100 * i), ("m_Closed", Ui(gift, "Closed")), ("m_Opened", opened)));
+            }
+            TallenorUITweenScaleButton more = Ui(panel, "MoreAward").AddComponent<TallenorUITweenScaleButton>();
+            Ui(more.gameObject, "Label").AddComponent<Text>();
+            TallenorUITweenScaleButton done = Ui(panel, "HaveDone").AddComponent<TallenorUITweenScaleButton>();
+            GameObject openAll = Button(panel, "OpenAllItem").gameObject;
+            Button(panel, "Popup_Close", TallenorUIButtonID.Popup_Close);
+            Set(popup.AddComponent<DailyBonusPopupView>(), ("m_HelpText", help), ("m_ShowRvButton", more), ("m_HaveDoneButton", done),
+                ("m_OpenAllBoxButton", openAll), ("m_GiftItems", gifts), ("m_CoinMoveTarget", Ui(panel, "CoinTarget").transform),
+                ("m_AnchorObj", Ui(popup, "Anchor").transform), ("guideHandObj", Ui(popup, "GuideHand")));
+            return popup;
+        }
+
+        static Image Panel(GameObject parent, string name) => Ui(parent, name).AddComponent<Image>();
 
         /// <summary>An aside: its talking character (an animator with the role animation) and its text.</summary>
         static GameObject Aside(string name)

@@ -87,7 +87,7 @@ namespace Game
         protected override void Start()
         {
             base.Start();
-            m_ShowRvButton.GetComponentInChildren<Text>().text = "+1" + GameLocalization.Get("txt_dailybonus_openanother");
+            m_ShowRvButton.GetComponentInChildren<Text>(true).text = "+1" + GameLocalization.Get("txt_dailybonus_openanother");
 
             // The guide is active until the DailyBonus first-flow state is completed.
             m_InGuide = !gldControl.StateUnit.IsFirstFlowStateCompleted(GameGLDFirstFlowState.DailyBonus);
@@ -483,8 +483,6 @@ namespace Game
                     return;
 
                 UpdateHelpText();
-                m_ShowRvButton.handleClick = true;
-                ShowButton(m_ShowRvButton);
             }
         }
 
@@ -619,7 +617,10 @@ namespace Game
                 return;
 
             if (!pResult)
+            {
+                m_ShowRvButton.handleClick = true;
                 return;
+            }
 
             // This is dispatched before m_AfterSelectGift is cleared, so InitRv still sees the
             // post-pick state. The lines below then hide both buttons and overwrite the help text.

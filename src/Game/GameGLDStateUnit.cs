@@ -4,12 +4,14 @@ using System.Collections.Generic;
 namespace Game
 {
 	/// <summary>
-	/// Progress states: the first-time flow steps completed and the kinds of styling changed.
+	/// Progress states: the first-time flow steps completed, the kinds of styling changed, and what
+	/// raised the contest place chance.
 	/// </summary>
 	public class GameGLDStateUnit : GameGLDUnit
 	{
 		public List<string> CompletedFirstFlowStates = new List<string>();
 		public List<string> ChangedStylingStates = new List<string>();
+		public List<string> ContestPlaceChances = new List<string>();
 
 		public bool IsFirstFlowStateCompleted(GameGLDFirstFlowState state)
 		{
@@ -48,6 +50,17 @@ namespace Game
 		{
 			if (!ChangedStylingStates.Contains(type.ToString()))
 				ChangedStylingStates.Add(type.ToString());
+			if (save)
+				Save();
+		}
+
+		/// <summary>
+		/// Records that the player did something that raises the contest place chance.
+		/// </summary>
+		public void UpdateContestPlaceChanceState(GameGLDContestPlaceChanceType type, bool save)
+		{
+			if (!ContestPlaceChances.Contains(type.ToString()))
+				ContestPlaceChances.Add(type.ToString());
 			if (save)
 				Save();
 		}

@@ -3,10 +3,17 @@ using TabTale;
 namespace ZenmeNia
 {
 	/// <summary>
-	/// The game's ads, through the publisher's ads service.
+	/// The game's ads, through the publisher's ads service. A rewarded-ad request
+	/// (RequestRewardedAdsSignal) shows a video and answers on RewardedAdResultSignal.
 	/// </summary>
 	public class TallenorAdsControl
 	{
+		public TallenorAdsControl()
+		{
+			TallenorRoot.GetInstance<RequestRewardedAdsSignal>().AddListener(data =>
+				AdsService.ShowRewardedVideo(watched => TallenorRoot.GetInstance<RewardedAdResultSignal>().Dispatch(watched, data)));
+		}
+
 		public bool RVReady
 		{
 			get { return AdsService.IsRewardedVideoReady; }

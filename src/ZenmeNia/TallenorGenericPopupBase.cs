@@ -7,11 +7,11 @@ namespace ZenmeNia
 {
 	/// <summary>
 	/// Base of the popups that TallenorMainController.ShowPopup opens. On Start it is readied
-	/// (Init, which registers it) and shown (ShowPopup: m_ScaleParent grows in, then
-	/// OnShowFinished). Its own buttons reach OnUIButtonClick; Popup_Close closes it, and
-	/// ClosePopup removes it, which dispatches TallenorPopupClosedSignal with its key.
+	/// (Init) and shown (ShowPopup: m_ScaleParent grows in, then OnShowFinished). Its own buttons
+	/// reach OnUIButtonClick; Popup_Close and the back key close it, and ClosePopup removes it,
+	/// which dispatches TallenorPopupClosedSignal with its key.
 	/// </summary>
-	public class TallenorGenericPopupBase : GameView
+	public class TallenorGenericPopupBase : GameView, IBackButtonListener
 	{
 		[SerializeField]
 		protected GameObject m_ScaleParent;
@@ -20,6 +20,9 @@ namespace ZenmeNia
 
 		[Inject]
 		public TallenorUIButtonClickSignal popupButtonClickSignal { get; set; }
+
+		[Inject]
+		public BackButtonService popupBackButtonService { get; set; }
 
 		/// <summary>
 		/// Called once the popup has been closed.
@@ -48,11 +51,10 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// Readies the popup; this registers it (OnRegister, which adds its listeners).
+		/// Readies the popup before it shows.
 		/// </summary>
 		protected virtual void Init()
 		{
-			base.Start();
 		}
 
 		protected virtual void ShowPopup()
@@ -74,11 +76,13 @@ namespace ZenmeNia
 		{
 			base.AddListeners();
 			popupButtonClickSignal.AddListener(OnButtonClicked);
+			popupBackButtonService.AddListener(this);
 		}
 
 		protected override void RemoveListeners()
 		{
 			popupButtonClickSignal.RemoveListener(OnButtonClicked);
+			popupBackButtonService.RemoveListener(this);
 			base.RemoveListeners();
 		}
 
@@ -113,6 +117,11 @@ namespace ZenmeNia
 		{
 			CloseBtnClick();
 			return true;
+		}
+
+		bool IBackButtonListener.HandleBackButtonPress()
+		{
+			return OnBackButtonPress();
 		}
 
 		protected virtual void CloseBtnClick()

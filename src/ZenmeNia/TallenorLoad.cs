@@ -53,10 +53,10 @@ namespace ZenmeNia
 			return GetOrAddComponent<T>(InstantiateOrCreate(path, parent, option));
 		}
 
-		public static T InstantiateOrCreateInChildren<T>(string path, Transform parent, TransStayOption option = TransStayOption.Local) where T : Component
+		public static T InstantiateOrCreateInChildren<T>(string path, Transform parent, TransStayOption option = TransStayOption.Local, bool includeInactive = true) where T : Component
 		{
 			GameObject go = InstantiateOrCreate(path, parent, option);
-			T component = go.GetComponentInChildren<T>(true);
+			T component = go.GetComponentInChildren<T>(includeInactive);
 			return component != null ? component : go.AddComponent<T>();
 		}
 

@@ -97,6 +97,7 @@ namespace ZenmeNia
 			binder.Bind<TallenorStoreUpdateStateSignal>().ToSingleton();
 			binder.Bind<UpdateRvStatusSignal>().ToSingleton();
 			binder.Bind<NetworkCheck>().ToSingleton();
+			binder.Bind<BackButtonService>().ToValue(new BackButtonService());
 			binder.Bind<TallenorStoreControl>().ToSingleton();
 			binder.Bind<TallenorGlobalRecordModel>().ToSingleton();
 			binder.Bind<TallenorAssetControl>().ToSingleton();
@@ -107,6 +108,8 @@ namespace ZenmeNia
 			binder.Bind<GoldBuySignal>().ToSingleton();
 			binder.Bind<GoldUpdateSignal>().ToSingleton();
 			binder.Bind<ReleaseGoldLockSignal>().ToSingleton();
+			binder.Bind<RequestRewardedAdsSignal>().ToSingleton();
+			binder.Bind<RewardedAdResultSignal>().ToSingleton();
 			FingerControl = gameObject.AddComponent<TallenorFingerControl>();
 			AdsControl = new TallenorAdsControl();
 			PluginManager = new TallenorPluginManager();

@@ -1,6 +1,6 @@
-// Stand-in for TabTale.GameView (the publisher's SDK): the view base of the game's scripts. It is injected when
-// it wakes (strange View); on Start it registers (OnRegister, which adds its listeners), on OnDestroy it
-// unregisters (OnUnRegister, which removes them).
+// Stand-in for TabTale.GameView (the publisher's SDK): the view base of the game's scripts. When it wakes it is
+// injected (strange View) and registers (OnRegister, which adds its listeners), so every view of an object
+// listens before any of them starts; on OnDestroy it unregisters (OnUnRegister, which removes them).
 using strange.extensions.mediation.impl;
 
 namespace TabTale
@@ -9,9 +9,9 @@ namespace TabTale
     {
         bool m_Registered;
 
-        protected override void Start()
+        protected override void Awake()
         {
-            base.Start();
+            base.Awake();
             m_Registered = true;
             OnRegister();
         }
