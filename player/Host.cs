@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 namespace Player
 {
     /// <summary>The host's part of the engine: boots the build and answers the typed commands
-    /// (wait, click, tap, drag, back, show, scene, quit).</summary>
+    /// (wait, click, tap, drag, back, type, show, scene, quit).</summary>
     public class Host
     {
         const int DragFrames = 10;
@@ -63,6 +63,14 @@ namespace Player
                     bool handled = TabTale.BackButtonService.PressBack();
                     Engine.Step();
                     Say(handled ? "back" : "nothing listens to the back key");
+                    break;
+                case "type":
+                    UnityEngine.UI.InputField field = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.InputField>().FirstOrDefault(f => f.isFocused);
+                    if (field == null) { Say("no input field to type in"); break; }
+                    field.text = rest;
+                    field.EndEdit();
+                    Engine.Step();
+                    Say("typed " + rest);
                     break;
                 case "quit":
                     return false;

@@ -21,6 +21,16 @@ namespace Player
                 return coin;
             });
             Resources.RegisterPrefab("DailyBonusPopup", DailyBonusPopup);
+            Resources.RegisterPrefab("RankPopup", RankPopup);
+            Resources.RegisterPrefab("RateUsPopup", () =>
+            {
+                GameObject popup = Popup<GameRateUsPopup>("RateUsPopup");
+                GameObject panel = popup.transform.GetChild(0).gameObject;
+                foreach (string button in new[] { "Later", "RateNow", "AskMe" }) Button(panel, button);
+                GameObject check = Ui(panel, "AskTrue");
+                Set(popup.GetComponent<GameRateUsPopup>(), ("m_AskTrue", check));
+                return popup;
+            });
             Resources.RegisterPrefab("CoinGround", () =>
             {
                 GameObject ground = Ui(null, "CoinGround");
@@ -40,7 +50,7 @@ namespace Player
                 Button(popup.transform.GetChild(0).gameObject, "watch");
                 return popup;
             });
-            foreach (string key in new[] { "RankPopup", "MainStorePopup", "MiniStorePopup" })
+            foreach (string key in new[] { "MainStorePopup", "MiniStorePopup" })
                 Resources.RegisterPrefab(key, () => Popup<TallenorGenericPopupBase>(key));
             foreach (string aside in System.Enum.GetNames(typeof(Augmentations.AsideType)))
                 Resources.RegisterPrefab("aside/" + aside, () => Aside(aside));
@@ -108,6 +118,41 @@ namespace Player
             Set(popup.AddComponent<DailyBonusPopupView>(), ("m_HelpText", help), ("m_ShowRvButton", more), ("m_HaveDoneButton", done),
                 ("m_OpenAllBoxButton", openAll), ("m_GiftItems", gifts), ("m_CoinMoveTarget", Ui(panel, "CoinTarget").transform),
                 ("m_AnchorObj", Ui(popup, "Anchor").transform), ("guideHandObj", Ui(popup, "GuideHand")));
+            return popup;
+        }
+
+        /// <summary>The rank list: its module (which binds RoleNameSetSignal while it is up) and its control, the
+        /// scrolled list of ten rows (100 high, laid out as the grid would) with their parts, the shield, the fly-in
+        /// start, the rank-up effects, and the close button ("popup_close_rank").</summary>
+        static GameObject RankPopup()
+        {
+            GameObject popup = Ui(null, "RankPopup");
+            popup.AddComponent<RankPopupModule>();
+            GameObject panel = Ui(popup, "ScaleParent");
+            GameObject scroll = Ui(panel, "RankScroll");
+            scroll.GetComponent<RectTransform>().sizeDelta = new Vector2(800f, 400f);
+            GameObject content = Ui(scroll, "Content");
+            content.GetComponent<RectTransform>().sizeDelta = new Vector2(800f, 1000f);
+            content.AddComponent<GridLayoutGroup>().cellSize = new Vector2(800f, 100f);
+            ScrollRect rect = scroll.AddComponent<ScrollRect>();
+            rect.content = content.GetComponent<RectTransform>();
+            for (int i = 0; i < 10; i++)
+            {
+                GameObject row = Ui(content, "Row" + (i + 1));
+                row.transform.localPosition = new Vector3(0f, 450f - 100f * i, 0f);
+                foreach (string part in new[] { "bg", "selfBg", "tip", "ItemRankImage" }) Panel(row, part);
+                GameObject name = Ui(row, "rolename");
+                name.AddComponent<Text>();
+                name.AddComponent<TallenorUINormalButton>().ButtonKey = "rank_set_name";
+                Ui(row, "fansNum").AddComponent<Text>();
+                Ui(row, "ItemText").AddComponent<Text>();
+                row.AddComponent<RankItemControl>();
+            }
+            TallenorUITweenScaleButton close = Ui(panel, "popup_close_rank").AddComponent<TallenorUITweenScaleButton>();
+            Set(popup.AddComponent<RankPopupControl>(), ("m_ScaleParent", panel), ("startPos", Ui(popup, "StartPos")),
+                ("Shield", Ui(popup, "Shield")), ("grid", content.transform), ("mRankScroll", rect),
+                ("rankUpEffect", new[] { Child(panel, "RankUpEffect").AddComponent<ParticleSystem>() }),
+                ("closeCloseAnim", close), ("m_MaskButton", Button(popup, "Mask")));
             return popup;
         }
 

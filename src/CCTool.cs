@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -13,6 +14,26 @@ public static class CCTool
 		transform.gameObject.layer = layer;
 		foreach (Transform child in transform)
 			child.SetSelfAndChildLayer(layer);
+	}
+
+	public static void ForEach<T>(this T[] items, Action<T> action)
+	{
+		Array.ForEach(items, action);
+	}
+
+	public static Vector2 GetSize(this RectTransform rect)
+	{
+		return rect.sizeDelta;
+	}
+
+	public static void SetSize(this RectTransform rect, Vector2 size)
+	{
+		rect.sizeDelta = size;
+	}
+
+	public static void SetHeight(this RectTransform rect, float height)
+	{
+		rect.sizeDelta = new Vector2(rect.sizeDelta.x, height);
 	}
 
 	/// <summary>

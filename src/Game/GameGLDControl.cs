@@ -15,6 +15,11 @@ namespace Game
 		public GameGLDMiniGameUnit MiniGameUnit { get; private set; }
 		public GameGLDRoleProfileUnit RoleProfileUnit { get; private set; }
 
+		public string MainRoleKey
+		{
+			get { return RoleProfileUnit.MainRoleKey; }
+		}
+
 		private void Awake()
 		{
 			ClientUnit = GameGLDUnit.Load<GameGLDClientUnit>();

@@ -6,12 +6,17 @@ namespace Game
 {
 	/// <summary>
 	/// The roles' profiles, starting from Resources "config/role_profiles"; the main role's is the
-	/// player's, with its coins.
+	/// player's, with its coins. The ranking orders the roles by their fans.
 	/// </summary>
 	public class GameGLDRoleProfileUnit : GameGLDUnit
 	{
 		public string MainRoleKey;
 		public List<GameGLDRoleProfileData> Profiles = new List<GameGLDRoleProfileData>();
+
+		/// <summary>
+		/// Set when the main role's place changed, until the ranking has shown it.
+		/// </summary>
+		public bool ShouldShowRanking;
 
 		protected override void OnLoaded()
 		{
@@ -20,6 +25,27 @@ namespace Game
 			GameGLDRoleProfileUnit config = JsonMapper.ToObject<GameGLDRoleProfileUnit>(Resources.Load<TextAsset>("config/role_profiles").text);
 			MainRoleKey = config.MainRoleKey;
 			Profiles = config.Profiles;
+			foreach (GameGLDRoleProfileData profile in Profiles)
+				profile.Ranking = RankingRoleIds.IndexOf(profile.RoleKey) + 1;
+		}
+
+		/// <summary>
+		/// The roles' keys, most fans first.
+		/// </summary>
+		public List<string> RankingRoleIds
+		{
+			get
+			{
+				List<GameGLDRoleProfileData> ranked = new List<GameGLDRoleProfileData>(Profiles);
+				ranked.Sort((a, b) => b.Fans.Value.CompareTo(a.Fans.Value));
+				return ranked.ConvertAll(p => p.RoleKey);
+			}
+		}
+
+		public void UpdateMainRoleNickName(string nickName)
+		{
+			MainRoleProfile.NickName = nickName;
+			Save();
 		}
 
 		public GameGLDRoleProfileData GetRoleProfile(string roleKey)

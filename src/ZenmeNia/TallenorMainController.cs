@@ -114,6 +114,10 @@ namespace ZenmeNia
 			AdsControl = new TallenorAdsControl();
 			PluginManager = new TallenorPluginManager();
 			AddModule<GameGLDModule>();
+			RateUsService rateUs = new RateUsService();
+			binder.Bind<IRateUsService>().ToValue(rateUs);
+			rateUs.ShowRateUs += () => ShowPopup("RateUsPopup", IModalMaskType.Masked, TallenorAudioID.None);
+			rateUs.OnLaunch();
 			popManager.Closed += handle => TallenorRoot.GetInstance<TallenorPopupClosedSignal>().Dispatch(handle.Path);
 		}
 

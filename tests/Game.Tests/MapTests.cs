@@ -66,12 +66,13 @@ namespace Game.Tests
         public void TheMapButtonsOpenTheirPopupsTheStoreAndTheCouponScene()
         {
             Play play = new Play(Play.FirstFlowDone).Do("wait 4");
-            foreach ((string button, string popup) in new[] { ("Map_Ranking", "RankPopup"), ("Map_DailyBonus", "DailyBonusPopup"),
-                ("Map_Role", "SelectRolePopup"), ("Map_Btn_Store", "MainStorePopup") })
+            foreach ((string button, string popup, string close) in new[] { ("Map_Ranking", "RankPopup", "popup_close_rank"),
+                ("Map_DailyBonus", "DailyBonusPopup", "Popup_Close"), ("Map_Role", "SelectRolePopup", "Popup_Close"),
+                ("Map_Btn_Store", "MainStorePopup", "Popup_Close") })
             {
                 play.Do("click " + button);
                 Assert.NotNull(Play.Find("Canvas_Popup/" + popup));
-                play.Do("click Popup_Close", "wait 0.5");
+                play.Do("wait 2", "click " + close, "wait 1");
             }
 
             GameGlobalData.IsBVersion = true;

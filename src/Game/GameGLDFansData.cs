@@ -1,0 +1,10 @@
+namespace Game
+{
+	/// <summary>
+	/// A role's fans.
+	/// </summary>
+	public class GameGLDFansData
+	{
+		public int Value;
+	}
+}
