@@ -122,7 +122,7 @@ namespace Player
         }
 
         /// <summary>The rank list: its module (which binds RoleNameSetSignal while it is up) and its control, the
-        /// scrolled list of ten rows (100 high, laid out as the grid would) with their parts, the shield, the fly-in
+        /// scrolled list of ten rows (100 high, in a grid) with their parts, the shield, the fly-in
         /// start, the rank-up effects, and the close button ("popup_close_rank").</summary>
         static GameObject RankPopup()
         {
@@ -139,7 +139,6 @@ namespace Player
             for (int i = 0; i < 10; i++)
             {
                 GameObject row = Ui(content, "Row" + (i + 1));
-                row.transform.localPosition = new Vector3(0f, 450f - 100f * i, 0f);
                 foreach (string part in new[] { "bg", "selfBg", "tip", "ItemRankImage" }) Panel(row, part);
                 GameObject name = Ui(row, "rolename");
                 name.AddComponent<Text>();

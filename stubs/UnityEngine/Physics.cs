@@ -33,6 +33,8 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
+        /// <summary>Where on the collider the ray hit, 0 to 1 across its box seen from the front (x, y).</summary>
+        public Vector2 textureCoord { get; internal set; }
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
@@ -45,6 +47,26 @@ namespace UnityEngine
 
         /// <summary>The box that is hit, in the collider's own space.</summary>
         internal abstract Bounds LocalBox { get; }
+
+        /// <summary>Whether the ray hits this collider within maxDistance, and where.</summary>
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = default;
+            if (!Raycast(ray, out float localDistance)) return false;
+            Transform t = transform;
+            Vector3 o = t.InverseTransformPoint(ray.origin);
+            Vector3 local = o + (t.InverseTransformPoint(ray.origin + ray.direction) - o) * localDistance;
+            Vector3 p = t.TransformPoint(local);
+            float distance = (p - ray.origin).magnitude;
+            if (distance > maxDistance) return false;
+            Bounds box = LocalBox;
+            hitInfo = new RaycastHit
+            {
+                collider = this, point = p, distance = distance,
+                textureCoord = new Vector2((local.x - box.min.x) / box.size.x, (local.y - box.min.y) / box.size.y),
+            };
+            return true;
+        }
 
         internal bool Raycast(Ray ray, out float distance)
         {
@@ -142,14 +164,9 @@ namespace UnityEngine
             foreach (Collider c in Object.FindObjectsOfType<Collider>())
             {
                 if (!c.enabled || ((1 << c.gameObject.layer) & layerMask) == 0) continue;
-                if (!c.Raycast(ray, out float localDistance)) continue;
-                Transform t = c.transform;
-                Vector3 o = t.InverseTransformPoint(ray.origin);
-                Vector3 p = t.TransformPoint(o + (t.InverseTransformPoint(ray.origin + ray.direction) - o) * localDistance);
-                float distance = (p - ray.origin).magnitude;
-                if (distance > best) continue;
-                best = distance;
-                hitInfo = new RaycastHit { collider = c, point = p, distance = distance };
+                if (!c.Raycast(ray, out RaycastHit h, best)) continue;
+                best = h.distance;
+                hitInfo = h;
                 hit = true;
             }
             return hit;

@@ -29,16 +29,16 @@ namespace Game.Tests
             Assert.Equal("98,000", Row(1, "fansNum"));
             Assert.Equal("Player(You)", Row(10, "rolename"));
             Transform playerRow = Play.Find("Content/Row10").transform;
-            Assert.Equal(-450f, playerRow.localPosition.y, 1);
+            Assert.Equal(-950f, playerRow.localPosition.y, 1);
 
             play.Do("wait 3");
-            Assert.Equal(-250f, playerRow.localPosition.y, 1);
+            Assert.Equal(-750f, playerRow.localPosition.y, 1);
             Assert.Equal("8", Row(10, "ItemText"));
             Assert.False(TallenorRoot.GetInstance<GameGLDControl>().RoleProfileUnit.ShouldShowRanking);
 
             play.Do("click popup_close_rank", "wait 1", "click Map_Ranking", "wait 3");
             Assert.Equal("Player(You)", Row(8, "rolename"));
-            Assert.Equal(-250f, Play.Find("Content/Row8").transform.localPosition.y, 1);
+            Assert.Equal(-750f, Play.Find("Content/Row8").transform.localPosition.y, 1);
         }
 
         [Fact]

@@ -71,8 +71,38 @@ namespace UnityEngine.UI
         }
     }
 
-    public class GridLayoutGroup : Behaviour
+    /// <summary>Lays its active children out in rows from the top left, as many to a row as its width holds (one at
+    /// least), each cellSize apart plus spacing, inside the padding. While enabled it lays them out again at the end of
+    /// a frame in which its children or its settings changed, as Unity's layout does when it is marked dirty.</summary>
+    public class GridLayoutGroup : MonoBehaviour
     {
         public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
+        public Vector2 spacing { get; set; }
+        public RectOffset padding { get; set; } = new RectOffset();
+        string m_LaidOut;
+
+        void LateUpdate()
+        {
+            string state = $"{cellSize}{spacing}{padding.left},{padding.right},{padding.top}{(transform as RectTransform)?.sizeDelta}";
+            foreach (Transform child in transform) state += child.GetInstanceID() + (child.gameObject.activeSelf ? "+" : "-");
+            if (state == m_LaidOut) return;
+            m_LaidOut = state;
+            Layout();
+        }
+
+        public void Layout()
+        {
+            float width = transform is RectTransform r ? r.sizeDelta.x : cellSize.x;
+            int columns = Mathf.Max(1, Mathf.FloorToInt((width - padding.left - padding.right + spacing.x) / (cellSize.x + spacing.x)));
+            int i = 0;
+            foreach (Transform child in transform)
+            {
+                if (!child.gameObject.activeSelf) continue;
+                int row = i / columns, column = i % columns;
+                child.localPosition = new Vector3(padding.left + column * (cellSize.x + spacing.x) + cellSize.x / 2f,
+                    -(padding.top + row * (cellSize.y + spacing.y) + cellSize.y / 2f), child.localPosition.z);
+                i++;
+            }
+        }
     }
 }

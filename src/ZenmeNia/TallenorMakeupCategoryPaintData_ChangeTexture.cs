@@ -1,0 +1,9 @@
+namespace ZenmeNia
+{
+	/// <summary>
+	/// Items are worn as a whole (a dress item), not painted.
+	/// </summary>
+	public class TallenorMakeupCategoryPaintData_ChangeTexture : TallenorMakeupCategoryPaintData
+	{
+	}
+}
