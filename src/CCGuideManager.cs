@@ -8,6 +8,34 @@ public class CCGuideManager : MonoBehaviour
 {
 	private GameObject m_Hand;
 
+	/// <summary>
+	/// The hand showing a drag from one place to another.
+	/// </summary>
+	public class DragGuide
+	{
+		private readonly CCGuideManager m_Manager;
+
+		public DragGuide(CCGuideManager manager)
+		{
+			m_Manager = manager;
+		}
+
+		public void Play(Vector3 from, Vector3 to)
+		{
+			m_Manager.ShowFinger(from, to, true);
+		}
+
+		public void Stop()
+		{
+			m_Manager.HideHandClick();
+		}
+	}
+
+	public DragGuide Drag
+	{
+		get { return new DragGuide(this); }
+	}
+
 	public static CCGuideManager Create(Transform parent)
 	{
 		GameObject go = new GameObject("CCGuideManager");

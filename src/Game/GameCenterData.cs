@@ -3,13 +3,16 @@ using UnityEngine;
 namespace Game
 {
 	/// <summary>
-	/// The player's achievements: each completes at a count of its task and pays coins once.
+	/// The player's achievements: each pays coins once, when its task is first done or done a
+	/// number of times.
 	/// </summary>
 	public class GameCenterData
 	{
 		private const int DailyGiftGoal = 7;
 		private const int DailyGiftGold = 500;
 		private const string DailyGiftKey = "GameCenter_DailyGiftTimes";
+		private const int MakeUpGold = 20;
+		private const string MakeUpKey = "GameCenter_MakeUp_";
 		private static GameCenterData s_Instance;
 
 		public static GameCenterData Instance
@@ -27,6 +30,19 @@ namespace Game
 			PlayerPrefs.SetInt(DailyGiftKey, times);
 			gold = times == DailyGiftGoal ? DailyGiftGold : 0;
 			return gold > 0;
+		}
+
+		/// <summary>
+		/// Records a makeup item used; true, with the gold it pays, the first time it is used.
+		/// </summary>
+		public bool SetMakeUpAchievements(string itemId, out int gold)
+		{
+			gold = 0;
+			if (PlayerPrefs.HasKey(MakeUpKey + itemId))
+				return false;
+			PlayerPrefs.SetInt(MakeUpKey + itemId, 1);
+			gold = MakeUpGold;
+			return true;
 		}
 	}
 }

@@ -29,6 +29,11 @@ namespace Game
 
 		protected TallenorRoleEntity m_CurRole;
 
+		/// <summary>
+		/// The kind of styling the scene changes.
+		/// </summary>
+		protected GameGLDStylingStateType m_StylingStateType;
+
 		public TallenorRoleEntity CurRole
 		{
 			get { return m_CurRole; }
@@ -88,6 +93,11 @@ namespace Game
 		{
 			if (m_CurRole != null)
 				m_CurRole.gameObject.SetActive(false);
+		}
+
+		protected void SetStyingStateType(GameGLDStylingStateType type)
+		{
+			m_StylingStateType = type;
 		}
 
 		/// <summary>

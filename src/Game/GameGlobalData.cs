@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using LitJson;
 using UnityEngine;
 using ZenmeNia;
 
@@ -20,6 +22,7 @@ namespace Game
 		public static SceneEntryFrom m_SpecialSceneEntryFrom;
 
 		private const string ShowRvCountKey = "GlobalData_ShowRvCount";
+		private Dictionary<string, List<string>> m_LockedCategories;
 
 		/// <summary>
 		/// The debug popup that asks whether to skip a rewarded video.
@@ -67,6 +70,18 @@ namespace Game
 				default:
 					return false;
 			}
+		}
+
+		/// <summary>
+		/// Whether the scene's category is one that Resources "config/locked_categories" locks (behind
+		/// a video), until the full version is bought.
+		/// </summary>
+		public bool IsLockCategory(TallenorSceneID sceneId, string category)
+		{
+			if (m_LockedCategories == null)
+				m_LockedCategories = JsonMapper.ToObject<Dictionary<string, List<string>>>(Resources.Load<TextAsset>("config/locked_categories").text);
+			List<string> locked;
+			return !IsPurchased(TallenorStoreID.FullVersion) && m_LockedCategories.TryGetValue(sceneId.ToString(), out locked) && locked.Contains(category);
 		}
 
 		public bool IsPurchased(TallenorStoreID storeId)

@@ -24,6 +24,13 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) => routine?.Stop();
 
+        /// <summary>Stops the coroutines of the iterator method of that name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine c in m_Coroutines.ToArray())
+                if (c.m_Routine.GetType().Name.StartsWith("<" + methodName + ">")) c.Stop();
+        }
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in m_Coroutines.ToArray()) c.Stop();

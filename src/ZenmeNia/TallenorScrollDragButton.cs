@@ -1,0 +1,86 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// A button in a scrolled list that can also be dragged out of it. A drag that starts in its
+	/// default direction (CurMoveType equal to m_DefaultDragType) drags the button (m_DragTrans)
+	/// with the pointer (OnStartDarg, OnCCDragMove) until it is released (OnCCDragEnd), when it
+	/// flies back to its place (OnMoveBackFinish); a drag the other way scrolls the list.
+	/// </summary>
+	public class TallenorScrollDragButton : TallenorUINormalButton, IBeginDragHandler, IDragHandler, IEndDragHandler
+	{
+		public enum DragType
+		{
+			Horizontal,
+			Vertical,
+		}
+
+		private const float MoveBackTime = 0.2f;
+
+		[SerializeField]
+		protected DragType m_DefaultDragType = DragType.Horizontal;
+
+		[SerializeField]
+		protected Transform m_DragTrans;
+
+		protected bool m_InDrag;
+		private Vector3 m_StartPosition;
+
+		public DragType CurMoveType { get; private set; }
+
+		protected override void Awake()
+		{
+			if (m_DragTrans == null)
+				m_DragTrans = transform;
+			base.Awake();
+		}
+
+		public void OnBeginDrag(PointerEventData eventData)
+		{
+			CurMoveType = Mathf.Abs(eventData.delta.x) >= Mathf.Abs(eventData.delta.y) ? DragType.Horizontal : DragType.Vertical;
+			if (CurMoveType != m_DefaultDragType || m_InDrag)
+				return;
+			m_InDrag = true;
+			m_StartPosition = m_DragTrans.position;
+			OnStartDarg();
+		}
+
+		public void OnDrag(PointerEventData eventData)
+		{
+			if (m_InDrag)
+				m_DragTrans.position += new Vector3(eventData.delta.x, eventData.delta.y, 0f);
+			OnCCDragMove(eventData);
+		}
+
+		public void OnEndDrag(PointerEventData eventData)
+		{
+			if (m_InDrag)
+				OnCCDragEnd(eventData);
+		}
+
+		protected virtual void OnStartDarg()
+		{
+		}
+
+		protected virtual void OnCCDragMove(PointerEventData eventData)
+		{
+		}
+
+		/// <summary>
+		/// Ends the drag (also with no event) and flies the button back.
+		/// </summary>
+		protected virtual void OnCCDragEnd(PointerEventData eventData)
+		{
+			if (!m_InDrag)
+				return;
+			m_InDrag = false;
+			LeanTween.move(m_DragTrans.gameObject, m_StartPosition, MoveBackTime).setOnComplete(OnMoveBackFinish);
+		}
+
+		protected virtual void OnMoveBackFinish()
+		{
+		}
+	}
+}
