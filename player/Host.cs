@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 namespace Player
 {
     /// <summary>The host's part of the engine: boots the build and answers the typed commands
-    /// (wait, click, tap, drag, back, type, show, scene, quit).</summary>
+    /// (wait, click, tap, drag by or drag to, back, type, show, scene, quit).</summary>
     public class Host
     {
         const int DragFrames = 10;
@@ -51,6 +51,9 @@ namespace Player
                     break;
                 case "click":
                     Click(rest);
+                    break;
+                case "drag" when words.Length >= 4 && words[^2] == "to":
+                    DragTo(string.Join(" ", words.Skip(1).Take(words.Length - 3)), words[^1]);
                     break;
                 case "drag" when words.Length >= 4:
                     Drag(string.Join(" ", words.Skip(1).Take(words.Length - 3)),
@@ -157,23 +160,46 @@ namespace Player
                 return;
             }
             if (UiRefusal(target) is string refusal) { Say(refusal + ": " + name); return; }
-            PointerEventData data = new PointerEventData { pointerPress = target, dragging = true };
+            // The finger is on the screen too: the pointer follows the drag from where the UI camera shows the object.
+            Vector2 step = new Vector2(dx / DragFrames, dy / DragFrames);
+            PointerEventData data = new PointerEventData { pointerPress = target, dragging = true, position = UiScreenPoint(target), delta = step };
             EventSystem.current.pointerOverObject = target;
+            Input.SetPointer(data.position, true);
             bool handled = Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
             handled |= Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
             Engine.Step();
             for (int i = 0; i < DragFrames; i++)
             {
-                data.delta = new Vector2(dx / DragFrames, dy / DragFrames);
+                data.delta = step;
                 data.position += data.delta;
+                Input.SetPointer(data.position, true);
                 handled |= Send<IDragHandler>(target, h => h.OnDrag(data));
                 Engine.Step();
             }
             handled |= Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
             handled |= Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
             if (EventSystem.current != null) EventSystem.current.pointerOverObject = null;
+            Input.SetPointer(data.position, false);
             Engine.Step();
             Say(handled ? $"dragged {name} by {dx},{dy}" : "nothing to drag on " + name);
+        }
+
+        /// <summary>Where the camera of its canvas shows the UI object on the screen.</summary>
+        static Vector2 UiScreenPoint(GameObject target)
+        {
+            Camera camera = target.GetComponentInParent<Canvas>()?.worldCamera;
+            return camera == null ? Vector2.zero : (Vector2)camera.WorldToScreenPoint(target.transform.position);
+        }
+
+        /// <summary>Drags the object (UI or 3-D) onto where the other one is seen on the screen.</summary>
+        void DragTo(string name, string targetName)
+        {
+            GameObject source = Find(name, true), target = Find(targetName, true);
+            if (source == null || target == null) { Say("not found: " + (source == null ? name : targetName)); return; }
+            Vector2? from = IsUi(source) ? UiScreenPoint(source) : ScreenPoint(source);
+            Vector2? to = IsUi(target) ? UiScreenPoint(target) : ScreenPoint(target);
+            if (from == null || to == null) { Say("not seen: " + (from == null ? name : targetName)); return; }
+            Drag(name, to.Value.x - from.Value.x, to.Value.y - from.Value.y);
         }
 
         /// <summary>Gives the event to the first object, from the target up its parents, that handles it.</summary>

@@ -62,6 +62,23 @@ namespace Player
                     Button(popup.transform.GetChild(0).gameObject, "role_" + role);
                 return popup;
             });
+            Resources.RegisterPrefab("prefabs/Makeup_Category", () =>
+            {
+                GameObject tab = Ui(null, "Makeup_Category");
+                MakeupCategoryButton button = tab.AddComponent<MakeupCategoryButton>();
+                Set(button, ("m_CategoryBG", Panel(tab, "BG")), ("m_CategoryIcon", Panel(tab, "Icon")));
+                LockState(tab);
+                return tab;
+            });
+            foreach (string category in new[] { "Cheek", "Lipgloss", "Lipstick", "Painting", "EyeShadow", "EyeLine", "EyeLash", "Eyebrow", "EyeColor" })
+                Resources.RegisterPrefab("prefabs/Makeup_Item_" + category, () => MakeupItem("Makeup_Item_" + category));
+            Resources.RegisterPrefab("prefabs/makeup_item_clear", () =>
+            {
+                GameObject clear = Ui(null, "makeup_item_clear");
+                clear.AddComponent<Image>();
+                clear.AddComponent<MakeupClearButton>();
+                return clear;
+            });
             Resources.RegisterPrefab("NeedBuyGoldPopup", () =>
             {
                 GameObject popup = Popup<NeedBuyGoldPopupView>("NeedBuyGoldPopup");
@@ -80,8 +97,16 @@ namespace Player
             role.AddComponent<TallenorRoleEntity>();
             Child(Child(role, "player_0"), "tooth");
             Child(role, "bone_Head");
-            foreach (string renderer in new[] { "Head", "Body", "Eyelash" })
-                Child(role, renderer).AddComponent<SkinnedMeshRenderer>();
+            foreach ((string renderer, Vector3 at, Vector3 size) in new[]
+            {
+                ("Head", new Vector3(0f, 1.6f, 0f), new Vector3(0.2f, 0.25f, 0.2f)), ("Body", new Vector3(0f, 0.8f, 0f), new Vector3(0.4f, 1.4f, 0.3f)),
+                ("Eyelash", new Vector3(0f, 1.64f, 0.1f), new Vector3(0.12f, 0.02f, 0.02f)),
+            })
+            {
+                GameObject part = Child(role, renderer);
+                part.transform.localPosition = at;
+                part.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, size) };
+            }
             return role;
         }
 
@@ -153,6 +178,33 @@ namespace Player
                 ("rankUpEffect", new[] { Child(panel, "RankUpEffect").AddComponent<ParticleSystem>() }),
                 ("closeCloseAnim", close), ("m_MaskButton", Button(popup, "Mask")));
             return popup;
+        }
+
+        /// <summary>A makeup item: its icon, the selected mark, the brush with its tip (where it paints) and its
+        /// resting and dragged poses, and its lock.</summary>
+        static GameObject MakeupItem(string name)
+        {
+            GameObject item = Ui(null, name);
+            MakeupItemButton button = item.AddComponent<MakeupItemButton>();
+            GameObject selected = Ui(item, "Selected");
+            selected.SetActive(false);
+            GameObject brush = Ui(item, "Brush");
+            Set(button, ("m_Icons", new[] { Panel(item, "Icon") }), ("m_Selected", selected), ("m_DragBrush", brush.transform),
+                ("m_PaintTrans", Ui(brush, "Tip").transform), ("m_NormalTrans", Ui(item, "NormalPose").transform),
+                ("m_MoveTrans", Ui(item, "MovePose").transform));
+            LockState(item);
+            return item;
+        }
+
+        /// <summary>The lock of an item (GameButtonStateControl): the lock mark, the price with its text, the free
+        /// mark and the spot the coins fly from.</summary>
+        static GameButtonStateControl LockState(GameObject parent)
+        {
+            GameObject state = Ui(parent, "State");
+            GameObject price = Ui(state, "price");
+            Ui(price, "priceText").AddComponent<Text>();
+            return Set(state.AddComponent<GameButtonStateControl>(), ("m_LockLabel", Ui(state, "lock")), ("m_PriceLabel", price),
+                ("m_GetFreeLabel", Ui(state, "getfree")), ("m_GoldTrans", Ui(state, "gold").transform));
         }
 
         static Image Panel(GameObject parent, string name) => Ui(parent, name).AddComponent<Image>();

@@ -256,8 +256,7 @@ public class MakeupGuideControl : GameView {
                     endPos = m_LipPos.position;
                     break;
                 case TallenorMakeupCategory.ForeheadPainting:
-                    // ForeheadPainting uses the far anchor even when near.
-                    endPos = m_FarPos[4].position;
+                    endPos = m_PaintUpPos.position;
                     break;
                 case TallenorMakeupCategory.Painting:
                     endPos = m_PaintPos.position;

@@ -259,6 +259,7 @@ public class MakeupNewControl : TallenorMakeupControl
                 if (DressID != null)
                 {
                     roleControl.CurRole.Dress.AddDressItem("eyeball_001");
+                    MakeupRoleData.Instance.SetData(TallenorMakeupCategory.Eyecolor, 0);
                     MakeupItemButton button = m_UIControl.GetItemButton(TallenorMakeupCategory.Eyecolor, 0);
                     SetSelectButton(button);
                 }
@@ -268,6 +269,7 @@ public class MakeupNewControl : TallenorMakeupControl
                 if (DressID != null)
                 {
                     roleControl.CurRole.Dress.AddDressItem("eyebrow_001");
+                    MakeupRoleData.Instance.SetData(TallenorMakeupCategory.Eyebrow, 0);
                     MakeupItemButton button = m_UIControl.GetItemButton(TallenorMakeupCategory.Eyebrow, 0);
                     SetSelectButton(button);
                 }

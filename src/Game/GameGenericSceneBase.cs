@@ -121,8 +121,21 @@ namespace Game
 		{
 		}
 
+		/// <summary>
+		/// The Back and Complete buttons leave the venue: for the contest while one is being readied
+		/// (as the venue's pause popups do), else for the map.
+		/// </summary>
 		protected virtual void OnButtonClickWithButtonName(TallenorUINormalButton button, string buttonName)
 		{
+			if (buttonName != "Back" && buttonName != "Complete")
+				return;
+			if (ContestData.InReady)
+			{
+				GameGlobalData.m_SpecialSceneEntryFrom = SceneEntryFrom.From_Other;
+				TallenorMainController.EnterScene(TallenorSceneID.Contest);
+			}
+			else
+				TallenorMainController.EnterScene(TallenorSceneID.Map);
 		}
 
 		protected virtual void OnPopupClose(string key)

@@ -18,6 +18,7 @@ namespace Game
         [SerializeField] private Transform m_CameraNear;
         [SerializeField] private Transform m_CameraFar;
         private bool isUGUITouched = false;
+        private bool m_IsMultiTouch;
         private bool close = false;
         //现在进行操作的分类
         private TallenorMakeupCategory category;
@@ -80,12 +81,13 @@ namespace Game
 
         #region Overrides
         /// <summary>
-        /// Multi-touch is turned off for the whole scene. The back button gets the
+        /// Multi-touch is turned off for the whole scene; PlayEnd restores it. The back button gets the
         /// "common_btn_back" sprite only while ContestData.InReady is set.
         /// </summary>
         protected override void Start()
         {
             base.Start();
+            m_IsMultiTouch = Input.multiTouchEnabled;
             Input.multiTouchEnabled = false;
             SetStyingStateType(GameGLDStylingStateType.Makeup);
             if (ContestData.InReady)
@@ -198,6 +200,7 @@ namespace Game
         protected override void PlayEnd()
         {
             base.PlayEnd();
+            Input.multiTouchEnabled = m_IsMultiTouch;
             m_MainController.popManager.CloseAllModals();
             if (HideGO != null)
                 HideGO.gameObject.SetActive(true);

@@ -231,11 +231,11 @@ namespace Game
         {
 
             // A locked item ends the drag at once. Passing null means base.OnCCDragEnd must accept
-            // null, and this path still runs the paint-end and contest updates.
+            // null; nothing was painted, so the paint-end and contest updates do not run.
             if (m_StateControl != null && !m_StateControl.IsPurchased)
             {
                 m_StateControl.Work();
-                OnCCDragEnd(null);
+                base.OnCCDragEnd(null);
                 return;
             }
             OneSignal = true;
@@ -276,7 +276,7 @@ namespace Game
         protected override void OnCCDragEnd(PointerEventData eventData)
         {
             base.OnCCDragEnd(eventData);
-            // Sent on every drag end, including a locked item's aborted drag.
+            // Sent on every drag end of an unlocked item.
             makeupPaintEndSignal.Dispatch(m_ItemData.Category);
             UpdateStylingItemContestPlaceChanceState(m_LockType);
         }

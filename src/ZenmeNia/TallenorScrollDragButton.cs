@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace ZenmeNia
 {
@@ -27,6 +28,7 @@ namespace ZenmeNia
 
 		protected bool m_InDrag;
 		private Vector3 m_StartPosition;
+		private ScrollRect m_Scroll;
 
 		public DragType CurMoveType { get; private set; }
 
@@ -41,7 +43,11 @@ namespace ZenmeNia
 		{
 			CurMoveType = Mathf.Abs(eventData.delta.x) >= Mathf.Abs(eventData.delta.y) ? DragType.Horizontal : DragType.Vertical;
 			if (CurMoveType != m_DefaultDragType || m_InDrag)
+			{
+				m_Scroll = GetComponentInParent<ScrollRect>();
 				return;
+			}
+			m_Scroll = null;
 			m_InDrag = true;
 			m_StartPosition = m_DragTrans.position;
 			OnStartDarg();
@@ -51,6 +57,8 @@ namespace ZenmeNia
 		{
 			if (m_InDrag)
 				m_DragTrans.position += new Vector3(eventData.delta.x, eventData.delta.y, 0f);
+			else if (m_Scroll != null)
+				m_Scroll.OnDrag(eventData);
 			OnCCDragMove(eventData);
 		}
 

@@ -18,7 +18,8 @@ namespace UnityEngine
             m_Pixels = new Color[width * height];
         }
 
-        Texture2D() : this(1, 1) { }
+        /// <summary>A placeholder for missing art: one white pixel.</summary>
+        Texture2D() : this(1, 1) { m_Pixels[0] = Color.white; }
 
         /// <summary>A 4x4 white texture.</summary>
         public static Texture2D whiteTexture

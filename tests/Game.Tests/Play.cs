@@ -21,6 +21,8 @@ namespace Game.Tests
             arrange?.Invoke();
             m_Host = new Player.Host(Output);
             m_Host.Boot();
+            // A fresh start: the makeup that the previous run's scene kept for the other makeup scene as it closed goes.
+            typeof(MakeupRoleData).GetField("_this", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
         public Play Do(params string[] commands)

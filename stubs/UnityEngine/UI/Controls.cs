@@ -25,12 +25,26 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ScrollRect : Behaviour
+    /// <summary>A drag on it (while enabled) moves its content along the directions it scrolls in; nothing bounds it.</summary>
+    public class ScrollRect : Behaviour, EventSystems.IBeginDragHandler, EventSystems.IDragHandler, EventSystems.IEndDragHandler
     {
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         public RectTransform content { get; set; }
+        public bool horizontal { get; set; } = true;
+        public bool vertical { get; set; } = true;
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
+
+        public void OnBeginDrag(EventSystems.PointerEventData eventData) { }
+
+        public void OnDrag(EventSystems.PointerEventData eventData)
+        {
+            if (!enabled || content == null) return;
+            content.localPosition += new Vector3(horizontal ? eventData.delta.x : 0f, vertical ? eventData.delta.y : 0f, 0f);
+            onValueChanged.Invoke(content.localPosition);
+        }
+
+        public void OnEndDrag(EventSystems.PointerEventData eventData) { }
     }
 
     public class InputField : Behaviour
