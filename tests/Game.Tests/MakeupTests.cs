@@ -32,6 +32,8 @@ namespace Game.Tests
             Play play = Glitter();
             Assert.Equal("MakeupEyes", SceneManager.GetActiveScene().name);
             Assert.False(Input.multiTouchEnabled);
+            Assert.IsType<MakeupAnimationData>(Role.Animation.SceneAnimData);
+            Assert.Equal("head_layer2", Role.Body.GetRenderer(TallenorRoleRendererID.Head).material.GetTexture("_LayerTex2").name);
             Assert.Equal(new[] { "Eyeshadow", "Eyebrow", "Eyelash", "Eyecolor", "ForeheadPainting", "Eyeline" }, Grid("CategoryScroll").Take(6));
             Assert.False(Active("Eyeline"));
             Assert.Equal("btn_focus", Play.Find<UnityEngine.UI.Image>("Eyeshadow/BG").sprite.name);
@@ -66,7 +68,6 @@ namespace Game.Tests
             play.Do("drag makeup_item_clear to EyeArea", "wait 1");
             Assert.Equal(0, Painted("_LayerTex2"));
         }
-    
 
         [Fact]
         public void EyeStylesAreWornByTapOrDragOntoTheEyeAndClearingPutsTheFirstBack()
@@ -90,7 +91,6 @@ namespace Game.Tests
             Assert.Equal(0, MakeupRoleData.Instance.GetTextureIndex(TallenorMakeupCategory.Eyebrow));
             Assert.Equal(0, MakeupRoleData.Instance.GetTextureIndex(TallenorMakeupCategory.Eyecolor));
         }
-    
 
         [Fact]
         public void DragTurnsTheRoleHintsComeOnTheirTimersAndLeavingKeepsTheEyePaintForTheOtherScene()
