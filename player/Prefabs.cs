@@ -79,6 +79,29 @@ namespace Player
                 clear.AddComponent<MakeupClearButton>();
                 return clear;
             });
+            Resources.RegisterPrefab("prefabs/Dressup_Category", () =>
+            {
+                GameObject tab = Ui(null, "Dressup_Category");
+                GameObject sale = Ui(tab, "Sale");
+                Set(tab.AddComponent<TallenorDressupCategoryButton>(), ("m_CategoryBG", Panel(tab, "BG")), ("m_CategoryIcon", Panel(tab, "Icon")),
+                    ("m_SaleIcon", sale));
+                LockState(tab);
+                return tab;
+            });
+            Resources.RegisterPrefab("prefabs/Dressup_Item", DressupItem);
+            Resources.RegisterPrefab("CouponItemPrefab", () =>
+            {
+                GameObject card = Ui(null, "CouponItemPrefab");
+                Set(card.AddComponent<DressCouponItemView>(), ("m_NewIcon", Panel(card, "NewIcon")), ("m_TextTime", Ui(card, "Time").AddComponent<Text>()),
+                    ("m_TextDisValue", Ui(card, "Discount").AddComponent<Text>()));
+                return card;
+            });
+            Resources.RegisterPrefab("dress_sale_pause", () =>
+            {
+                GameObject popup = Popup<DressSalePausePopup>("dress_sale_pause");
+                Button(popup.transform.GetChild(0).gameObject, "sale_leave");
+                return popup;
+            });
             Resources.RegisterPrefab("NeedBuyGoldPopup", () =>
             {
                 GameObject popup = Popup<NeedBuyGoldPopupView>("NeedBuyGoldPopup");
@@ -196,15 +219,40 @@ namespace Player
             return item;
         }
 
-        /// <summary>The lock of an item (GameButtonStateControl): the lock mark, the price with its text, the free
-        /// mark and the spot the coins fly from.</summary>
-        static GameButtonStateControl LockState(GameObject parent)
+        /// <summary>The lock of an item (GameButtonStateControl, or a kind of it): the lock mark, the price with its
+        /// text, the free mark and the spot the coins fly from.</summary>
+        static T LockState<T>(GameObject parent) where T : GameButtonStateControl
         {
             GameObject state = Ui(parent, "State");
             GameObject price = Ui(state, "price");
             Ui(price, "priceText").AddComponent<Text>();
-            return Set(state.AddComponent<GameButtonStateControl>(), ("m_LockLabel", Ui(state, "lock")), ("m_PriceLabel", price),
+            return Set(state.AddComponent<T>(), ("m_LockLabel", Ui(state, "lock")), ("m_PriceLabel", price),
                 ("m_GetFreeLabel", Ui(state, "getfree")), ("m_GoldTrans", Ui(state, "gold").transform));
+        }
+
+        static GameButtonStateControl LockState(GameObject parent) => LockState<GameButtonStateControl>(parent);
+
+        /// <summary>A dress-up item: its icon, the worn mark, and its lock with the sale's parts (the sale price with
+        /// the struck-out one, the stock bars, the sold-out marks, the sale icon).</summary>
+        static GameObject DressupItem()
+        {
+            GameObject item = Ui(null, "Dressup_Item");
+            Image icon = Panel(item, "Icon");
+            Image selected = Panel(item, "Select");
+            Set(item.AddComponent<TallenorDressupItemButton>(), ("m_Icon", icon), ("m_Select", selected));
+            DressSaleButtonStateControl state = LockState<DressSaleButtonStateControl>(item);
+            GameObject priceObject = Ui(state.gameObject, "SalePrice");
+            DressSalePriceControl price = priceObject.AddComponent<DressSalePriceControl>();
+            Set(price, ("m_CurPrice", Ui(priceObject, "CurPrice").AddComponent<Text>()), ("m_OriginPrice", Ui(priceObject, "OriginPrice").AddComponent<Text>()),
+                ("m_OriginPriceLine", Panel(priceObject, "Line")), ("m_SoldOut", Ui(priceObject, "SoldOut")), ("m_SoldIcon", Ui(priceObject, "SoldIcon")),
+                ("AlphaImage", Panel(priceObject, "Alpha")), ("soldImage", Ui(priceObject, "SoldImage")));
+            foreach (string bar in new[] { "m_StorageGreen", "m_StorageYellow", "m_StorageRed" })
+            {
+                GameObject storage = Ui(priceObject, bar.Substring(2));
+                Set(price, (bar, Set(storage.AddComponent<DressSaleStorageItem>(), ("m_StorageArray", new[] { Ui(storage, "Bar") }))));
+            }
+            Set(state, ("m_SalePriceControl", price), ("m_SaleIcon", Ui(item, "SaleIcon")), ("m_SoldoutIcon", Ui(item, "SoldoutIcon")));
+            return item;
         }
 
         static Image Panel(GameObject parent, string name) => Ui(parent, name).AddComponent<Image>();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -19,6 +20,14 @@ public static class CCTool
 	public static void ForEach<T>(this T[] items, Action<T> action)
 	{
 		Array.ForEach(items, action);
+	}
+
+	/// <summary>
+	/// An item of the list picked at random.
+	/// </summary>
+	public static T GetRandomItem<T>(this List<T> items)
+	{
+		return items[CCRandom.Range(0, items.Count)];
 	}
 
 	public static Vector2 GetSize(this RectTransform rect)

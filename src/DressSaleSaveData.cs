@@ -238,8 +238,8 @@ public class DressSaleSaveData{
             return;
         }
 		var colorName	= choiceList.GetRandomItem();
-        var item = dict[colorName];
+        var choice = dict[colorName];
 
-        sceneEnableList.Add(item.id);
+        sceneEnableList.Add(choice.id);
     }
 }

@@ -13,6 +13,8 @@ namespace Game
 		private const string DailyGiftKey = "GameCenter_DailyGiftTimes";
 		private const int MakeUpGold = 20;
 		private const string MakeUpKey = "GameCenter_MakeUp_";
+		private const string FashionDesignerKey = "GameCenter_FashionDesigner_";
+		private const int WinItemGold = 50;
 		private static GameCenterData s_Instance;
 
 		public static GameCenterData Instance
@@ -37,10 +39,32 @@ namespace Game
 		/// </summary>
 		public bool SetMakeUpAchievements(string itemId, out int gold)
 		{
+			return FirstTime(MakeUpKey + itemId, out gold);
+		}
+
+		/// <summary>
+		/// Records a dress item worn; true, with the gold it pays, the first time it is worn.
+		/// </summary>
+		public bool SetFashionDesignerAchievements(string itemId, out int gold)
+		{
+			return FirstTime(FashionDesignerKey + itemId, out gold);
+		}
+
+		/// <summary>
+		/// A sale item won in the tug-of-war: it pays gold each time.
+		/// </summary>
+		public bool WinLastItem(out int gold)
+		{
+			gold = WinItemGold;
+			return true;
+		}
+
+		private static bool FirstTime(string key, out int gold)
+		{
 			gold = 0;
-			if (PlayerPrefs.HasKey(MakeUpKey + itemId))
+			if (PlayerPrefs.HasKey(key))
 				return false;
-			PlayerPrefs.SetInt(MakeUpKey + itemId, 1);
+			PlayerPrefs.SetInt(key, 1);
 			gold = MakeUpGold;
 			return true;
 		}

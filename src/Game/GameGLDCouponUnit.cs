@@ -31,6 +31,25 @@ namespace Game
 		}
 
 		/// <summary>
+		/// The scenes a sale can be held in.
+		/// </summary>
+		public TallenorSceneID[] GetAvaibleSceneIds()
+		{
+			return CouponSceneIds;
+		}
+
+		/// <summary>
+		/// The scene's coupon is used: its sale starts.
+		/// </summary>
+		public void ConsumeCouponItem(TallenorSceneID sceneId)
+		{
+			if (GetCouponItemData(sceneId) == null)
+				return;
+			CurCouponItem = null;
+			Save();
+		}
+
+		/// <summary>
 		/// Makes the map's coupon and tells the map (GameMapCreateCouponSignal), which shows its
 		/// balloon.
 		/// </summary>

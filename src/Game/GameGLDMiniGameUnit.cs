@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Game
 {
 	/// <summary>
-	/// How many times each mini-game was finished.
+	/// How many times each mini-game was finished, and the mini-games' settings.
 	/// </summary>
 	public class GameGLDMiniGameUnit : GameGLDUnit
 	{
@@ -13,6 +13,14 @@ namespace Game
 		{
 			int count;
 			return FinishCounts.TryGetValue(type.ToString(), out count) ? count : 0;
+		}
+
+		/// <summary>
+		/// The tug-of-war's settings.
+		/// </summary>
+		public GameGLDMiniGameTugConfigData GetMinGameTugData()
+		{
+			return LitJson.JsonMapper.ToObject<GameGLDMiniGameTugConfigData>(UnityEngine.Resources.Load<UnityEngine.TextAsset>("config/minigame_tug").text);
 		}
 
 		public void IncreaseMiniGameFinishCount(GameGLDMiniGameType type, bool save)

@@ -122,12 +122,12 @@ namespace Game
 		}
 
 		/// <summary>
-		/// The Back and Complete buttons leave the venue: for the contest while one is being readied
+		/// The Back and Next buttons leave the venue: for the contest while one is being readied
 		/// (as the venue's pause popups do), else for the map.
 		/// </summary>
 		protected virtual void OnButtonClickWithButtonName(TallenorUINormalButton button, string buttonName)
 		{
-			if (buttonName != "Back" && buttonName != "Complete")
+			if (buttonName != "Back" && buttonName != "Next")
 				return;
 			if (ContestData.InReady)
 			{

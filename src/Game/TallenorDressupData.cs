@@ -104,8 +104,7 @@ namespace Game
             //--------------------飾品類--------------------
 
             category = new TallenorDressupCategoryData();
-            // These are the accessory categories. From bracelet onward m_Animation is never
-            // assigned and stays null.
+            // These are the accessory categories; like "accessories" they play dress_clothes.
             category.CategoryID = "accessories";
             category.m_IconNormalPath = "Sprite/Category/icon_accessories";
             category.m_IconSelectedPath = "Sprite/Category/icon_accessories_s";
@@ -124,6 +123,7 @@ namespace Game
             category.m_BGSelectPath = "Category/btn_focus";
             category.m_ItemPrefabsPath = "prefabs/Dressup_Item";
             category.m_ItemGridInfo = GetGridInfo(category.CategoryID);
+            category.m_Animation = CA_Dressup_dress;
             m_CategoryList.Add(category);
 
             category = new TallenorDressupCategoryData();
@@ -134,6 +134,7 @@ namespace Game
             category.m_BGSelectPath = "Category/btn_focus";
             category.m_ItemPrefabsPath = "prefabs/Dressup_Item";
             category.m_ItemGridInfo = GetGridInfo(category.CategoryID);
+            category.m_Animation = CA_Dressup_dress;
             m_CategoryList.Add(category);
 
             category = new TallenorDressupCategoryData();
@@ -144,6 +145,7 @@ namespace Game
             category.m_BGSelectPath = "Category/btn_focus";
             category.m_ItemPrefabsPath = "prefabs/Dressup_Item";
             category.m_ItemGridInfo = GetGridInfo(category.CategoryID);
+            category.m_Animation = CA_Dressup_dress;
             m_CategoryList.Add(category);
 
             category = new TallenorDressupCategoryData();
@@ -154,6 +156,7 @@ namespace Game
             category.m_BGSelectPath = "Category/btn_focus";
             category.m_ItemPrefabsPath = "prefabs/Dressup_Item";
             category.m_ItemGridInfo = GetGridInfo(category.CategoryID);
+            category.m_Animation = CA_Dressup_dress;
             m_CategoryList.Add(category);
 
             category = new TallenorDressupCategoryData();
@@ -164,6 +167,7 @@ namespace Game
             category.m_BGSelectPath = "Category/btn_focus";
             category.m_ItemPrefabsPath = "prefabs/Dressup_Item";
             category.m_ItemGridInfo = GetGridInfo(category.CategoryID);
+            category.m_Animation = CA_Dressup_dress;
             m_CategoryList.Add(category);
 
             category = new TallenorDressupCategoryData();
@@ -174,16 +178,18 @@ namespace Game
             category.m_BGSelectPath = "Category/btn_focus";
             category.m_ItemPrefabsPath = "prefabs/Dressup_Item";
             category.m_ItemGridInfo = GetGridInfo(category.CategoryID);
+            category.m_Animation = CA_Dressup_dress;
             m_CategoryList.Add(category);
 
             category = new TallenorDressupCategoryData();
             category.CategoryID = "tracker";
-            category.m_IconNormalPath = "Sprite/Category/icon_fitness trackers";
+            category.m_IconNormalPath = "Sprite/Category/icon_fitness-trackers";
             category.m_IconSelectedPath = "Sprite/Category/icon_fitness-trackers_s";
             category.m_BGNormalPath = "Category/btn_normal";
             category.m_BGSelectPath = "Category/btn_focus";
             category.m_ItemPrefabsPath = "prefabs/Dressup_Item";
             category.m_ItemGridInfo = GetGridInfo(category.CategoryID);
+            category.m_Animation = CA_Dressup_dress;
             m_CategoryList.Add(category);
 
             //--------------------飾品類--------------------

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ZenmeNia;
+using Augmentations;
 using TabTale;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,7 @@
+using System;
+using System.Collections;
 using TabTale;
+using TabTale.Publishing;
 
 namespace ZenmeNia
 {
@@ -17,6 +20,19 @@ namespace ZenmeNia
 		public bool RVReady
 		{
 			get { return AdsService.IsRewardedVideoReady; }
+		}
+
+		/// <summary>
+		/// Shows an interstitial, if one can show, and tells whether one could and whether it did;
+		/// its location is reported shown (LocationShownSignal).
+		/// </summary>
+		public IEnumerator showInterstitial(Action<bool, bool> onDone)
+		{
+			bool shown = false;
+			AdsService.ShowInterstitial("sale_transition", result => shown = result);
+			yield return null;
+			TallenorRoot.GetInstance<LocationShownSignal>().Dispatch(new LocationResult { sourceAssigned = shown });
+			onDone(shown, shown);
 		}
 
 		public void showMoreApps()

@@ -4,11 +4,13 @@ using UnityEngine;
 namespace ZenmeNia
 {
 	/// <summary>
-	/// Plays the game's sounds: an effect's clip is Resources "audio/" + its id.
+	/// Plays the game's sounds: an effect's clip is Resources "audio/" + its id, or a clip's path;
+	/// the background music loops on its own source.
 	/// </summary>
 	public static class TallenorAudio
 	{
 		private static AudioSource s_SoundSource;
+		private static AudioSource s_MusicSource;
 
 		private static AudioClip GetClip(TallenorAudioID audioId)
 		{
@@ -22,16 +24,52 @@ namespace ZenmeNia
 		{
 			if (audioId == TallenorAudioID.None)
 				return;
+			PlaySound(GetClip(audioId), loop);
+		}
+
+		public static void PlaySound(string path, bool loop = false)
+		{
+			PlaySound(Resources.Load<AudioClip>(path), loop);
+		}
+
+		private static void PlaySound(AudioClip clip, bool loop)
+		{
 			if (s_SoundSource == null)
-			{
-				GameObject go = new GameObject("~TallenorAudio");
-				Object.DontDestroyOnLoad(go);
-				s_SoundSource = go.AddComponent<AudioSource>();
-			}
+				s_SoundSource = NewSource("~TallenorAudio");
 			if (loop)
-				PlayOn(s_SoundSource, audioId, true);
+				PlayOn(s_SoundSource, clip, true);
 			else
-				s_SoundSource.PlayOneShot(GetClip(audioId));
+				s_SoundSource.PlayOneShot(clip);
+		}
+
+		/// <summary>
+		/// The background music of that path, in a loop, in place of the one playing.
+		/// </summary>
+		public static void PlayBgMusic(string path)
+		{
+			if (s_MusicSource == null)
+				s_MusicSource = NewSource("~TallenorMusic");
+			PlayOn(s_MusicSource, Resources.Load<AudioClip>(path), true);
+		}
+
+		/// <summary>
+		/// Pauses the background music, or plays it on from where it was.
+		/// </summary>
+		public static void PauseBgMusic(bool pause)
+		{
+			if (s_MusicSource == null)
+				return;
+			if (pause)
+				s_MusicSource.Pause();
+			else
+				s_MusicSource.UnPause();
+		}
+
+		private static AudioSource NewSource(string name)
+		{
+			GameObject go = new GameObject(name);
+			Object.DontDestroyOnLoad(go);
+			return go.AddComponent<AudioSource>();
 		}
 
 		/// <summary>
@@ -39,7 +77,12 @@ namespace ZenmeNia
 		/// </summary>
 		public static void PlayOnTarget(GameObject target, TallenorAudioID audioId, bool loop = false)
 		{
-			PlayOn(TallenorLoad.GetOrAddComponent<AudioSource>(target), audioId, loop);
+			PlayOn(TallenorLoad.GetOrAddComponent<AudioSource>(target), GetClip(audioId), loop);
+		}
+
+		public static void PlayOnTarget(GameObject target, string path, bool loop = false)
+		{
+			PlayOn(TallenorLoad.GetOrAddComponent<AudioSource>(target), Resources.Load<AudioClip>(path), loop);
 		}
 
 		public static void StopOnTarget(GameObject target)
@@ -49,9 +92,9 @@ namespace ZenmeNia
 				source.Stop();
 		}
 
-		private static void PlayOn(AudioSource source, TallenorAudioID audioId, bool loop)
+		private static void PlayOn(AudioSource source, AudioClip clip, bool loop)
 		{
-			source.clip = GetClip(audioId);
+			source.clip = clip;
 			source.loop = loop;
 			source.Play();
 		}

@@ -78,6 +78,19 @@ namespace ZenmeNia
 			get { return m_EventSystem.IsPointerOverGameObject(); }
 		}
 
+		/// <summary>
+		/// Stops the game's time (a guide waits for a touch), until ResumeGame.
+		/// </summary>
+		public void PauseGame()
+		{
+			Time.timeScale = 0f;
+		}
+
+		public void ResumeGame()
+		{
+			Time.timeScale = 1f;
+		}
+
 		private void Awake()
 		{
 			Instance = this;
@@ -104,12 +117,14 @@ namespace ZenmeNia
 			binder.Bind<TallenorRoleControl>().ToSingleton();
 			binder.Bind<GameGlobalData>().ToSingleton();
 			binder.Bind<TallenorDressStateModel>().ToSingleton();
+			binder.Bind<GameRecordStateModel>().ToSingleton();
 			binder.Bind<RvTempUnlockAllSignal>().ToSingleton();
 			binder.Bind<GoldBuySignal>().ToSingleton();
 			binder.Bind<GoldUpdateSignal>().ToSingleton();
 			binder.Bind<ReleaseGoldLockSignal>().ToSingleton();
 			binder.Bind<RequestRewardedAdsSignal>().ToSingleton();
 			binder.Bind<RewardedAdResultSignal>().ToSingleton();
+			binder.Bind<TabTale.Publishing.LocationShownSignal>().ToSingleton();
 			FingerControl = gameObject.AddComponent<TallenorFingerControl>();
 			AdsControl = new TallenorAdsControl();
 			PluginManager = new TallenorPluginManager();

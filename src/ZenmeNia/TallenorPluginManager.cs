@@ -8,6 +8,14 @@ namespace ZenmeNia
 	public class TallenorPluginManager
 	{
 		/// <summary>
+		/// The language the game's texts are shown in: the game has its English texts.
+		/// </summary>
+		public TallenorLanguage Language
+		{
+			get { return TallenorLanguage.English; }
+		}
+
+		/// <summary>
 		/// Runs the game's local notification request.
 		/// </summary>
 		public void RegisterNotifications()

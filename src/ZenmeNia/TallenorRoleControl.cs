@@ -31,6 +31,21 @@ namespace ZenmeNia
 			return role;
 		}
 
+		/// <summary>
+		/// A role for a moment (another one on the stage), under the parent and wearing the
+		/// default dress; it is not one of the main roles.
+		/// </summary>
+		public TallenorRoleEntity CreateTempRole(string configId, string name, Transform parent, bool keep)
+		{
+			TallenorRoleEntity role = TallenorLoad.InstantiateOrCreate<TallenorRoleEntity>("role/" + configId, parent);
+			role.name = name;
+			if (keep)
+				Object.DontDestroyOnLoad(role.gameObject);
+			foreach (string id in TallenorRoot.GetInstance<TallenorAssetControl>().ConfigHolder.defaultDress)
+				role.Dress.AddDressItem(id);
+			return role;
+		}
+
 		public void DestoryMainRole(string configId, string name)
 		{
 			TallenorRoleEntity role;

@@ -55,6 +55,30 @@ namespace ZenmeNia
 				onLoaded(set);
 		}
 
+		/// <summary>
+		/// Puts on every item of the list.
+		/// </summary>
+		public void AddDressItem(List<string> ids, Action onDone)
+		{
+			foreach (string id in ids)
+				AddDressItem(id);
+			if (onDone != null)
+				onDone();
+		}
+
+		/// <summary>
+		/// What the role can wear in the dress-up venues.
+		/// </summary>
+		public TallenorRoleDressHolder DressHolder
+		{
+			get { return Config.GetRoleDressHolder("tallenor"); }
+		}
+
+		public TallenorRoleDressSceneHolder GetDressSceneHolder(string sceneName)
+		{
+			return DressHolder.GetSceneHolder(sceneName);
+		}
+
 		public void RemoveDressItem(string id, Action onDone = null)
 		{
 			TallenorDressItemModelSet set = GetDressItem(id);

@@ -32,6 +32,16 @@ namespace ZenmeNia
 
 		public DragType CurMoveType { get; private set; }
 
+		private bool m_DragEnable = true;
+
+		/// <summary>
+		/// While off, a drag in the default direction scrolls the list too.
+		/// </summary>
+		public void SetDragEnable(bool enable)
+		{
+			m_DragEnable = enable;
+		}
+
 		protected override void Awake()
 		{
 			if (m_DragTrans == null)
@@ -42,7 +52,7 @@ namespace ZenmeNia
 		public void OnBeginDrag(PointerEventData eventData)
 		{
 			CurMoveType = Mathf.Abs(eventData.delta.x) >= Mathf.Abs(eventData.delta.y) ? DragType.Horizontal : DragType.Vertical;
-			if (CurMoveType != m_DefaultDragType || m_InDrag)
+			if (CurMoveType != m_DefaultDragType || m_InDrag || !m_DragEnable)
 			{
 				m_Scroll = GetComponentInParent<ScrollRect>();
 				return;

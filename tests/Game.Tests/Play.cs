@@ -15,6 +15,8 @@ namespace Game.Tests
         /// <param name="arrange">Runs on the data folder before the boot, to set the saved state.</param>
         public Play(Action arrange = null, string dataDir = null)
         {
+            // The previous run ends first, so what its scenes save as they close goes to its own folder.
+            Engine.Reset();
             DataDir = dataDir ?? Directory.CreateTempSubdirectory("game-test").FullName;
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
             Console.SetOut(Output);

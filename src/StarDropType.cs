@@ -1,0 +1,7 @@
+/// <summary>
+/// What a dropped star is worth.
+/// </summary>
+public enum StarDropType
+{
+	Gold,
+}

@@ -1,0 +1,10 @@
+namespace ZenmeNia
+{
+	/// <summary>
+	/// A language of the game's texts.
+	/// </summary>
+	public enum TallenorLanguage
+	{
+		English,
+	}
+}
