@@ -130,8 +130,8 @@ namespace Player
         {
             GameObject target = Find(name, true);
             if (target == null) { Say("not found: " + name); return; }
-            if (IsUi(target)) { Say("a UI object, click it: " + name); return; }
-            if (!(ScreenPoint(target) is Vector2 at)) { Say("not seen: " + name); return; }
+            if (IsUi(target) && target.GetComponent<Collider>() == null) { Say("a UI object, click it: " + name); return; }
+            if (!((IsUi(target) ? UiScreenPoint(target) : ScreenPoint(target)) is Vector2 at)) { Say("not seen: " + name); return; }
             Input.SetPointer(at, true);
             Engine.Step();
             Input.SetPointer(at, false);

@@ -102,6 +102,44 @@ namespace Player
                 Button(popup.transform.GetChild(0).gameObject, "sale_leave");
                 return popup;
             });
+            Resources.RegisterPrefab("GragGame", GrabGame);
+            Resources.RegisterPrefab("grabbag", () => { GameObject bag = new GameObject("grabbag"); bag.AddComponent<Animator>(); return bag; });
+            Resources.RegisterPrefab("grabbag_draw", () => { GameObject bag = new GameObject("grabbag_draw"); bag.AddComponent<Animator>(); return bag; });
+            foreach (string token in new[] { "grab_add_001", "grab_reduce_001" })
+                Resources.RegisterPrefab("vote/" + token, () =>
+                {
+                    GameObject item = Ui(null, token);
+                    item.AddComponent<Image>();
+                    item.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 10f);
+                    item.AddComponent<Rigidbody>();
+                    Set(item.AddComponent<GameVoteItemButton>(), ("m_IsAdd", token.StartsWith("grab_add")));
+                    return item;
+                });
+            foreach (string label in new[] { "good", "cool", "perfect", "miss" })
+                Resources.RegisterPrefab("vote/PartyVoteItem_" + label, () =>
+                {
+                    GameObject effect = Ui(null, "PartyVoteItem_" + label);
+                    Set(effect.AddComponent<PartyVoteEffect>(), ("offset_y", 50f));
+                    return effect;
+                });
+            Resources.RegisterPrefab("DressSaleTransition", () =>
+            {
+                GameObject transition = Ui(null, "DressSaleTransition");
+                transition.AddComponent<Canvas>();
+                GameObject loading = Ui(transition, "Loading");
+                Set(loading.AddComponent<DressSaleLoading>(), ("m_Mask", Panel(loading, "Mask")), ("m_LogoIcon", Panel(loading, "LogoIcon")),
+                    ("m_LogoRole", Panel(loading, "LogoRole")));
+                transition.AddComponent<DressSaleTransition>();
+                return transition;
+            });
+            Resources.RegisterPrefab("dressup_game_guide", () => Popup<TallenorGenericPopupBase>("dressup_game_guide"));
+            Resources.RegisterPrefab("contest_catwalk_pause", () =>
+            {
+                GameObject popup = Popup<ContestCatwalkPausePopup>("contest_catwalk_pause");
+                Button(popup.transform.GetChild(0).gameObject, "contest_pause_resume");
+                Button(popup.transform.GetChild(0).gameObject, "contest_pause_map");
+                return popup;
+            });
             Resources.RegisterPrefab("NeedBuyGoldPopup", () =>
             {
                 GameObject popup = Popup<NeedBuyGoldPopupView>("NeedBuyGoldPopup");
@@ -253,6 +291,34 @@ namespace Player
             }
             Set(state, ("m_SalePriceControl", price), ("m_SaleIcon", Ui(item, "SaleIcon")), ("m_SoldoutIcon", Ui(item, "SoldoutIcon")));
             return item;
+        }
+
+        /// <summary>The sale's tug-of-war: its camera mark, the roles' and the bag's places, the UI (the bar with its
+        /// marker and its value, the tokens' root over the screen, the clock, the pause button, the mask and logos).</summary>
+        static GameObject GrabGame()
+        {
+            GameObject game = Ui(null, "GragGame");
+            GameObject camera = Child(game, "CameraMark");
+            camera.transform.position = new Vector3(0f, 1f, 4f);
+            camera.transform.eulerAngles = new Vector3(0f, 180f, 0f);
+            GameObject roles = Child(game, "Roles");
+            roles.transform.position = new Vector3(1f, 0f, 0f);
+            GameObject ui = Ui(game, "UIRoot");
+            GameObject bar = Ui(ui, "Bar");
+            bar.AddComponent<Scrollbar>().value = 0.5f;
+            Ui(bar, "Value").AddComponent<Text>();
+            GameObject tokens = Ui(ui, "Tokens");
+            tokens.transform.localPosition = new Vector3(0f, -300f, 0f);
+            GameObject vote = Ui(ui, "Vote");
+            Set(vote.AddComponent<DressSaleVoteControl>(), ("m_GoodRoot", tokens.transform), ("m_UICamera", TallenorMainController.UICamera),
+                ("m_ParticleEnd", Ui(bar, "End").transform), ("m_ProgressImage", Panel(bar, "Progress")));
+            Ui(ui, "Clock").AddComponent<DressGrabTimeControl>();
+            GameObject pause = Button(ui, "button_pause").gameObject;
+            Set(game.AddComponent<DressGrabbagControl>(), ("m_DragGameRoot", roles.transform), ("m_BagRoot", Child(game, "BagRoot").transform),
+                ("m_VoteControl", vote.GetComponent<DressSaleVoteControl>()), ("m_Mask", Panel(ui, "Mask")), ("m_UIRoot", ui),
+                ("m_PlayCameraTransform", camera.transform), ("m_LogoIcon", Panel(ui, "LogoIcon")), ("m_LogoRole", Panel(ui, "LogoRole")),
+                ("m_PauseButton", pause.AddComponent<DressGamePauseButton>()), ("m_ProcessLine", Ui(bar, "Marker").transform));
+            return game;
         }
 
         static Image Panel(GameObject parent, string name) => Ui(parent, name).AddComponent<Image>();

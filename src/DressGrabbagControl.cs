@@ -104,9 +104,13 @@ public class DressGrabbagControl : GameView, IBackButtonListener
 			return true;
 		
 		ContestCatwalkPausePopup pausePopup = ContestCatwalkPausePopup.Create();
+		// No pause popup while another popup (the guide, or the pause popup itself) is up.
+		if (pausePopup == null)
+			return true;
 		// Rounds the percent to two decimals.
 		pausePopup.SetGoodPercent(float.Parse (VoteGameControl.GetGoodPercent().ToString ("F2")));
 		m_BagAudio.Pause ();
+		pausePopup.onClose = m_BagAudio.UnPause;
 		return true;
 	}
 
@@ -371,7 +375,7 @@ public class DressGrabbagControl : GameView, IBackButtonListener
 			return;
 
 		TallenorAudio.PlaySound(TallenorAudioID.Contest_Miss, false);
-		LeanTween.cancel (m_TestScrollBar.gameObject);
+		LeanTween.cancel (this.gameObject);
 		InMainMove = true;
 		//回敬蓝色比例
 		m_ExpectedValue = Mathf.Clamp01 (m_ExpectedValue - m_TugData.TapRedDistance / 100f);
@@ -390,7 +394,7 @@ public class DressGrabbagControl : GameView, IBackButtonListener
     {
 		if (m_GameFinished)
 			return;
-		LeanTween.cancel (m_TestScrollBar.gameObject);
+		LeanTween.cancel (this.gameObject);
 		InMainMove = true;
 		//玩家控制绿色比率
 		m_ExpectedValue = Mathf.Clamp01 (m_ExpectedValue + m_TugData.TapGreenDistance / 100f);
@@ -409,7 +413,7 @@ public class DressGrabbagControl : GameView, IBackButtonListener
 			return;
 
 		TallenorAudio.PlaySound(TallenorAudioID.Contest_Miss, false);
-		LeanTween.cancel (m_TestScrollBar.gameObject);
+		LeanTween.cancel (this.gameObject);
 		InMainMove = true;
 		//回敬蓝色比例
 		m_ExpectedValue = Mathf.Clamp01 (m_ExpectedValue - m_TugData.MissGreenDistance / 100f);
@@ -491,7 +495,7 @@ public class DressGrabbagControl : GameView, IBackButtonListener
 		m_Bag_Draw = TallenorLoad.Instantiate ("grabbag_draw", m_BagRoot, TallenorLoad.TransStayOption.Local);
 		m_LeftRole.Animation.Play("grabbag_left_draw_01");
 		m_MainRole.Animation.Play("grabbag_right_draw_01");
-		m_Bag.CrossFade ("draw_01",0.1f);
+		m_Bag_Draw.GetComponent<Animator>().CrossFade ("draw_01",0.1f);
 		TallenorAudio.PlaySound ("voice/player@grabbag_draw", false);
 		Debug.LogError ("Draw()");
 		m_GLDControl.MiniGameUnit.IncreaseMiniGameFinishCount(GameGLDMiniGameType.Tug_Draw, false);

@@ -99,7 +99,7 @@ public class DressSaleData{
 					categoryList.Add(i);
 				}
 				// With allEnable, IAP-locked items are added whatever the price check says.
-				if (allEnable && i.lockType.GetABType() == TallenorLockType.IAP){
+				else if (allEnable && i.lockType.GetABType() == TallenorLockType.IAP){
 					categoryList.Add(i);
 				}
 			}

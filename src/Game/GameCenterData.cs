@@ -4,7 +4,8 @@ namespace Game
 {
 	/// <summary>
 	/// The player's achievements: each pays coins once, when its task is first done or done a
-	/// number of times.
+	/// number of times. The coins go to the main role at once; the caller shows them
+	/// (GoldUpdateSignal).
 	/// </summary>
 	public class GameCenterData
 	{
@@ -31,7 +32,7 @@ namespace Game
 			int times = PlayerPrefs.GetInt(DailyGiftKey) + 1;
 			PlayerPrefs.SetInt(DailyGiftKey, times);
 			gold = times == DailyGiftGoal ? DailyGiftGold : 0;
-			return gold > 0;
+			return Pay(gold, "daily_gift");
 		}
 
 		/// <summary>
@@ -56,7 +57,7 @@ namespace Game
 		public bool WinLastItem(out int gold)
 		{
 			gold = WinItemGold;
-			return true;
+			return Pay(gold, "sale_win");
 		}
 
 		private static bool FirstTime(string key, out int gold)
@@ -66,6 +67,14 @@ namespace Game
 				return false;
 			PlayerPrefs.SetInt(key, 1);
 			gold = MakeUpGold;
+			return Pay(gold, "achievement");
+		}
+
+		private static bool Pay(int gold, string reason)
+		{
+			if (gold <= 0)
+				return false;
+			TallenorRoot.GetInstance<GameGLDControl>().RoleProfileUnit.IncreaseMainRoleCurrency(gold, true, reason);
 			return true;
 		}
 	}

@@ -7,8 +7,10 @@ namespace Game
 	/// Runs a dress-up venue. It dresses the scene's role for the venue (its idle poses and
 	/// animator, standing at its mark), then starts the coupon sale if a coupon is held
 	/// (DressSaleControl.SetSaleMode), builds the venue's tabs (TallenorDressupUIControl.LoadCategory)
-	/// and runs the sale's clock; when the sale ends the list leaves sale mode. Back and Next leave
-	/// the venue, after the sale's pause popup while a sale runs.
+	/// and runs the sale's clock; when the sale ends the list leaves sale mode. On the first-time
+	/// flow's coupon visit the sale guide runs once the first tab's items are in, and the flow's
+	/// coupon step is done when the venue is left. Back and Next leave the venue, after the sale's
+	/// pause popup while a sale runs.
 	/// </summary>
 	public class GameDressupSceneManage3D : GameGenericSceneBase
 	{
@@ -19,9 +21,14 @@ namespace Game
 
 		private TallenorDressupUIControl m_UIControl;
 		private bool m_InSaleGame;
+		private bool m_GuidePending;
+		private bool m_GuideShown;
 
 		[Inject]
 		public DressSaleFinishSingal saleFinishSingal { get; set; }
+
+		[Inject]
+		public GameDressupCategoryBtnLoadFinishSignal categoryLoadFinishSignal { get; set; }
 
 		/// <summary>
 		/// The effect of the last suit put on.
@@ -34,6 +41,7 @@ namespace Game
 			SetStyingStateType(GlobalData.CurSceneID == TallenorSceneID.Dressup_Accessory ? GameGLDStylingStateType.Accessories : GameGLDStylingStateType.Dressup);
 			base.Start();
 			m_SaleControl.SetSaleMode();
+			m_GuidePending = m_SaleControl.InSaleMode && !gldControl.StateUnit.IsFirstFlowStateCompleted(GameGLDFirstFlowState.DressUpCoupon);
 			m_UIControl.LoadCategory(GlobalData.CurSceneID);
 			if (m_SaleControl.InSaleMode)
 				m_SaleControl.PlaySaleTime();
@@ -56,11 +64,13 @@ namespace Game
 		{
 			base.AddListeners();
 			saleFinishSingal.AddListener(OnSaleFinish);
+			categoryLoadFinishSignal.AddListener(OnCategoryLoaded);
 		}
 
 		protected override void RemoveListeners()
 		{
 			saleFinishSingal.RemoveListener(OnSaleFinish);
+			categoryLoadFinishSignal.RemoveListener(OnCategoryLoaded);
 			base.RemoveListeners();
 		}
 
@@ -69,6 +79,17 @@ namespace Game
 			base.PlayEnd();
 			m_UIControl.OnSceneEnd();
 			Tooth.SetActive(true);
+			if (m_GuideShown)
+				gldControl.StateUnit.SetFirstFlowStateCompleted(GameGLDFirstFlowState.DressUpCoupon, true);
+		}
+
+		private void OnCategoryLoaded(TallenorDressupCategoryData category)
+		{
+			if (!m_GuidePending)
+				return;
+			m_GuidePending = false;
+			m_GuideShown = true;
+			m_UIControl.SetDragGameGuide();
 		}
 
 		private void OnSaleFinish()
@@ -95,7 +116,7 @@ namespace Game
 		{
 			if (m_InSaleGame)
 				return;
-			if ((buttonName == "Back" || buttonName == "Next") && m_SaleControl.InSaleMode)
+			if ((buttonName == "Back" || buttonName == "Next") && m_UIControl.InSaleMode)
 				m_UIControl.ShowPausePopup(() => base.OnButtonClickWithButtonName(button, buttonName));
 			else
 				base.OnButtonClickWithButtonName(button, buttonName);

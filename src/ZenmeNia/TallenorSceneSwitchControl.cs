@@ -6,8 +6,9 @@ using UnityEngine.SceneManagement;
 namespace ZenmeNia
 {
 	/// <summary>
-	/// One scene switch: touch is off while it runs; the scene loads, then the new scene gets
-	/// FadeTime to come in before touch is back and the switch ends.
+	/// One scene switch: touch is off while it runs; the scene loads, with the UI canvas taking
+	/// touches again (a scene that wants it blocked blocks it as it starts), then the new scene
+	/// gets FadeTime to come in before touch is back and the switch ends.
 	/// </summary>
 	public class TallenorSceneSwitchControl : MonoBehaviour
 	{
@@ -22,6 +23,7 @@ namespace ZenmeNia
 		{
 			TallenorMainController.Instance.TouchEnable = false;
 			SceneManager.LoadScene(sceneId.ToString());
+			TallenorMainController.Canvas_UI.GetComponent<CanvasGroup>().blocksRaycasts = true;
 			yield return null;
 			yield return new WaitForSeconds(FadeTime);
 			TallenorMainController.Instance.TouchEnable = true;

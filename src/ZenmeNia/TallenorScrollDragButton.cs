@@ -66,7 +66,7 @@ namespace ZenmeNia
 		public void OnDrag(PointerEventData eventData)
 		{
 			if (m_InDrag)
-				m_DragTrans.position += new Vector3(eventData.delta.x, eventData.delta.y, 0f);
+				m_DragTrans.position += GetComponentInParent<Canvas>().transform.lossyScale.x * new Vector3(eventData.delta.x, eventData.delta.y, 0f);
 			else if (m_Scroll != null)
 				m_Scroll.OnDrag(eventData);
 			OnCCDragMove(eventData);
