@@ -140,6 +140,18 @@ namespace Player
                 Button(popup.transform.GetChild(0).gameObject, "contest_pause_map");
                 return popup;
             });
+            foreach (string star in new[] { "processbar_movestar_dressup", "processbar_movestar_makeup", "goldStar" })
+                Resources.RegisterPrefab(star, () =>
+                {
+                    GameObject root = Ui(null, star);
+                    GameObject body = Ui(root, "Star");
+                    body.AddComponent<Image>();
+                    body.AddComponent<Animation>();
+                    body.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 10f);
+                    Set(body.AddComponent<GameMoveStar>(), ("m_DownParticle", Child(body, "Petals").AddComponent<ParticleSystem>()));
+                    return root;
+                });
+            Resources.RegisterPrefab("SkillLevelPopup", SkillLevelPopup);
             Resources.RegisterPrefab("NeedBuyGoldPopup", () =>
             {
                 GameObject popup = Popup<NeedBuyGoldPopupView>("NeedBuyGoldPopup");
@@ -319,6 +331,33 @@ namespace Player
                 ("m_PlayCameraTransform", camera.transform), ("m_LogoIcon", Panel(ui, "LogoIcon")), ("m_LogoRole", Panel(ui, "LogoRole")),
                 ("m_PauseButton", pause.AddComponent<DressGamePauseButton>()), ("m_ProcessLine", Ui(bar, "Marker").transform));
             return game;
+        }
+
+        /// <summary>The skill bars shown at a mini-game's end: the panel (with its hidden place) holding the bar with
+        /// the dress, makeup and dance skills (each its star mark, particle, fill, glow and level text), the flying star
+        /// and the finish particle.</summary>
+        static GameObject SkillLevelPopup()
+        {
+            GameObject popup = Ui(null, "SkillLevelPopup");
+            GameObject panel = Ui(popup, "Panel");
+            GameObject bar = Ui(panel, "ProcessBar");
+            FinishStarManager manager = popup.AddComponent<FinishStarManager>();
+            foreach ((string skill, float y) in new[] { ("dress", 80f), ("makeup", 0f), ("dance", -80f) })
+            {
+                GameObject row = Ui(bar, skill);
+                row.transform.localPosition = new Vector3(0f, y, 0f);
+                string prefix = skill == "dress" ? "Dressup" : skill == "makeup" ? "Makeup" : "Dance";
+                GameObject particle = Ui(row, "Particle");
+                particle.AddComponent<ParticleSystem>();
+                Set(manager, (prefix + "EndPos", Ui(row, "EndStar").transform), (skill + "Particle", particle),
+                    (skill + "FillImage", Panel(row, "Fill")), (skill + "EffectImage", Panel(row, "Glow")), (skill + "LvText", Ui(row, "Level").AddComponent<Text>()));
+            }
+            manager.flyStar = Panel(panel, "FlyStar");
+            GameObject hide = Ui(popup, "Hidden");
+            hide.transform.localPosition = new Vector3(0f, 1200f, 0f);
+            manager.HideTrans = hide.transform;
+            Set(manager, ("processBar", bar.transform), ("m_PanelTrans", panel.transform), ("finishPar", Child(popup, "Finish").AddComponent<ParticleSystem>()));
+            return popup;
         }
 
         static Image Panel(GameObject parent, string name) => Ui(parent, name).AddComponent<Image>();

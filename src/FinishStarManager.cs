@@ -87,15 +87,35 @@ public class FinishStarManager : GameView {
         processBar.position = new Vector3(processBarManager.transform.position.x, processBar.position.y, processBar.position.z);
     }
 
+    // 根据场景选择技能面板：换装是dress，比赛是dance，其余（化妆、美发）是makeup
     private void CheckStatus() {
+        sceneID = gameData.CurSceneID.ToString();
+        if (sceneID.StartsWith("Dressup")) {
+            EndPosition = DressupEndPos; curParObj = dressParticle; curFillImage = dressFillImage;
+            curEffectImage = dressEffectImage; curText = dressLvText; m_CurrSkillData = m_RoleProfile.DressSkill;
+        }
+        else if (gameData.CurSceneID == TallenorSceneID.Contest) {
+            EndPosition = DanceEndPos; curParObj = danceParticle; curFillImage = danceFillImage;
+            curEffectImage = danceEffectImage; curText = danceLvText; m_CurrSkillData = m_RoleProfile.DanceSkill;
+        }
+        else {
+            EndPosition = MakeupEndPos; curParObj = makeupParticle; curFillImage = makeupFillImage;
+            curEffectImage = makeupEffectImage; curText = makeupLvText; m_CurrSkillData = m_RoleProfile.MakeupSkill;
+        }
+        curParticle = curParObj.GetComponent<ParticleSystem>();
+        curFillImage.fillAmount = m_CurrSkillData.CurrLevelProgress;
+        curEffectImage.fillAmount = curFillImage.fillAmount;
+        curText.text = "Lvl." + m_CurrSkillData.CurrLevel.ToString();
     }
 
+    // 上一个游戏得到的经验在每级最小与最大进度之间；读完一级用2秒
     private void SetAddProcess() {
+        addProgress = Random.Range(minProgress, maxProgress + 1);
+        levelDuration = 2f;
     }
 
     void Init() {
         m_RoleProfile = gldControl.RoleProfileUnit.MainRoleProfile;
-        curParticle = curParObj.GetComponent<ParticleSystem>();
     }
 
     /// <summary>

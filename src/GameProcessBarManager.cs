@@ -194,12 +194,13 @@ public class GameProcessBarManager : GameView {
               effectSlider.color.a, 0, 0.3f
            );
 
-            // The finish count rises only on the addition that takes the score from below 100 to
-            // exactly 100, so later arrivals at 100 are not counted again. It is skipped when
-            // autoShowSkillPopup is false.
+            // The finish count rises, and the skill popup shows, only on the addition that takes
+            // the score from below 100 to exactly 100, so later arrivals at 100 are not counted
+            // again. Both are skipped when autoShowSkillPopup is false.
             if (autoShowSkillPopup && beforeValue < 100 && StatusValue == 100)
             {
                 gldControl.MiniGameUnit.IncreaseMiniGameFinishCount(m_SceneType, true);
+                ShowSkillPopup();
             }
         });
     }

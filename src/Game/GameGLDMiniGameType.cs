@@ -10,5 +10,7 @@ namespace Game
 		Tug_Win,
 		Tug_Lose,
 		Tug_Draw,
+		Hairsalon,
+		Catwalk,
 	}
 }

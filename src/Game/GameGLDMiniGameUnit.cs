@@ -23,6 +23,15 @@ namespace Game
 			return LitJson.JsonMapper.ToObject<GameGLDMiniGameTugConfigData>(UnityEngine.Resources.Load<UnityEngine.TextAsset>("config/minigame_tug").text);
 		}
 
+		/// <summary>
+		/// The progress bar of that scene's mini-game, or null when it has none.
+		/// </summary>
+		public GameGLDMiniGameProgressConfigData GetMiniGameProgressConfigData(TallenorSceneID sceneId)
+		{
+			GameGLDMiniGameProgressConfigData[] bars = LitJson.JsonMapper.ToObject<GameGLDMiniGameProgressConfigData[]>(UnityEngine.Resources.Load<UnityEngine.TextAsset>("config/minigame_progress").text);
+			return System.Array.Find(bars, bar => bar.sceneId == sceneId.ToString());
+		}
+
 		public void IncreaseMiniGameFinishCount(GameGLDMiniGameType type, bool save)
 		{
 			FinishCounts[type.ToString()] = GetMiniGameFinishCount(type) + 1;

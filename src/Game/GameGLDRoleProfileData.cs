@@ -1,8 +1,9 @@
 namespace Game
 {
 	/// <summary>
-	/// A role's profile: its key, its nickname, its coins, its fans, and its place in the ranking
-	/// (1 is first) with the places it rose at the last change (negative when it fell).
+	/// A role's profile: its key, its nickname, its coins, its fans, its place in the ranking
+	/// (1 is first) with the places it rose at the last change (negative when it fell), and its
+	/// dress, makeup and dance skills.
 	/// </summary>
 	public class GameGLDRoleProfileData
 	{
@@ -12,5 +13,8 @@ namespace Game
 		public GameGLDFansData Fans = new GameGLDFansData();
 		public int Ranking;
 		public int RankingChange;
+		public ZenmeNia.TallenorNumericalLevelData DressSkill = new ZenmeNia.TallenorNumericalLevelData();
+		public ZenmeNia.TallenorNumericalLevelData MakeupSkill = new ZenmeNia.TallenorNumericalLevelData();
+		public ZenmeNia.TallenorNumericalLevelData DanceSkill = new ZenmeNia.TallenorNumericalLevelData();
 	}
 }

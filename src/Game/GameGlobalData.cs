@@ -39,6 +39,11 @@ namespace Game
 		public TallenorSceneID FrontSceneID { get; set; }
 
 		/// <summary>
+		/// Whether a drag on the scene may turn the role (off while a drag collects a star).
+		/// </summary>
+		public bool canRotate = true;
+
+		/// <summary>
 		/// The scene's name in the analytics.
 		/// </summary>
 		public static string GetFlurrySceneName(TallenorSceneID sceneId)

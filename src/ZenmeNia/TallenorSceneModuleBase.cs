@@ -8,7 +8,7 @@ namespace ZenmeNia
 	/// <summary>
 	/// Base of a scene's module: it sits on the scene's root, so its bindings live as long as the
 	/// scene. It belongs to the scene loaded, whose name is its scene id, and makes that the
-	/// current scene; views can have it injected, and the signals of the scene's progress bar. The scene's UI (m_SceneUI) is shown on the
+	/// current scene; views can have it injected, and the signals of the scene's progress bar and its stars. The scene's UI (m_SceneUI) is shown on the
 	/// game's UI canvas while the scene lives.
 	/// </summary>
 	public class TallenorSceneModuleBase : TallenorModuleBase
@@ -51,12 +51,14 @@ namespace ZenmeNia
 			base.InitSignals();
 			Bind<ProcessBarAddSignal>();
 			Bind<ProcessBarFinishedSignal>();
+			Bind<GameCollectStarSignal>();
 		}
 
 		protected override void CleanSignals()
 		{
 			Unbind<ProcessBarAddSignal>();
 			Unbind<ProcessBarFinishedSignal>();
+			Unbind<GameCollectStarSignal>();
 			base.CleanSignals();
 		}
 	}
