@@ -301,7 +301,9 @@ namespace Player
                 GameObject storage = Ui(priceObject, bar.Substring(2));
                 Set(price, (bar, Set(storage.AddComponent<DressSaleStorageItem>(), ("m_StorageArray", new[] { Ui(storage, "Bar") }))));
             }
-            Set(state, ("m_SalePriceControl", price), ("m_SaleIcon", Ui(item, "SaleIcon")), ("m_SoldoutIcon", Ui(item, "SoldoutIcon")));
+            GameObject soldout = Ui(item, "SoldoutIcon");
+            soldout.SetActive(false);
+            Set(state, ("m_SalePriceControl", price), ("m_SaleIcon", Ui(item, "SaleIcon")), ("m_SoldoutIcon", soldout));
             return item;
         }
 

@@ -210,6 +210,7 @@ public class DressSaleButtonStateControl : GameButtonStateControl
         m_SalePriceControl.SetSoldOut();
 
         m_SaleIcon.SetActive(false);
+        m_SoldoutIcon.SetActive(true);
         GetFreeLabel.SetActive(false);
         LockLabel.SetActive(false);
         PriceLabel.SetActive(false);
