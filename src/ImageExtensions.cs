@@ -11,4 +11,12 @@ public static class ImageExtensions
         color.a = alpha;
         _this.color = color;
     }
+
+    /// <summary>
+    /// Shows the sprite at that path (TallenorSprite.SetSprite).
+    /// </summary>
+    public static void SetSprite(this Image _this, string path)
+    {
+        ZenmeNia.TallenorSprite.SetSprite(_this, path);
+    }
 }

@@ -12,6 +12,11 @@ namespace ZenmeNia
 		private static AudioSource s_SoundSource;
 		private static AudioSource s_MusicSource;
 
+		/// <summary>
+		/// Whether the game's sound is on.
+		/// </summary>
+		public static bool IsOn { get; set; } = true;
+
 		private static AudioClip GetClip(TallenorAudioID audioId)
 		{
 			return Resources.Load<AudioClip>("audio/" + audioId);

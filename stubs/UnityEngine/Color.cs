@@ -33,6 +33,18 @@ namespace UnityEngine
             }
         }
 
+        public static void RGBToHSV(Color rgb, out float h, out float s, out float v)
+        {
+            float max = Mathf.Max(rgb.r, Mathf.Max(rgb.g, rgb.b)), min = Mathf.Min(rgb.r, Mathf.Min(rgb.g, rgb.b)), d = max - min;
+            v = max;
+            s = max > 0f ? d / max : 0f;
+            if (d <= 0f) { h = 0f; return; }
+            if (max == rgb.r) h = (rgb.g - rgb.b) / d;
+            else if (max == rgb.g) h = 2f + (rgb.b - rgb.r) / d;
+            else h = 4f + (rgb.r - rgb.g) / d;
+            h = Mathf.Repeat(h / 6f, 1f);
+        }
+
         public static Color Lerp(Color x, Color y, float t)
         {
             t = Mathf.Clamp01(t);

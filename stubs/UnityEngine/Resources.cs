@@ -50,6 +50,9 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>Forgets the loaded assets; those still in use stay where they are used.</summary>
+        public static void UnloadUnusedAssets() => s_Loaded.Clear();
+
         internal static void Reset() => s_Loaded.Clear();
     }
 }
