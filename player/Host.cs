@@ -140,7 +140,7 @@ namespace Player
             Say("tapped " + name);
         }
 
-        void Drag(string name, float dx, float dy)
+        void Drag(string name, float dx, float dy, bool hold = false)
         {
             GameObject target = Find(name, true);
             if (target == null) { Say("not found: " + name); return; }
@@ -168,9 +168,9 @@ namespace Player
             bool handled = Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
             handled |= Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
             Engine.Step();
-            for (int i = 0; i < DragFrames; i++)
+            for (int i = 0; i < (hold ? 2 : 1) * DragFrames; i++)
             {
-                data.delta = step;
+                data.delta = i < DragFrames ? step : Vector2.zero;
                 data.position += data.delta;
                 Input.SetPointer(data.position, true);
                 handled |= Send<IDragHandler>(target, h => h.OnDrag(data));
@@ -191,7 +191,8 @@ namespace Player
             return camera == null ? Vector2.zero : (Vector2)camera.WorldToScreenPoint(target.transform.position);
         }
 
-        /// <summary>Drags the object (UI or 3-D) onto where the other one is seen on the screen.</summary>
+        /// <summary>Drags the object (UI or 3-D) onto where the other one is seen on the screen; a UI object is held
+        /// there for as long again, as a finger rests on its target.</summary>
         void DragTo(string name, string targetName)
         {
             GameObject source = Find(name, true), target = Find(targetName, true);
@@ -199,7 +200,7 @@ namespace Player
             Vector2? from = IsUi(source) ? UiScreenPoint(source) : ScreenPoint(source);
             Vector2? to = IsUi(target) ? UiScreenPoint(target) : ScreenPoint(target);
             if (from == null || to == null) { Say("not seen: " + (from == null ? name : targetName)); return; }
-            Drag(name, to.Value.x - from.Value.x, to.Value.y - from.Value.y);
+            Drag(name, to.Value.x - from.Value.x, to.Value.y - from.Value.y, IsUi(source));
         }
 
         /// <summary>Gives the event to the first object, from the target up its parents, that handles it.</summary>

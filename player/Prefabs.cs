@@ -152,6 +152,48 @@ namespace Player
                     return root;
                 });
             Resources.RegisterPrefab("SkillLevelPopup", SkillLevelPopup);
+            Resources.RegisterPrefab("hairParticle", () => { GameObject particle = new GameObject("hairParticle"); particle.AddComponent<ParticleSystem>(); return particle; });
+            Resources.RegisterPrefab("hair/blow_hair", () =>
+            {
+                GameObject hair = new GameObject("blow_hair");
+                hair.AddComponent<Animation>();
+                hair.AddComponent<HairMoveAnimationControl>();
+                return hair;
+            });
+            Resources.RegisterPrefab("hair/blow_water", () =>
+            {
+                GameObject water = new GameObject("blow_water");
+                GameObject moving = Child(water, "Moving");
+                moving.AddComponent<Animation>();
+                moving.AddComponent<HairMoveAnimationControl>();
+                HairSalonDyeWaterHideControl drops = Child(water, "Drops").AddComponent<HairSalonDyeWaterHideControl>();
+                for (int i = 16; i <= 25; i++)
+                    Set(drops, ("s" + i, Child(drops.gameObject, "s" + i).AddComponent<SkinnedMeshRenderer>()));
+                return water;
+            });
+            Resources.RegisterPrefab("hair/drop_water", () =>
+            {
+                GameObject drop = Ui(null, "drop_water");
+                Image image = drop.AddComponent<Image>();
+                HairSalonDropWaterControl control = drop.AddComponent<HairSalonDropWaterControl>();
+                control.img = image;
+                control.imgRect = drop.GetComponent<RectTransform>();
+                return drop;
+            });
+            for (int i = 1; i <= 10; i++)
+            {
+                string hair = $"girl_hair_{i:D3}_001";
+                Resources.RegisterPrefab("dress/" + hair, () =>
+                {
+                    GameObject model = new GameObject(hair);
+                    GameObject mesh = Child(model, "hair_mesh");
+                    mesh.transform.localPosition = new Vector3(0f, 1.65f, 0f);
+                    mesh.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(0.24f, 0.3f, 0.24f)) };
+                    return model;
+                });
+            }
+            Resources.RegisterPrefab("hair_button_dress", () => HairButton<HairSalonItemButton>("hair_button_dress"));
+            Resources.RegisterPrefab("hair_button_color", () => HairButton<HairSalonColorButton>("hair_button_color"));
             Resources.RegisterPrefab("NeedBuyGoldPopup", () =>
             {
                 GameObject popup = Popup<NeedBuyGoldPopupView>("NeedBuyGoldPopup");
@@ -362,7 +404,15 @@ namespace Player
             return popup;
         }
 
-        static Image Panel(GameObject parent, string name) => Ui(parent, name).AddComponent<Image>();
+        /// <summary>A button of the salon's list: its icon and its selected mark.</summary>
+        static GameObject HairButton<T>(string name) where T : Component
+        {
+            GameObject button = Ui(null, name);
+            Set(button.AddComponent<T>(), ("m_Icon", Panel(button, "Icon")), ("m_Selected", Ui(button, "Selected")));
+            return button;
+        }
+
+        internal static Image Panel(GameObject parent, string name) => Ui(parent, name).AddComponent<Image>();
 
         /// <summary>An aside: its talking character (an animator with the role animation) and its text.</summary>
         static GameObject Aside(string name)

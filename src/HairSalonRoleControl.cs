@@ -354,6 +354,6 @@ public class HairSalonRoleControl : GameView
     public void SetPoseEnable(bool enable)
     {
         var animData = m_Role.Animation.SceneAnimData as HairSalonAnimationData;
-        animData.SetPoseEnable(false);
+        animData.SetPoseEnable(enable);
     }
 }

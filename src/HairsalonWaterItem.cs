@@ -60,7 +60,7 @@ public class HairsalonWaterItem : GameView
 
             // Time spent away from the item is not reset, so contact time adds up across separate
             // touches.
-            if (!IsInRect(position, 1, showPaoNeedTime))
+            if (!IsInRect(position, 1, 1))
             {
                 break;
             }
@@ -100,7 +100,7 @@ public class HairsalonWaterItem : GameView
         {
             hasShowWater = true;
             LeanTween.alpha(m_paoRect, 0, 1);
-            LeanTween.alpha(m_waterRect, 0, 1).setOnComplete(() =>
+            LeanTween.alpha(m_waterRect, 1, 1).setOnComplete(() =>
             {
                 m_pao.gameObject.SetActive(false);
                 if(onComplete != null)
@@ -188,14 +188,13 @@ public class HairsalonWaterItem : GameView
     }
 
     /// <summary>
-    /// Only checks that the item lies less than x and y to the right of and above the touch point;
-    /// positions further left or below always count as inside.
+    /// Whether the item lies within x and y of the touch point, either way.
     /// </summary>
     private bool IsInRect(Vector3 trigger , float x , float y)
     {
-        if (this.rect.position.x - trigger.x < x)
+        if (Mathf.Abs(this.rect.position.x - trigger.x) < x)
         {
-            if (this.rect.position.y - trigger.y < y)
+            if (Mathf.Abs(this.rect.position.y - trigger.y) < y)
             {
                 return true;
             }
