@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
 
@@ -13,7 +12,7 @@ namespace Game.Tests
         public void Dispose() { TabTale.StoreService.SetPurchasedForTest("FullVersion", false); }
 
         static HairsalonWaterItem[] Spots => Object.FindObjectsOfType<HairsalonWaterItem>().OrderBy(w => w.index).ToArray();
-        static Image Fill => Play.Find<Image>("ProcessBar/Fill");
+        static UnityEngine.UI.Image Fill => Play.Find<UnityEngine.UI.Image>("ProcessBar/Fill");
 
         static Play Salon() => new Play(Play.FirstFlowDone).Do("wait 4", "drag map_contest -900 0", "wait 3", "tap map_hairsalon", "wait 6");
 
