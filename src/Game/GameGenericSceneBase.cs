@@ -72,8 +72,8 @@ namespace Game
 		}
 
 		/// <summary>
-		/// The selected role becomes the current role, shown in the scene; a role it replaces is
-		/// hidden.
+		/// The selected role becomes the current role, shown in the scene, with its salon hair; a
+		/// role it replaces is hidden.
 		/// </summary>
 		protected virtual void initCharacter()
 		{
@@ -84,6 +84,10 @@ namespace Game
 			m_CurRole = role;
 			roleControl.CurRole = m_CurRole;
 			m_CurRole.gameObject.SetActive(true);
+			// A hair painted in the salon comes back on the role while it wears that hair (the map
+			// frees it).
+			if (HairSalonRoleControl.IsSavedHair(m_CurRole))
+				HairSalonRoleControl.LoadHair(m_CurRole);
 		}
 
 		/// <summary>

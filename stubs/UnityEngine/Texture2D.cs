@@ -85,7 +85,7 @@ namespace UnityEngine
                     {
                         w = ReadInt(data, pos + 8);
                         h = ReadInt(data, pos + 12);
-                        if (data[pos + 16] != 8 || data[pos + 20] != 0 || data[pos + 22] != 0) return false;
+                        if (data[pos + 16] != 8 || data[pos + 18] != 0 || data[pos + 20] != 0) return false;
                         channels = data[pos + 17] == 6 ? 4 : data[pos + 17] == 2 ? 3 : 0;
                         if (channels == 0) return false;
                     }

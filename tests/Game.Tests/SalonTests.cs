@@ -41,6 +41,11 @@ namespace Game.Tests
             Assert.False(Play.Find("WaterItem1/Drops").activeSelf);
             Assert.Equal(0f, Play.Find("StylingPanel").transform.localPosition.x, 1);
             Assert.InRange(Fill.fillAmount, 0.55f, 0.65f);
+
+            play.Do("click Back", "wait 4");
+            TallenorRoleEntity role = TallenorRoot.GetInstance<TallenorRoleControl>().CurRole;
+            Assert.True(role.Dress.ItemIsDressed("girl_hair_001_001"));
+            Assert.False(HairSalonRoleControl.IsSavedHair(role));
         }
 
         [Fact]
@@ -64,6 +69,22 @@ namespace Game.Tests
             Assert.True(role.Dress.ItemIsDressed("girl_hair_003_001"));
             Assert.Contains(GameGLDStylingStateType.HairStyle, TallenorRoot.GetInstance<GameGLDControl>().StateUnit.GetChangedStylingStateTypes());
             Assert.True(HairSalonRoleControl.IsSavedHair(role));
+
+            play.Do("wait 4", "drag map_hairsalon 1100 0", "wait 3", "tap map_blingme", "wait 5");
+            Assert.Equal("Dressup_Accessory", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            hair = (Texture2D)role.Dress.GetDressItem("girl_hair_003_001").ItemRenderers[0].material.GetTexture("_MainTex");
+            Assert.Contains(hair.GetPixels(), c => c.a > 0f);
+        }
+
+        [Fact]
+        public void TheHairToolDressesAndDyesARoleByShapeAndColour()
+        {
+            new Play(Play.FirstFlowDone).Do("wait 4");
+            TallenorRoleEntity role = TallenorRoot.GetInstance<TallenorRoleControl>().GetOrCreateMainRole("tallenor", "Other", false);
+            HairPaintTool.SetHair(role, 2, 3);
+            Assert.True(role.Dress.ItemIsDressed("girl_hair_002_001"));
+            Texture2D hair = (Texture2D)role.Dress.GetDressItem("girl_hair_002_001").ItemRenderers[0].material.GetTexture("_MainTex");
+            Assert.All(hair.GetPixels(), c => Assert.True(c.a > 0f));
         }
     }
 }
