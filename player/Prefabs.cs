@@ -192,8 +192,17 @@ namespace Player
                     return model;
                 });
             }
-            Resources.RegisterPrefab("hair_button_dress", () => HairButton<HairSalonItemButton>("hair_button_dress"));
-            Resources.RegisterPrefab("hair_button_color", () => HairButton<HairSalonColorButton>("hair_button_color"));
+            Resources.RegisterPrefab("normale_clickbutton", () => ListButton<PhotoItemButton>("normale_clickbutton"));
+            Resources.RegisterPrefab("sticker_button", () => ListButton<PhotoStickerItemButton>("sticker_button"));
+            Resources.RegisterPrefab("sticker", () =>
+            {
+                GameObject sticker = Ui(null, "sticker");
+                sticker.AddComponent<Image>();
+                sticker.AddComponent<StickerDragButton>();
+                return sticker;
+            });
+            Resources.RegisterPrefab("hair_button_dress", () => ListButton<HairSalonItemButton>("hair_button_dress"));
+            Resources.RegisterPrefab("hair_button_color", () => ListButton<HairSalonColorButton>("hair_button_color"));
             Resources.RegisterPrefab("NeedBuyGoldPopup", () =>
             {
                 GameObject popup = Popup<NeedBuyGoldPopupView>("NeedBuyGoldPopup");
@@ -404,8 +413,8 @@ namespace Player
             return popup;
         }
 
-        /// <summary>A button of the salon's list: its icon and its selected mark.</summary>
-        static GameObject HairButton<T>(string name) where T : Component
+        /// <summary>A button of a list (the salon's, the cover editor's): its icon and its selected mark.</summary>
+        static GameObject ListButton<T>(string name) where T : Component
         {
             GameObject button = Ui(null, name);
             Set(button.AddComponent<T>(), ("m_Icon", Panel(button, "Icon")), ("m_Selected", Ui(button, "Selected")));

@@ -15,5 +15,13 @@ namespace ZenmeNia
 		    // Both bounds are excluded: 1f.InRange(1f, 5f) is false.
 		    return x < max && x > min ;
 	    }
+
+	    /// <summary>
+	    /// Whether the value is a number (not NaN nor infinite).
+	    /// </summary>
+	    public static bool IsNumber(this float x)
+	    {
+		    return !float.IsNaN(x) && !float.IsInfinity(x);
+	    }
     }
 }
