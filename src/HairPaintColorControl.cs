@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Paints the hair in the chosen colour where the pointer meets it: a hair paint tool (pattern
-/// of the hairstyle, hue of the colour) with a brush the size of a finger, stamped at the hit
-/// point's texture coordinates on the hair's collider.
+/// of the hairstyle, hue of the colour) with a brush the size of a finger, stroked through the
+/// hit points' texture coordinates on the hair's collider.
 /// </summary>
 public class HairPaintColorControl : MonoBehaviour
 {
@@ -18,6 +18,11 @@ public class HairPaintColorControl : MonoBehaviour
 		public void Stamp(Vector2 uv)
 		{
 			m_PaintKit.Paint(uv);
+		}
+
+		public void EndStroke()
+		{
+			m_PaintKit.EndStroke();
 		}
 	}
 
@@ -62,7 +67,12 @@ public class HairPaintColorControl : MonoBehaviour
 		return true;
 	}
 
+	/// <summary>
+	/// The stroke ends: the next drag paints a new one.
+	/// </summary>
 	public void PaintEnd()
 	{
+		if (m_Tool != null)
+			m_Tool.EndStroke();
 	}
 }

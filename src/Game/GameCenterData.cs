@@ -12,7 +12,7 @@ namespace Game
 		private const int DailyGiftGoal = 7;
 		private const int DailyGiftGold = 500;
 		private const string DailyGiftKey = "GameCenter_DailyGiftTimes";
-		private const int MakeUpGold = 20;
+		private const int FirstTimeGold = 20;
 		private const string MakeUpKey = "GameCenter_MakeUp_";
 		private const string FashionDesignerKey = "GameCenter_FashionDesigner_";
 		private const int WinItemGold = 50;
@@ -66,7 +66,7 @@ namespace Game
 			if (PlayerPrefs.HasKey(key))
 				return false;
 			PlayerPrefs.SetInt(key, 1);
-			gold = MakeUpGold;
+			gold = FirstTimeGold;
 			return Pay(gold, "achievement");
 		}
 

@@ -44,8 +44,7 @@ namespace Game
 
 		private void UpdateGuide()
 		{
-			if (m_DressGuide != null)
-				m_DressGuide.SetActive(m_GestureEnable && m_DressGuideEnable);
+			m_DressGuide.SetActive(m_GestureEnable && m_DressGuideEnable);
 		}
 
 		private void OnDrag(DragGesture gesture)

@@ -128,6 +128,8 @@ namespace ZenmeNia
 
 		private void OnPaintEnd(TallenorMakeupCategory category)
 		{
+			if (m_CurrControlExecutor != null && m_CurrControlExecutor.PaintKit != null)
+				m_CurrControlExecutor.PaintKit.EndStroke();
 			if (m_CurrItemData != null && m_CurrItemData.Category == category)
 				PlayPaintEndEffect();
 		}

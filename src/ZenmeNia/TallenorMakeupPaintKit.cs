@@ -6,7 +6,7 @@ namespace ZenmeNia
 {
 	/// <summary>
 	/// Paints on a material's texture. It keeps canvas layers of the texture's size (256 x 256
-	/// when there is none yet); Paint stamps the current brush on the current layer, and the
+	/// when there is none yet); Paint strokes the current brush over the current layer, and the
 	/// layers, laid over the texture the material had, become the material's texture. By default
 	/// a stamp blends the pattern colour (mixed with the brush colour) in by the brush and mask
 	/// alpha; PaintPixelFunc replaces that blend.
@@ -19,6 +19,7 @@ namespace ZenmeNia
 		private readonly List<Texture2D> m_Layers = new List<Texture2D>();
 		private readonly Texture2D m_Output;
 		private int m_CurrentLayer;
+		private Vector2? m_LastStrokePoint;
 
 		public TallenorMakeupBrush CurrentBrush;
 		public TallenorMakeupMask CurrentPaintMask;
@@ -61,9 +62,34 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// Stamps the brush, centred on the canvas position uv (0 to 1 each way).
+		/// Stamps the brush, centred on the canvas position uv (0 to 1 each way). Within a stroke the
+		/// way from the stroke's last point is stamped too, the stamps at most the brush's
+		/// PointMaxSpacing (canvas pixels) apart.
 		/// </summary>
 		public void Paint(Vector2 uv)
+		{
+			if (m_LastStrokePoint.HasValue)
+			{
+				Vector2 from = m_LastStrokePoint.Value;
+				Vector2 pixels = new Vector2((uv.x - from.x) * m_Output.width, (uv.y - from.y) * m_Output.height);
+				int steps = Mathf.CeilToInt(pixels.magnitude / Mathf.Max(1f, CurrentBrush.PointMaxSpacing.x));
+				for (int i = 1; i < steps; i++)
+					Stamp(Vector2.Lerp(from, uv, (float)i / steps));
+			}
+			Stamp(uv);
+			m_LastStrokePoint = uv;
+			ApplyToTarget();
+		}
+
+		/// <summary>
+		/// The stroke ends: the next paint starts a new one.
+		/// </summary>
+		public void EndStroke()
+		{
+			m_LastStrokePoint = null;
+		}
+
+		private void Stamp(Vector2 uv)
 		{
 			Texture2D canvas = CurrentCanvas;
 			int w = canvas.width, h = canvas.height;
@@ -86,7 +112,6 @@ namespace ZenmeNia
 					canvas.SetPixel(x, y, PaintPixelFunc != null ? PaintPixelFunc(layer, maskAlpha, brushAlpha, mix, pattern) : Blend(layer, maskAlpha, brushAlpha, mix, pattern));
 				}
 			}
-			ApplyToTarget();
 		}
 
 		private static Color32 Blend(Color32 layer, byte maskAlpha, byte brushAlpha, Color32 mix, Color32 pattern)

@@ -24,7 +24,7 @@ namespace ZenmeNia
 			get
 			{
 				int level = 1;
-				while (Value >= LevelConfigData.GetLevelData(level).First + LevelConfigData.GetLevelData(level).Second)
+				for (Pair<int, int> span = LevelConfigData.GetLevelData(level); Value >= span.First + span.Second; span = LevelConfigData.GetLevelData(level))
 					level++;
 				return level;
 			}
