@@ -115,6 +115,23 @@ namespace Player
                     Set(item.AddComponent<GameVoteItemButton>(), ("m_IsAdd", token.StartsWith("grab_add")));
                     return item;
                 });
+            foreach (string token in new[] { "Add_001", "Add_002", "Add_003", "Reduce_001", "Reduce_002", "Reduce_003", "camera", "Guide" })
+                Resources.RegisterPrefab("vote/PartyVoteItem_" + token, () =>
+                {
+                    GameObject item = Ui(null, "PartyVoteItem_" + token);
+                    item.AddComponent<Image>();
+                    item.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 10f);
+                    item.AddComponent<Rigidbody>();
+                    Set(item.AddComponent<PartyVoteItem>(), ("m_IsAdd", !token.StartsWith("Reduce")), ("m_IsCamera", token == "camera"));
+                    return item;
+                });
+            for (int i = 1; i <= 3; i++)
+                Resources.RegisterPrefab("Character_Effect_0" + i, () => { GameObject effect = new GameObject("Character_Effect"); effect.AddComponent<ParticleSystem>(); effect.AddComponent<PartyEffect>(); return effect; });
+            Resources.RegisterPrefab("Contest_Walk", () => { GameObject trail = new GameObject("Contest_Walk"); trail.AddComponent<ParticleSystem>(); trail.AddComponent<ContestWalkEffect>(); return trail; });
+            Resources.RegisterPrefab("contest_handbag", () => { GameObject bag = new GameObject("contest_handbag"); bag.AddComponent<Animator>(); return bag; });
+            Resources.RegisterPrefab("contest_catwalk_guide", () => Popup<TallenorGenericPopupBase>("contest_catwalk_guide"));
+            Resources.RegisterPrefab("contest_select_scene", ContestSelectScene);
+            Resources.RegisterPrefab("contest_result", ContestResult);
             foreach (string label in new[] { "good", "cool", "perfect", "miss" })
                 Resources.RegisterPrefab("vote/PartyVoteItem_" + label, () =>
                 {
@@ -419,6 +436,59 @@ namespace Player
             GameObject button = Ui(null, name);
             Set(button.AddComponent<T>(), ("m_Icon", Panel(button, "Icon")), ("m_Selected", Ui(button, "Selected")));
             return button;
+        }
+
+        /// <summary>The stage popup: the title, the role's picture (a raw image), the area that turns the role, the stages with
+        /// their lock and check mark (shown only), and the ready button (Popup_Save), which pulses.</summary>
+        static GameObject ContestSelectScene()
+        {
+            GameObject popup = Popup<ContestSelectSceneControl>("contest_select_scene");
+            GameObject panel = popup.transform.GetChild(0).gameObject;
+            Ui(panel, "RotateArea").AddComponent<ContestSelectSceneRotateButton>();
+            ContestSelectSceneItem[] items = new ContestSelectSceneItem[3];
+            foreach (ContestStageType stage in System.Enum.GetValues(typeof(ContestStageType)))
+            {
+                GameObject item = Ui(panel, "Stage_" + stage);
+                GameObject check = Ui(item, "CheckMark");
+                check.SetActive(false);
+                items[(int)stage] = Set(item.AddComponent<ContestSelectSceneItem>(), ("m_StageType", stage), ("m_Lock", Ui(item, "Lock")), ("m_CheckMark", check));
+                items[(int)stage].handleClick = false;
+            }
+            TallenorUINormalButton ready = Button(panel, "Popup_Save", TallenorUIButtonID.Popup_Save);
+            RawImage picture = Ui(panel, "RoleImage").AddComponent<RawImage>();
+            picture.gameObject.SetActive(false);
+            Set(popup.GetComponent<ContestSelectSceneControl>(), ("m_RawIamge", picture), ("m_TittleText", Ui(panel, "Title").AddComponent<Text>()),
+                ("items", items), ("readyAnim", ready.gameObject.AddComponent<TallenorTweenScale>()), ("m_MainPopup", panel));
+            return popup;
+        }
+
+        /// <summary>The contest result: the grade (its three sprites), the coins by kind with their icons, the total and the
+        /// fans; the ok button (the map button, which pulses), the coin and fan that fly to their counters from where they
+        /// are made, and the store panel beside the main panel.</summary>
+        static GameObject ContestResult()
+        {
+            GameObject popup = Popup<ContestResultPopup>("contest_result");
+            GameObject panel = popup.transform.GetChild(0).gameObject;
+            GameObject main = Ui(panel, "MainPopup");
+            main.transform.localPosition = new Vector3(-300f, 0f, 0f);
+            Image grade = Panel(main, "Grade");
+            grade.gameObject.SetActive(false);
+            Text Score(string name) => Ui(main, name).AddComponent<Text>();
+            GameObject Icon(string name)
+            {
+                GameObject icon = Ui(main, name);
+                icon.SetActive(false);
+                return icon;
+            }
+            TallenorUITweenScaleButton ok = Ui(main, "contest_result_ok").AddComponent<TallenorUITweenScaleButton>();
+            Set(popup.GetComponent<ContestResultPopup>(), ("m_Grade_01", Resources.Load<Sprite>("contest/grade_01")), ("m_Grade_02", Resources.Load<Sprite>("contest/grade_02")),
+                ("m_Grade_03", Resources.Load<Sprite>("contest/grade_03")), ("m_GradeImage", grade), ("m_ScoreGrade", Score("ScoreGrade")),
+                ("m_ScoreDressup", Score("ScoreDressup")), ("m_ScoreMakeup", Score("ScoreMakeup")), ("m_ScoreHair", Score("ScoreHair")),
+                ("m_ScoreEffect", Score("ScoreEffect")), ("m_AllScore", Score("AllScore")), ("m_Fans", Score("Fans")), ("m_MapButton", ok),
+                ("m_IconDressup", Icon("IconDressup")), ("m_IconMakeup", Icon("IconMakeup")), ("m_IconHair", Icon("IconHair")), ("m_IconEffect", Icon("IconEffect")),
+                ("m_MainPopup", main), ("m_Store", Ui(panel, "Store")), ("goldMoveTarget", Ui(panel, "GoldTarget")), ("funsMoveTarget", Ui(panel, "FansTarget")),
+                ("goldCoin", Ui(main, "GoldCoin")), ("FunsCoin", Ui(main, "FansCoin")), ("createPanel", Ui(panel, "FlyPanel")));
+            return popup;
         }
 
         internal static Image Panel(GameObject parent, string name) => Ui(parent, name).AddComponent<Image>();

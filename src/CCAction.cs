@@ -54,4 +54,14 @@ public static class CCAction
 		Move(go, to, time, ease);
 		yield return new WaitForSeconds(time);
 	}
+
+	/// <summary>
+	/// Moves the object to the target's place, turning it to the target's rotation on the way,
+	/// and yields until it arrives.
+	/// </summary>
+	public static IEnumerator MoveGameobject(GameObject go, Transform target, float time, LeanTweenType ease)
+	{
+		LeanTween.rotate(go, target.eulerAngles, time).setEase(ease);
+		return MoveGameobject(go, target.position, time, ease);
+	}
 }

@@ -30,6 +30,45 @@ public static class CCTool
 		return items[CCRandom.Range(0, items.Count)];
 	}
 
+	/// <summary>
+	/// Plays every particle system on the object and under it.
+	/// </summary>
+	public static void PlayParticle(GameObject go)
+	{
+		foreach (ParticleSystem particle in go.GetComponentsInChildren<ParticleSystem>(true))
+			particle.Play();
+	}
+
+	public static void StopParticle(GameObject go)
+	{
+		foreach (ParticleSystem particle in go.GetComponentsInChildren<ParticleSystem>(true))
+			particle.Stop();
+	}
+
+	/// <summary>
+	/// The length (seconds) of the object's animation clip of that name.
+	/// </summary>
+	public static float GetAnimLength(GameObject go, string clipName)
+	{
+		return go.GetComponent<Animation>().GetClip(clipName).length;
+	}
+
+	/// <summary>
+	/// The transform of that name among the children (and, if recursive, all below them), or null.
+	/// </summary>
+	public static Transform FindNode(this Transform transform, string name, bool recursive)
+	{
+		foreach (Transform child in transform)
+		{
+			if (child.name == name)
+				return child;
+			Transform found = recursive ? child.FindNode(name, true) : null;
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
+
 	public static Vector2 GetSize(this RectTransform rect)
 	{
 		return rect.sizeDelta;

@@ -105,6 +105,12 @@ public class ContestCatwalkControl : GameView
 
     private bool sendEndFlurryEnable = false;
 
+    /// <summary>
+    /// Set once the walk-out starts: a full bar and the end of the walk both start it, and it runs
+    /// once.
+    /// </summary>
+    private bool m_MoveoutStarted;
+
     #endregion
     #region fail
     private bool InPlayFail;
@@ -272,6 +278,9 @@ public class ContestCatwalkControl : GameView
     /// </summary>
     IEnumerator MoveoutAndPlayNext()
     {
+        if (m_MoveoutStarted)
+            yield break;
+        m_MoveoutStarted = true;
         StartCoroutine(MoveOut());
         yield return new WaitForSeconds(2.5f);
         m_CharacterControl.InCatwalkMode = false;
@@ -506,7 +515,7 @@ public class ContestCatwalkControl : GameView
     }
 
     /// <summary>
-    /// A full progress bar sends the role into the same walk-out path.
+    /// A full progress bar sends the role into the same walk-out path, unless it has started.
     /// </summary>
     void OnSkillFinished()
     {

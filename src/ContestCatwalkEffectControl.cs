@@ -6,6 +6,7 @@ using TabTale;
 
 using ZenmeNia;
 using Game;
+using Augmentations;
 
 public class ContestCatwalkEffectControl : GameView
 {

@@ -4,6 +4,7 @@ using System.Collections;
 using TabTale;
 using ZenmeNia;
 using Game;
+using Augmentations;
 using UnityEngine.UI;
 
 /// <summary>

@@ -186,7 +186,7 @@ public class ContestResultPopup : TallenorGenericPopupBase
             int num = 0;
             if (GameCenterData.Instance.AddTopModelTimes(out num))
             {
-                mGoldUpdateSignal.Dispatch(num);
+                mGoldUpdateSignal.Dispatch(num, false);
             }
         }
         else if (m_RewardData.Place == GameGLDContestPlace.Second)
@@ -328,7 +328,7 @@ public class ContestResultPopup : TallenorGenericPopupBase
                   () =>
                   {
                       TallenorAudio.PlaySound(TallenorAudioID.Coins_Drop);
-                      mGoldUpdateSignal.Dispatch((int)coinNumQueue.Dequeue());
+                      mGoldUpdateSignal.Dispatch((int)coinNumQueue.Dequeue(), false);
                   };
             yield return new WaitForSeconds(0.1f);
         }

@@ -34,6 +34,7 @@ public class ContestSceneModule : TallenorSceneModuleBase {
         this.Bind<ContestPlayVipResultSingal>();
         this.Bind<StarCreateSingal>();
         this.Bind<GameOnChangeSceneSingal>();
+        this.Bind<AddFunsSignal>();
 
 }
 
@@ -55,6 +56,7 @@ public class ContestSceneModule : TallenorSceneModuleBase {
         this.Unbind<ContestPlayVipResultSingal>();
         this.Unbind<StarCreateSingal>();
         this.Unbind<GameOnChangeSceneSingal>();
+        this.Unbind<AddFunsSignal>();
     }
 
     /// <summary>

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using TabTale;
 using System.Collections;
 using ZenmeNia;
+using Game;
 /// <summary>
 /// One contestant's card: the score text and bar rise to a target, then a placing badge drops in.
 /// </summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Game;
+using Augmentations;
 using TabTale;
 using ZenmeNia;
 using System;

@@ -3,4 +3,18 @@
 /// </summary>
 public enum ContestStageType
 {
+	Street,
+	Party,
+	Runway,
+}
+
+public static class ContestStageTypeExtensions
+{
+	/// <summary>
+	/// The stage's title, from the texts (key "contest_stage_" and the stage).
+	/// </summary>
+	public static string GetTittleName(this ContestStageType type)
+	{
+		return Game.GameLocalization.Get("contest_stage_" + type);
+	}
 }

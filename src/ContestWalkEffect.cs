@@ -27,6 +27,7 @@ public class ContestWalkEffect : MonoBehaviour
     void Start()
     {
         CCTool.PlayParticle(gameObject);
+        StartCoroutine(Play());
     }
 
     private void Update()

@@ -16,6 +16,9 @@ namespace Game
 		private const string MakeUpKey = "GameCenter_MakeUp_";
 		private const string FashionDesignerKey = "GameCenter_FashionDesigner_";
 		private const int WinItemGold = 50;
+		private const int TopModelGoal = 3;
+		private const int TopModelGold = 500;
+		private const string TopModelKey = "GameCenter_TopModelTimes";
 		private static GameCenterData s_Instance;
 
 		public static GameCenterData Instance
@@ -49,6 +52,18 @@ namespace Game
 		public bool SetFashionDesignerAchievements(string itemId, out int gold)
 		{
 			return FirstTime(FashionDesignerKey + itemId, out gold);
+		}
+
+		/// <summary>
+		/// Counts a contest won (first place); true, with the gold it pays, when that count
+		/// completes the top model achievement.
+		/// </summary>
+		public bool AddTopModelTimes(out int gold)
+		{
+			int times = PlayerPrefs.GetInt(TopModelKey) + 1;
+			PlayerPrefs.SetInt(TopModelKey, times);
+			gold = times == TopModelGoal ? TopModelGold : 0;
+			return Pay(gold, "top_model");
 		}
 
 		/// <summary>

@@ -14,6 +14,7 @@ namespace Game
 		public GameGLDTimerUnit TimerUnit { get; private set; }
 		public GameGLDMiniGameUnit MiniGameUnit { get; private set; }
 		public GameGLDRoleProfileUnit RoleProfileUnit { get; private set; }
+		public GameGLDContestUnit ContestUnit { get; private set; }
 
 		public string MainRoleKey
 		{
@@ -28,6 +29,7 @@ namespace Game
 			TimerUnit = GameGLDUnit.Load<GameGLDTimerUnit>();
 			MiniGameUnit = GameGLDUnit.Load<GameGLDMiniGameUnit>();
 			RoleProfileUnit = GameGLDUnit.Load<GameGLDRoleProfileUnit>();
+			ContestUnit = GameGLDUnit.Load<GameGLDContestUnit>();
 		}
 
 		public void SaveState()
@@ -38,6 +40,7 @@ namespace Game
 			TimerUnit.Save();
 			MiniGameUnit.Save();
 			RoleProfileUnit.Save();
+			ContestUnit.Save();
 		}
 	}
 }

@@ -23,6 +23,26 @@ namespace Game
 			return LitJson.JsonMapper.ToObject<GameGLDMiniGameTugConfigData>(UnityEngine.Resources.Load<UnityEngine.TextAsset>("config/minigame_tug").text);
 		}
 
+		public GameGLDMiniGameData.ShootData GetMinGameShootData()
+		{
+			return GetMiniGameData().Shoot;
+		}
+
+		public int GetRewardCoinNumForTapGoodButton()
+		{
+			return GetMiniGameData().RewardCoinNumForTapGoodButton;
+		}
+
+		public int GetRewardCoinNumForVoteOther()
+		{
+			return GetMiniGameData().RewardCoinNumForVoteOther;
+		}
+
+		private GameGLDMiniGameData GetMiniGameData()
+		{
+			return LitJson.JsonMapper.ToObject<GameGLDMiniGameData>(UnityEngine.Resources.Load<UnityEngine.TextAsset>("config/minigame").text);
+		}
+
 		/// <summary>
 		/// The progress bar of that scene's mini-game, or null when it has none.
 		/// </summary>

@@ -76,6 +76,27 @@ namespace Game
 		}
 
 		/// <summary>
+		/// Adds fans to the main role and places the roles again by their fans; a new place for
+		/// the main role is to be shown (ShouldShowRanking).
+		/// </summary>
+		public void IncreaseMainRoleFans(int fans, bool save)
+		{
+			int oldRanking = MainRoleProfile.Ranking;
+			MainRoleProfile.Fans.Value += fans;
+			List<string> ranking = RankingRoleIds;
+			foreach (GameGLDRoleProfileData profile in Profiles)
+			{
+				int newRanking = ranking.IndexOf(profile.RoleKey) + 1;
+				profile.RankingChange = profile.Ranking - newRanking;
+				profile.Ranking = newRanking;
+			}
+			if (MainRoleProfile.Ranking != oldRanking)
+				ShouldShowRanking = true;
+			if (save)
+				Save();
+		}
+
+		/// <summary>
 		/// Spends coins, never below zero; an infinite balance is not spent.
 		/// </summary>
 		public void DecreaseMainRoleCurrency(int amount, bool save)

@@ -38,6 +38,14 @@ namespace Game
 				Save();
 		}
 
+		/// <summary>
+		/// Starts a timer that has no length of its own (a contest card's wait): it lasts a day.
+		/// </summary>
+		public void StartTimer(GameGLDTimerID id, bool save)
+		{
+			StartTimer(id, TimeSpan.FromDays(1).TotalSeconds, save);
+		}
+
 		public void ReachTargetNow(GameGLDTimerID id, bool save)
 		{
 			StartTimer(id, 0, save);

@@ -9,12 +9,14 @@ namespace ZenmeNia
 	{
 		/// <summary>
 		/// How a new object sits under its parent: Local keeps the prefab's local position,
-		/// rotation and scale; Non resets them (at the parent's origin, unrotated, scale one).
+		/// rotation and scale; Non resets them (at the parent's origin, unrotated, scale one);
+		/// World keeps the prefab's place in the world.
 		/// </summary>
 		public enum TransStayOption
 		{
 			Local,
 			Non,
+			World,
 		}
 
 		public static GameObject Instantiate(string path, Transform parent, TransStayOption option = TransStayOption.Local)
@@ -48,6 +50,16 @@ namespace ZenmeNia
 			return go;
 		}
 
+		/// <summary>
+		/// A copy of the template (a new empty object when there is none).
+		/// </summary>
+		public static GameObject InstantiateOrCreate(GameObject template, Transform parent, TransStayOption option = TransStayOption.Local)
+		{
+			GameObject go = template != null ? Object.Instantiate(template) : new GameObject("GameObject");
+			go.SetParent(parent, option);
+			return go;
+		}
+
 		public static T InstantiateOrCreate<T>(string path, Transform parent, TransStayOption option = TransStayOption.Local) where T : Component
 		{
 			return GetOrAddComponent<T>(InstantiateOrCreate(path, parent, option));
@@ -78,7 +90,7 @@ namespace ZenmeNia
 		/// </summary>
 		public static void SetParent(this GameObject go, Transform parent, TransStayOption option)
 		{
-			go.transform.SetParent(parent, false);
+			go.transform.SetParent(parent, option == TransStayOption.World);
 			if (option == TransStayOption.Non)
 			{
 				go.transform.localPosition = Vector3.zero;
