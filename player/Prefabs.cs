@@ -127,7 +127,7 @@ namespace Player
                 });
             for (int i = 1; i <= 3; i++)
                 Resources.RegisterPrefab("Character_Effect_0" + i, () => { GameObject effect = new GameObject("Character_Effect"); effect.AddComponent<ParticleSystem>(); effect.AddComponent<PartyEffect>(); return effect; });
-            Resources.RegisterPrefab("Contest_Walk", () => { GameObject trail = new GameObject("Contest_Walk"); trail.AddComponent<ParticleSystem>(); trail.AddComponent<ContestWalkEffect>(); return trail; });
+            Resources.RegisterPrefab("Contest_Walk", () => { GameObject trail = new GameObject("Contest_Walk"); trail.AddComponent<ParticleSystem>().loop = true; trail.AddComponent<ContestWalkEffect>(); return trail; });
             Resources.RegisterPrefab("contest_handbag", () => { GameObject bag = new GameObject("contest_handbag"); bag.AddComponent<Animator>(); return bag; });
             Resources.RegisterPrefab("contest_catwalk_guide", () => Popup<TallenorGenericPopupBase>("contest_catwalk_guide"));
             Resources.RegisterPrefab("contest_select_scene", ContestSelectScene);

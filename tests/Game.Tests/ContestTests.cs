@@ -1,0 +1,222 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using ZenmeNia;
+
+namespace Game.Tests
+{
+    public class ContestTests
+    {
+        static GameGLDControl Gld => TallenorRoot.GetInstance<GameGLDControl>();
+        static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+
+        static Play Contest(System.Action arrange = null) => new Play(arrange ?? Play.FirstFlowDone).Do("wait 4", "tap map_contest", "wait 4");
+
+        /// <summary>Picks the Street stage and the Glam card; the catwalk's tutorial then shows.</summary>
+        static Play Catwalk(System.Action arrange = null) =>
+            Contest(arrange).Do("click stage_Street", "wait 2", "click Popup_Save", "wait 3", "click card_Glam", "wait 10");
+
+        /// <summary>Touches the likes that float up until that many were counted (or time runs out).</summary>
+        static void TapLikes(Play play, int likes)
+        {
+            PartyVoteControl votes = Object.FindObjectOfType<PartyVoteControl>();
+            for (int i = 0; i < 400 && votes.count_like < likes; i++)
+            {
+                PartyVoteItem like = Play.Find("VoteItems").GetComponentsInChildren<PartyVoteItem>().FirstOrDefault(v => !v.name.Contains("Reduce"));
+                play.Do(like != null ? "click VoteItems/" + like.name : "wait 0.2");
+            }
+        }
+
+        static ContestCharacterControl Rivals => Object.FindObjectOfType<ContestCharacterControl>();
+
+        /// <summary>The catwalk runs to its end untouched; the voting round's first pair walks in.</summary>
+        static Play VoteRound(System.Action arrange = null) => Catwalk(arrange).Do("click Popup_Close", "wait 70");
+
+        [Fact]
+        public void AStageButtonShowsItsLockAndOpensThePopupThatTurnsTheRoleAndSavesTheStage()
+        {
+            Play play = Contest(() =>
+            {
+                Play.FirstFlowDone();
+                GameGLDContestUnit contest = GameGLDUnit.Load<GameGLDContestUnit>();
+                contest.FinishedStages.Add("Street");
+                contest.Save();
+            });
+            Assert.Equal("Contest", Scene);
+            Assert.True(Play.Find("stage_Runway/Lock").activeSelf);
+            Assert.False(Play.Find("stage_Party/Lock").activeSelf);
+            play.Do("click stage_Runway", "wait 2");
+            Assert.Null(Play.Find("contest_select_scene"));
+
+            play.Do("click stage_Party", "wait 2");
+            Assert.Equal("\"Party\" Place", Play.Find<Text>("contest_select_scene/ScaleParent/Title").text);
+            TallenorRoleEntity role = TallenorRoot.GetInstance<TallenorRoleControl>().CurRole;
+            Assert.True(role.gameObject.activeSelf);
+            Assert.Equal(new Vector3(-20f, 0f, 0f), role.transform.position);
+            Assert.NotNull(Play.Find<RawImage>("RoleImage").texture);
+            Assert.True(Play.Find("Stage_Street/CheckMark").activeSelf);
+            Assert.False(Play.Find("Stage_Party/CheckMark").activeSelf);
+            play.Do("drag RotateArea 40 0");
+            Assert.Equal(340f, role.transform.eulerAngles.y, 0);
+
+            play.Do("click Popup_Save", "wait 2");
+            Assert.Null(Play.Find("contest_select_scene"));
+            Assert.Equal(ContestStageType.Party, ContestData.SelectedStage);
+            Assert.False(role.gameObject.activeSelf);
+            Assert.False(Play.Find("StagePanel").activeSelf);
+            Assert.True(Play.Find("EffectCards").activeSelf);
+        }
+
+        [Fact]
+        public void APickedCardIsStoredAndStartsTheCatwalkWithItsEffects()
+        {
+            Play play = Contest().Do("click stage_Street", "wait 2", "click Popup_Save", "wait 3", "click card_Super", "wait 1");
+            Assert.Equal(ContestEffectType.Super, Gld.ContestUnit.GetSpecialFxType());
+            Assert.Contains("\"SpecialFxType\":2", PlayerPrefs.GetString("GLD_GameGLDContestUnit"));
+            Assert.Null(Play.Find("EffectCards"));
+            Assert.True(Play.Find("button_contest_catwalk_pause").activeSelf);
+            Assert.True(Play.Find("StageFireworks").activeSelf);
+            Assert.True(Play.Find("StageLights").activeSelf);
+        }
+
+        [Fact]
+        public void InTheFirstFlowOnlyTheGuidedCardCanBePicked()
+        {
+            Play play = new Play(() => Play.StepsDone(GameGLDFirstFlowState.SelectRole, GameGLDFirstFlowState.DressUpCoupon))
+                .Do("wait 10", "tap map_contest", "wait 4", "click stage_Street", "wait 2", "click Popup_Save", "wait 3", "click card_Glam", "wait 1");
+            Assert.NotNull(Play.Find("EffectCards"));
+            play.Do("click card_Fireworks", "wait 1");
+            Assert.Equal(ContestEffectType.Fireworks, Gld.ContestUnit.GetSpecialFxType());
+        }
+
+        [Fact]
+        public void TappedLikesFillTheBarAndPayCoinsThenTheSkillPopupRunsAndTheRoleWalksOutToTheVote()
+        {
+            Play play = Catwalk();
+            Assert.NotNull(Play.Find("contest_catwalk_guide"));
+            Assert.Equal(0f, Time.timeScale);
+            play.Do("click Popup_Close", "wait 0.5");
+            Assert.Equal(1f, Time.timeScale);
+            int catwalkEnds = 0;
+            TallenorRoot.GetInstance<ContestStepSingal>().AddListener(step => catwalkEnds += step == ContestStep.Catwalk ? 1 : 0);
+            TapLikes(play, 5);
+            play.Do("wait 3");
+            PartyVoteControl votes = Object.FindObjectOfType<PartyVoteControl>();
+            Assert.Equal(5, votes.count_like);
+            Assert.Equal(510, Gld.RoleProfileUnit.MainRoleCurrencyAmount);
+            Assert.NotNull(Play.Find("Canvas_UI/SkillLevelPopup"));
+
+            play.Do("wait 10");
+            System.IO.File.WriteAllText("/tmp/out.txt", play.Output.ToString());
+            Assert.Null(Play.Find("Canvas_UI/SkillLevelPopup"));
+            Assert.Null(Play.Find("button_contest_catwalk_pause"));
+            Assert.Equal(5, Gld.ContestUnit.Like);
+            Assert.True(Play.Find("VoteCanvas").activeSelf);
+            play.Do("wait 40");
+            Assert.Equal(1, catwalkEnds);
+        }
+
+        [Fact]
+        public void ThePauseButtonFreezesTheCatwalkUntilResumedAndItsMapButtonLeaves()
+        {
+            Play play = Catwalk().Do("click Popup_Close", "wait 2", "click button_contest_catwalk_pause", "wait 1");
+            Assert.NotNull(Play.Find("contest_catwalk_pause"));
+            Assert.Equal(0f, Time.timeScale);
+            Vector3 at = TallenorRoot.GetInstance<TallenorRoleControl>().CurRole.transform.position;
+            play.Do("wait 2");
+            Assert.Equal(at, TallenorRoot.GetInstance<TallenorRoleControl>().CurRole.transform.position);
+
+            play.Do("click contest_pause_resume", "wait 1");
+            Assert.Null(Play.Find("contest_catwalk_pause"));
+            Assert.Equal(1f, Time.timeScale);
+            play.Do("click button_contest_catwalk_pause", "wait 1", "click contest_pause_map", "wait 4");
+            Assert.Equal("Map", Scene);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void FivePairsAreVotedByButtonOrTapARightVoteDropsCoinStarsAndTheLastEndsTheRound()
+        {
+            Play play = VoteRound();
+            Assert.True(Play.Find("Vote_A").activeSelf);
+            ParticleSystem[] trails = Object.FindObjectsOfType<ContestWalkEffect>().Select(t => t.GetComponent<ParticleSystem>()).ToArray();
+            Assert.NotEmpty(trails);
+            Assert.All(trails, t => Assert.False(t.isPlaying));
+            play.Do(Rivals.IsCharacterWin_A() ? "click Vote_A" : "click Vote_B", "wait 1.5");
+            Assert.True(Play.Find("StarBar/Good1").activeSelf);
+            int[] scores = { int.Parse(Play.Find<Text>("Score_AText").text.TrimEnd('%')), int.Parse(Play.Find<Text>("Score_BText").text.TrimEnd('%')) };
+            Assert.Equal(100, scores[0] + scores[1]);
+            Assert.Equal(Rivals.IsCharacterWin_A(), scores[0] > scores[1]);
+            Assert.Equal(2, Play.Find("StarDrop").GetComponentsInChildren<GameMoveStar>().Length);
+            int coins = Gld.RoleProfileUnit.MainRoleCurrencyAmount;
+            play.Do("drag Star 10 0", "wait 1");
+            Assert.Equal(coins + 5, Gld.RoleProfileUnit.MainRoleCurrencyAmount);
+
+            play.Do("wait 8");
+            Assert.True(Play.Find("Vote_A").activeSelf);
+            play.Do(Rivals.IsCharacterWin_A() ? "tap Rival_B" : "tap Rival_A", "wait 1.5");
+            Assert.True(Play.Find("StarBar/Bad2").activeSelf);
+            Assert.Empty(Play.Find("StarDrop").GetComponentsInChildren<GameMoveStar>());
+            for (int vote = 3; vote <= 5; vote++)
+                play.Do("wait 8", "click Vote_A");
+            play.Do("wait 8");
+            Assert.False(Play.Find("VoteCanvas").activeSelf);
+            Assert.True(Play.Find("ScoreCard1").activeSelf);
+            Assert.Equal("Player", Play.Find<Text>("ScoreCard1/Name").text);
+        }
+
+        [Fact]
+        public void TheResultRanksByPlaceChancesPaysCoinsAndFansByKindAndEndsTheFlowStepOnTheMap()
+        {
+            Play play = VoteRound(() =>
+            {
+                Play.FirstFlowDone();
+                GameGLDStateUnit state = GameGLDUnit.Load<GameGLDStateUnit>();
+                state.UpdateStylingState(GameGLDStylingStateType.Makeup, "", false);
+                foreach (GameGLDContestPlaceChanceType chance in new[] { GameGLDContestPlaceChanceType.UsingRV, GameGLDContestPlaceChanceType.UsingIAP, GameGLDContestPlaceChanceType.ChangeStylingItem })
+                    state.UpdateContestPlaceChanceState(chance, true);
+            });
+            Gld.StateUnit.CompletedFirstFlowStates.Remove(GameGLDFirstFlowState.Contest.ToString());
+            int coins = Gld.RoleProfileUnit.MainRoleCurrencyAmount, fans = Gld.RoleProfileUnit.MainRoleProfile.Fans.Value;
+            play.Do(Rivals.IsCharacterWin_A() ? "click Vote_B" : "click Vote_A", "wait 0.5", "click contest_vote_complete", "wait 6");
+            Assert.Equal(coins + 400, Gld.RoleProfileUnit.MainRoleCurrencyAmount);
+            Assert.Equal(fans + 3000, Gld.RoleProfileUnit.MainRoleProfile.Fans.Value);
+            Assert.Empty(Gld.StateUnit.ContestPlaceChances);
+            Assert.Contains("\"FinishedStages\":[\"Street\"]", PlayerPrefs.GetString("GLD_GameGLDContestUnit"));
+
+            play.Do("wait 15");
+            Assert.Equal(new[] { "rate_01", "rate_02", "rate_03" }, new[] { 1, 2, 3 }.Select(i => Play.Find<Image>($"ScoreCard{i}/Rate").sprite.name));
+            Assert.Equal("1000", Play.Find<Text>("ScoreCard1/Score").text);
+            Assert.NotNull(Play.Find("contest_result"));
+            play.Do("wait 30");
+            Assert.Equal("grade_01", Play.Find<Image>("contest_result/ScaleParent/MainPopup/Grade").sprite.name);
+            Assert.Equal(new[] { "+300", "", "+50", "", "+50", "+400", "+3000" },
+                new[] { "ScoreGrade", "ScoreDressup", "ScoreMakeup", "ScoreHair", "ScoreEffect", "AllScore", "Fans" }.Select(t => Play.Find<Text>("MainPopup/" + t).text));
+            Assert.Equal(1, PlayerPrefs.GetInt("GameCenter_TopModelTimes"));
+            play.Do("click contest_result_ok", "wait 4");
+            Assert.Equal("Map", Scene);
+            Assert.True(Gld.StateUnit.IsFirstFlowStateCompleted(GameGLDFirstFlowState.Contest));
+        }
+
+        [Fact]
+        public void FewerPlaceChancesGiveALowerPlaceOnlyTheStylingDonePaysAndNewFansMoveTheRanking()
+        {
+            new Play(Play.FirstFlowDone);
+            GameGLDStateUnit state = Gld.StateUnit;
+            state.UpdateStylingState(GameGLDStylingStateType.HairStyle, "", false);
+            state.UpdateContestPlaceChanceState(GameGLDContestPlaceChanceType.WinMiniGame, false);
+            int ranking = Gld.RoleProfileUnit.MainRoleProfile.Ranking;
+            GameGLDContestResultData second = Gld.ContestUnit.FinishContest(ContestStageType.Party, state, Gld.RoleProfileUnit);
+            Assert.Equal(GameGLDContestPlace.Second, second.Place);
+            Assert.Equal(new[] { 200, 0, 0, 50, 50, 300, 2000 }, new[] { second.DetailData.BasicCoinNum, second.DetailData.DressupCoinNum,
+                second.DetailData.MakeupCoinNum, second.DetailData.HairCoinNum, second.DetailData.SpecialFxCoinNum, second.TotalCoinNum, second.TotalFansNum });
+            Assert.Equal(ranking - 1, Gld.RoleProfileUnit.MainRoleProfile.Ranking);
+            Assert.True(Gld.RoleProfileUnit.ShouldShowRanking);
+
+            GameGLDContestResultData third = Gld.ContestUnit.FinishContest(ContestStageType.Party, state, Gld.RoleProfileUnit);
+            Assert.Equal(GameGLDContestPlace.Third, third.Place);
+            Assert.Equal(100, third.DetailData.BasicCoinNum);
+        }
+    }
+}
