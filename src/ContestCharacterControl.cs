@@ -49,7 +49,7 @@ public class ContestCharacterControl : GameView
 
 	public void ShowCharacter()
 	{
-		gameObject.SetActive(true);
+		SetRivalsActive(true);
 	}
 
 	public void SetToothActive(bool active)
@@ -137,12 +137,12 @@ public class ContestCharacterControl : GameView
 	}
 
 	/// <summary>
-	/// The crowd's favourite strikes a pose while the other stands.
+	/// The crowd's favourite strikes a pose (another than the last one) while the other stands.
 	/// </summary>
 	public IEnumerator OnVote()
 	{
 		TallenorRoleEntity winner = m_Win_A ? m_Role_A : m_Role_B;
-		yield return winner.Animation.StartPlay(ContestAnimationData.m_LastData ?? new ContestAnimationData().GetNextAnimData());
+		yield return winner.Animation.StartPlay(new ContestAnimationData().GetNextAnimData());
 	}
 
 	/// <summary>

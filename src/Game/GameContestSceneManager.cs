@@ -6,8 +6,8 @@ namespace Game
 {
 	/// <summary>
 	/// The contest: the player picks a stage (its button opens the stage popup, whose save picks
-	/// it), then an effect card, then walks the catwalk, then votes in the voting round; each part
-	/// reports its step done and the next starts. The contest then ends with its result: the score
+	/// it), then an effect card, then walks the catwalk, then votes in the voting round (its tip
+	/// slides up as it starts); each part reports its step done and the next starts. The contest then ends with its result: the score
 	/// cards rank the player and two rivals, and the result popup shows the rewards; closing it
 	/// completes the first-time flow's contest step and goes back to the map.
 	/// </summary>
@@ -29,6 +29,8 @@ namespace Game
 		private ContestCatwalkControl m_CatwalkControl;
 		[SerializeField]
 		private ContestPlayControl m_PlayControl;
+		[SerializeField]
+		private ContestPlayTip m_PlayTip;
 		[SerializeField]
 		private ContestScoreControl[] m_ScoreCards;
 
@@ -52,7 +54,6 @@ namespace Game
 		protected override void initCharacter()
 		{
 			base.initCharacter();
-			m_CurRole.Animation.SetAnimatorController("contest_animator");
 			m_CurRole.gameObject.SetActive(false);
 		}
 
@@ -71,6 +72,7 @@ namespace Game
 					break;
 				case ContestStep.Catwalk:
 					m_PlayControl.Play();
+					m_PlayTip.Show();
 					break;
 				case ContestStep.Vote:
 					StartCoroutine(ShowResult());

@@ -142,6 +142,7 @@ namespace Game.Tests
             Assert.True(Play.Find("Vote_A").activeSelf);
             ParticleSystem[] trails = Object.FindObjectsOfType<ContestWalkEffect>().Select(t => t.GetComponent<ParticleSystem>()).ToArray();
             Assert.NotEmpty(trails);
+            Assert.Equal(Vector3.one, Play.Find("VoteTip/Dialog").transform.localScale);
             Assert.All(trails, t => Assert.False(t.isPlaying));
             play.Do(Rivals.IsCharacterWin_A() ? "click Vote_A" : "click Vote_B", "wait 1.5");
             Assert.True(Play.Find("StarBar/Good1").activeSelf);
