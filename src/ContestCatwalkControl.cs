@@ -9,7 +9,7 @@ using TabTale;
 /// Runs the catwalk minigame. The role walks in, stops at each stage point for a photo shot, and
 /// walks out. This class also drives vote spawning and reports the like ratio.
 /// </summary>
-public class ContestCatwalkControl : GameView 
+public class ContestCatwalkControl : GameView, IBackButtonListener
 {
     #region Inject
     [Inject]
@@ -41,6 +41,9 @@ public class ContestCatwalkControl : GameView
 
     [Inject]
     public GameGlobalData GlobalData { get; set; }
+
+    [Inject]
+    public BackButtonService backButtonService { get; set; }
     #endregion
 
     #region Repeat
@@ -129,6 +132,7 @@ public class ContestCatwalkControl : GameView
         uiButtonClickSignal.AddListener(OnButtonClick);
         BarfinshSignal.AddListener(OnSkillFinished);
         onChangeSceneSingal.AddListener(OnChangeScene);
+        backButtonService.AddListener(this);
     }
 
     protected override void RemoveListeners()
@@ -141,6 +145,7 @@ public class ContestCatwalkControl : GameView
         uiButtonClickSignal.RemoveListener(OnButtonClick);
         BarfinshSignal.RemoveListener(OnSkillFinished);
         onChangeSceneSingal.RemoveListener(OnChangeScene);
+        backButtonService.RemoveListener(this);
     }
 
     /// <summary>
@@ -194,6 +199,17 @@ public class ContestCatwalkControl : GameView
         {
             ContestCatwalkPausePopup.Create();
         }
+    }
+
+    /// <summary>
+    /// The back key pauses the catwalk as its pause button does, while it plays and no guide shows.
+    /// </summary>
+    public bool HandleBackButtonPress()
+    {
+        if (!m_InPlay || InPlayGuide)
+            return false;
+        ContestCatwalkPausePopup.Create();
+        return true;
     }
 
     /// <summary>

@@ -82,7 +82,7 @@ namespace Game
 
 		/// <summary>
 		/// Ends the contest, then the cards count up the scores of the player (the first card) and
-		/// the two rivals after the player in the ranking, in the places the result gives, and the
+		/// the two best-ranked other roles, in the places the result gives, and the
 		/// result popup opens.
 		/// </summary>
 		private IEnumerator ShowResult()

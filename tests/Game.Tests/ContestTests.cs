@@ -118,7 +118,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePauseButtonFreezesTheCatwalkUntilResumedAndItsMapButtonLeaves()
+        public void ThePauseButtonFreezesTheCatwalkUntilResumedTheBackKeyPausesTooAndTheMapButtonLeaves()
         {
             Play play = Catwalk().Do("click Popup_Close", "wait 2", "click button_contest_catwalk_pause", "wait 1");
             Assert.NotNull(Play.Find("contest_catwalk_pause"));
@@ -130,7 +130,9 @@ namespace Game.Tests
             play.Do("click contest_pause_resume", "wait 1");
             Assert.Null(Play.Find("contest_catwalk_pause"));
             Assert.Equal(1f, Time.timeScale);
-            play.Do("click button_contest_catwalk_pause", "wait 1", "click contest_pause_map", "wait 4");
+            play.Do("back", "wait 1");
+            Assert.NotNull(Play.Find("contest_catwalk_pause"));
+            play.Do("click contest_pause_map", "wait 4");
             Assert.Equal("Map", Scene);
             Assert.Equal(1f, Time.timeScale);
         }
