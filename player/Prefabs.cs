@@ -126,7 +126,16 @@ namespace Player
                     return item;
                 });
             for (int i = 1; i <= 3; i++)
-                Resources.RegisterPrefab("Character_Effect_0" + i, () => { GameObject effect = new GameObject("Character_Effect"); effect.AddComponent<ParticleSystem>(); effect.AddComponent<PartyEffect>(); return effect; });
+                Resources.RegisterPrefab("Character_Effect_0" + i, () =>
+                {
+                    GameObject effect = new GameObject("Character_Effect");
+                    GameObject sparkle = Child(effect, "Sparkle");
+                    sparkle.AddComponent<ParticleSystem>();
+                    PartyEffect party = Set(effect.AddComponent<PartyEffect>(), ("flowerObject", new[] { sparkle.transform }), ("offSetPos", new Vector3(0f, 1f, 0f)));
+                    party.flowCharacter = true;
+                    party.flowerBoneName = new[] { "bone_Head" };
+                    return effect;
+                });
             Resources.RegisterPrefab("Contest_Walk", () => { GameObject trail = new GameObject("Contest_Walk"); trail.AddComponent<ParticleSystem>().loop = true; trail.AddComponent<ContestWalkEffect>(); return trail; });
             Resources.RegisterPrefab("contest_handbag", () => { GameObject bag = new GameObject("contest_handbag"); bag.AddComponent<Animator>(); return bag; });
             Resources.RegisterPrefab("contest_catwalk_guide", () => Popup<TallenorGenericPopupBase>("contest_catwalk_guide"));

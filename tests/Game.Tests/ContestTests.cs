@@ -105,6 +105,9 @@ namespace Game.Tests
             PartyVoteControl votes = Object.FindObjectOfType<PartyVoteControl>();
             Assert.Equal(5, votes.count_like);
             Assert.Equal(510, Gld.RoleProfileUnit.MainRoleCurrencyAmount);
+            Vector3 role = TallenorRoot.GetInstance<TallenorRoleControl>().CurRole.transform.position;
+            Assert.Equal(3, Play.Find("StageEffects").transform.childCount);
+            Assert.InRange((Play.Find("StageEffects/Character_Effect/Sparkle").transform.position - new Vector3(role.x, 1f, role.z)).magnitude, 0f, 0.1f);
             Assert.NotNull(Play.Find("Canvas_UI/SkillLevelPopup"));
 
             play.Do("wait 10");
@@ -115,6 +118,7 @@ namespace Game.Tests
             Assert.True(Play.Find("VoteCanvas").activeSelf);
             play.Do("wait 40");
             Assert.Equal(1, catwalkEnds);
+            Assert.Equal(0, Play.Find("StageEffects").transform.childCount);
         }
 
         [Fact]
