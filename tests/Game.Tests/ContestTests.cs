@@ -111,7 +111,6 @@ namespace Game.Tests
             Assert.NotNull(Play.Find("Canvas_UI/SkillLevelPopup"));
 
             play.Do("wait 10");
-            System.IO.File.WriteAllText("/tmp/out.txt", play.Output.ToString());
             Assert.Null(Play.Find("Canvas_UI/SkillLevelPopup"));
             Assert.Null(Play.Find("button_contest_catwalk_pause"));
             Assert.Equal(5, Gld.ContestUnit.Like);
@@ -119,6 +118,7 @@ namespace Game.Tests
             play.Do("wait 40");
             Assert.Equal(1, catwalkEnds);
             Assert.Equal(0, Play.Find("StageEffects").transform.childCount);
+            Assert.False(TallenorRoot.GetInstance<TallenorRoleControl>().CurRole.gameObject.activeSelf);
         }
 
         [Fact]
