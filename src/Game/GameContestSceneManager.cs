@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using ZenmeNia;
 
@@ -88,19 +89,17 @@ namespace Game
 		private IEnumerator ShowResult()
 		{
 			GameGLDContestResultData result = gldControl.ContestUnit.FinishContest(ContestData.SelectedStage, gldControl.StateUnit, gldControl.RoleProfileUnit);
-			int playerRank = (int)result.Place + 1;
-			System.Collections.Generic.List<string> rivals = gldControl.RoleProfileUnit.RankingRoleIds;
-			rivals.Remove(gldControl.MainRoleKey);
-			int rivalRank = 1;
+			List<string> roles = gldControl.RoleProfileUnit.RankingRoleIds;
+			roles.Remove(gldControl.MainRoleKey);
+			roles.Insert(0, gldControl.MainRoleKey);
+			List<int> ranks = new List<int> { 1, 2, 3 };
+			ranks.Remove((int)result.Place + 1);
+			ranks.Insert(0, (int)result.Place + 1);
 			for (int i = 0; i < m_ScoreCards.Length; i++)
 			{
-				if (rivalRank == playerRank && i > 0)
-					rivalRank++;
-				int rank = i == 0 ? playerRank : rivalRank++;
-				string roleKey = i == 0 ? gldControl.MainRoleKey : rivals[i - 1];
 				m_ScoreCards[i].Init();
-				m_ScoreCards[i].SetName(gldControl.RoleProfileUnit.GetRoleProfile(roleKey).NickName);
-				m_ScoreCards[i].SetInfo(RankScores[rank - 1], rank);
+				m_ScoreCards[i].SetName(gldControl.RoleProfileUnit.GetRoleProfile(roles[i]).NickName);
+				m_ScoreCards[i].SetInfo(RankScores[ranks[i] - 1], ranks[i]);
 				yield return m_ScoreCards[i].Show();
 			}
 			foreach (ContestScoreControl card in m_ScoreCards)

@@ -8,27 +8,14 @@ namespace ZenmeNia
 	/// </summary>
 	public class TallenorRoleBody : MonoBehaviour
 	{
-		private Transform FindDeep(Transform parent, string name)
-		{
-			foreach (Transform child in parent)
-			{
-				if (child.name == name)
-					return child;
-				Transform found = FindDeep(child, name);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
 		public Transform GetBone(TallenorRoleBoneID id)
 		{
-			return FindDeep(transform, "bone_" + id);
+			return transform.FindNode("bone_" + id, true);
 		}
 
 		public SkinnedMeshRenderer GetRenderer(TallenorRoleRendererID id)
 		{
-			Transform t = FindDeep(transform, id.ToString());
+			Transform t = transform.FindNode(id.ToString(), true);
 			return t != null ? t.GetComponent<SkinnedMeshRenderer>() : null;
 		}
 	}
