@@ -27,8 +27,23 @@ namespace Player
             Engine.Step();
         }
 
-        /// <summary>Plays one command line; false when it is quit.</summary>
+        /// <summary>Plays one command line; false when it is quit. Scripts waiting for Start run it first, as before any
+        /// input in the engine; what the game's code throws is logged as the engine's console does, and play goes on.</summary>
         public bool Execute(string line)
+        {
+            try
+            {
+                Engine.StartPending();
+                return Command(line);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                return true;
+            }
+        }
+
+        bool Command(string line)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return true;
@@ -95,9 +110,66 @@ namespace Player
         static string UiRefusal(GameObject target)
         {
             if (EventSystem.current == null) return "touch is off";
-            for (Transform t = target.transform; t != null; t = t.parent)
-                if (t.GetComponent<CanvasGroup>() is CanvasGroup g && !g.blocksRaycasts) return "blocked";
-            return null;
+            if (BlocksRaycasts(target)) return "blocked";
+            return TopmostAbove(target, UiScreenPoint(target)) is GameObject above ? "under " + above.name : null;
+        }
+
+        static bool BlocksRaycasts(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+                if (t.GetComponent<CanvasGroup>() is CanvasGroup g && !g.blocksRaycasts) return true;
+            return false;
+        }
+
+        /// <summary>The topmost graphic that takes raycasts at that screen point, when it is drawn above the target and
+        /// is not the target's own, as the event system picks it: a canvas of a higher sorting order above, and within
+        /// a canvas later in the hierarchy (a later sibling, a child) above earlier.</summary>
+        static GameObject TopmostAbove(GameObject target, Vector2 point)
+        {
+            List<GameObject> order = new List<GameObject>();
+            foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects()) Collect(root, order);
+            List<GameObject> own = new List<GameObject>();
+            Collect(target, own);
+            (int sorting, int index) targetTop = (SortingOrder(target), order.IndexOf(own[^1]));
+            GameObject top = null;
+            (int sorting, int index) topKey = (int.MinValue, -1);
+            for (int i = 0; i < order.Count; i++)
+            {
+                UnityEngine.UI.Graphic graphic = order[i].GetComponent<UnityEngine.UI.Graphic>();
+                if (graphic == null || !graphic.raycastTarget || !graphic.isActiveAndEnabled || BlocksRaycasts(order[i])) continue;
+                (int sorting, int index) key = (SortingOrder(order[i]), i);
+                if (key.CompareTo(topKey) > 0 && Contains(graphic.rectTransform, point)) { top = order[i]; topKey = key; }
+            }
+            return top != null && !own.Contains(top) && topKey.CompareTo(targetTop) > 0 ? top : null;
+        }
+
+        static int SortingOrder(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+                if (t.GetComponent<Canvas>() is Canvas c && c.overrideSorting) return c.sortingOrder;
+            return 0;
+        }
+
+        /// <summary>The rectangle's size: sizeDelta, plus the part of the parent's size between its anchors.</summary>
+        static Vector2 Size(RectTransform rect)
+        {
+            Vector2 parent = rect.parent is RectTransform p ? Size(p) : Vector2.zero;
+            Vector2 span = rect.anchorMax - rect.anchorMin;
+            return rect.sizeDelta + new Vector2(span.x * parent.x, span.y * parent.y);
+        }
+
+        /// <summary>Whether the camera of its canvas shows the rectangle over that screen point.</summary>
+        static bool Contains(RectTransform rect, Vector2 point)
+        {
+            Camera camera = rect.GetComponentInParent<Canvas>()?.worldCamera;
+            if (camera == null) return false;
+            Vector2 size = Size(rect), min = -new Vector2(rect.pivot.x * size.x, rect.pivot.y * size.y);
+            Vector2 Corner(float x, float y) => camera.WorldToScreenPoint(rect.TransformPoint(new Vector3(min.x + x, min.y + y, 0f)));
+            Vector2 origin = Corner(0f, 0f), across = Corner(size.x, 0f) - origin, up = Corner(0f, size.y) - origin, d = point - origin;
+            float det = across.x * up.y - across.y * up.x;
+            if (Mathf.Abs(det) < 1e-6f) return false;
+            float u = (d.x * up.y - d.y * up.x) / det, v = (across.x * d.y - across.y * d.x) / det;
+            return u >= 0f && u <= 1f && v >= 0f && v <= 1f;
         }
 
         void Click(string name)

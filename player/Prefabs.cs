@@ -316,10 +316,11 @@ namespace Player
                 GameObject row = Ui(content, "Row" + (i + 1));
                 foreach (string part in new[] { "bg", "selfBg", "tip", "ItemRankImage" }) Panel(row, part);
                 GameObject name = Ui(row, "rolename");
+                name.transform.localPosition = new Vector3(-150f, 0f, 0f);
                 name.AddComponent<Text>();
                 name.AddComponent<TallenorUINormalButton>().ButtonKey = "rank_set_name";
-                Ui(row, "fansNum").AddComponent<Text>();
-                Ui(row, "ItemText").AddComponent<Text>();
+                Ui(row, "fansNum").AddComponent<Text>().transform.localPosition = new Vector3(150f, 0f, 0f);
+                Ui(row, "ItemText").AddComponent<Text>().transform.localPosition = new Vector3(-340f, 0f, 0f);
                 row.AddComponent<RankItemControl>();
             }
             TallenorUITweenScaleButton close = Ui(panel, "popup_close_rank").AddComponent<TallenorUITweenScaleButton>();
@@ -464,9 +465,13 @@ namespace Player
                 items[(int)stage].handleClick = false;
             }
             TallenorUINormalButton ready = Button(panel, "Popup_Save", TallenorUIButtonID.Popup_Save);
+            ready.transform.localPosition = new Vector3(0f, -560f, 0f);
+            Text title = Ui(panel, "Title").AddComponent<Text>();
+            title.transform.localPosition = new Vector3(0f, 560f, 0f);
             RawImage picture = Ui(panel, "RoleImage").AddComponent<RawImage>();
+            picture.raycastTarget = false;
             picture.gameObject.SetActive(false);
-            Set(popup.GetComponent<ContestSelectSceneControl>(), ("m_RawIamge", picture), ("m_TittleText", Ui(panel, "Title").AddComponent<Text>()),
+            Set(popup.GetComponent<ContestSelectSceneControl>(), ("m_RawIamge", picture), ("m_TittleText", title),
                 ("items", items), ("readyAnim", ready.gameObject.AddComponent<TallenorTweenScale>()), ("m_MainPopup", panel));
             return popup;
         }
@@ -490,6 +495,7 @@ namespace Player
                 return icon;
             }
             TallenorUITweenScaleButton ok = Ui(main, "contest_result_ok").AddComponent<TallenorUITweenScaleButton>();
+            ok.transform.localPosition = new Vector3(0f, -560f, 0f);
             Set(popup.GetComponent<ContestResultPopup>(), ("m_Grade_01", Resources.Load<Sprite>("contest/grade_01")), ("m_Grade_02", Resources.Load<Sprite>("contest/grade_02")),
                 ("m_Grade_03", Resources.Load<Sprite>("contest/grade_03")), ("m_GradeImage", grade), ("m_ScoreGrade", Score("ScoreGrade")),
                 ("m_ScoreDressup", Score("ScoreDressup")), ("m_ScoreMakeup", Score("ScoreMakeup")), ("m_ScoreHair", Score("ScoreHair")),
@@ -509,7 +515,7 @@ namespace Player
             GameObject character = Child(aside, "Character");
             character.AddComponent<Animator>();
             character.AddComponent<TallenorRoleAnimation>();
-            Ui(aside, "Text").AddComponent<UnityEngine.UI.Text>();
+            Ui(aside, "Text").AddComponent<UnityEngine.UI.Text>().raycastTarget = false;
             return aside;
         }
 

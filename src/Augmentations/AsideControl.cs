@@ -1,6 +1,7 @@
 using System;
 using Game;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using ZenmeNia;
 
 namespace Augmentations
@@ -9,7 +10,8 @@ namespace Augmentations
 	/// An aside shown over the UI (Resources "aside/" + its type): its character talks through
 	/// the AsideAnimationData sequence. With a mask, the rest of the UI waits behind it and a tap
 	/// anywhere hides it; unless auto-hide is turned off, it hides by itself after AutoHideTime
-	/// seconds. onFinish runs when it hides.
+	/// seconds. onFinish runs when it hides. It lives on the popup root, which is kept across scenes, so it
+	/// hides when the scene it was shown in has ended.
 	/// </summary>
 	public class AsideControl : MonoBehaviour
 	{
@@ -20,6 +22,7 @@ namespace Augmentations
 		private bool m_AutoHide = true;
 		private bool m_Hidden;
 		private float m_ShownTime;
+		private string m_SceneName;
 
 		public static bool isShowing
 		{
@@ -45,6 +48,7 @@ namespace Augmentations
 			Type = type;
 			s_ShowingCount++;
 			m_ShownTime = Time.unscaledTime;
+			m_SceneName = SceneManager.GetActiveScene().name;
 			if (masked)
 			{
 				TallenorUINormalButton mask = TallenorLoad.InstantiateOrCreate<TallenorUINormalButton>(string.Empty, transform);
@@ -75,7 +79,7 @@ namespace Augmentations
 
 		private void Update()
 		{
-			if (m_AutoHide && Time.unscaledTime - m_ShownTime >= AutoHideTime)
+			if ((m_AutoHide && Time.unscaledTime - m_ShownTime >= AutoHideTime) || SceneManager.GetActiveScene().name != m_SceneName)
 				HideAside();
 		}
 

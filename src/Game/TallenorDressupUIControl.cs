@@ -667,6 +667,16 @@ namespace Game
 
         Action onPlayGame;
 
+        /// <summary>
+        /// The guide root sits on the kept UI canvas: left during the guide, it ends with the scene.
+        /// </summary>
+        protected override void OnDestroy()
+        {
+            if (m_GuideRoot != null)
+                Destroy(m_GuideRoot.gameObject);
+            base.OnDestroy();
+        }
+
         public void OnSceneEnd()
         {
             if (m_InGameGuide)

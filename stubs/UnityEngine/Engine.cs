@@ -23,8 +23,7 @@ namespace UnityEngine
         {
             Time.Advance();
             SceneManager.LoadPending();
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-                if (mb.m_Live && !mb.m_Started) { mb.m_Started = true; Send(mb, "Start"); }
+            StartPending();
             Physics.Simulate(Time.deltaTime);
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 if (mb.m_Live && mb.m_Started) Send(mb, "Update");
@@ -38,6 +37,14 @@ namespace UnityEngine
                 s_Destroy.Remove((obj, at));
                 if (obj) DestroyNow(obj);
             }
+        }
+
+        /// <summary>Start for the scripts that have not run it yet: the engine runs it before their first frame, and so
+        /// before any input reaches them.</summary>
+        public static void StartPending()
+        {
+            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+                if (mb.m_Live && !mb.m_Started) { mb.m_Started = true; Send(mb, "Start"); }
         }
 
         /// <summary>Runs frames for that many seconds of game time.</summary>

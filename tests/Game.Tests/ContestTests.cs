@@ -17,14 +17,15 @@ namespace Game.Tests
         static Play Catwalk(System.Action arrange = null) =>
             Contest(arrange).Do("click stage_Street", "wait 2", "click Popup_Save", "wait 3", "click card_Glam", "wait 10");
 
-        /// <summary>Touches the likes that float up until that many were counted (or time runs out).</summary>
+        /// <summary>Touches the likes that float up until that many were counted (or time runs out), each in the first
+        /// frame it is seen.</summary>
         static void TapLikes(Play play, int likes)
         {
             PartyVoteControl votes = Object.FindObjectOfType<PartyVoteControl>();
-            for (int i = 0; i < 400 && votes.count_like < likes; i++)
+            for (int i = 0; i < 2400 && votes.count_like < likes; i++)
             {
                 PartyVoteItem like = Play.Find("VoteItems").GetComponentsInChildren<PartyVoteItem>().FirstOrDefault(v => !v.name.Contains("Reduce"));
-                play.Do(like != null ? "click VoteItems/" + like.name : "wait 0.2");
+                play.Do(like != null ? "click VoteItems/" + like.name : "wait 0.034");
             }
         }
 
@@ -100,7 +101,9 @@ namespace Game.Tests
             Assert.Equal(1f, Time.timeScale);
             int catwalkEnds = 0;
             TallenorRoot.GetInstance<ContestStepSingal>().AddListener(step => catwalkEnds += step == ContestStep.Catwalk ? 1 : 0);
+            int errors = Debug.errorCount;
             TapLikes(play, 5);
+            Assert.Equal(errors, Debug.errorCount);
             play.Do("wait 3");
             PartyVoteControl votes = Object.FindObjectOfType<PartyVoteControl>();
             Assert.Equal(5, votes.count_like);

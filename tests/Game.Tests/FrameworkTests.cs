@@ -29,7 +29,7 @@ namespace Game.Tests
         [Fact]
         public void AClickOnAMapButtonReachesTheSceneManagerByItsId()
         {
-            Play play = new Play().Do("wait 4", "click Map_Ranking");
+            Play play = new Play(Play.FirstFlowDone).Do("wait 4", "click Map_Ranking");
 
             Assert.True(TallenorMainController.isPopupShowing);
             Assert.NotNull(Play.Find<TallenorGenericPopupBase>("Canvas_Popup/RankPopup/RankPopup"));

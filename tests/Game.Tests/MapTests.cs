@@ -63,6 +63,13 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheNearestTwoBuildingsAreTappedByTheirNames()
+        {
+            new Play(Play.FirstFlowDone).Do("wait 4", "drag map_contest 400 0", "wait 3", "tap map_fashionara", "wait 4");
+            Assert.Equal("Dressup_Designer", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
         public void TheMapButtonsOpenTheirPopupsTheStoreAndTheCouponScene()
         {
             Play play = new Play(Play.FirstFlowDone).Do("wait 4");
@@ -114,7 +121,9 @@ namespace Game.Tests
         [Fact]
         public void TheFirstTimeFlowRunsStepByStepAndLastsAcrossRuns()
         {
-            Play play = new Play().Do("wait 4", "click Map_Role", "click role_Tallenor2", "wait 2");
+            Play play = new Play().Do("wait 4", "click Map_Ranking", "click Map_Role", "click role_Tallenor2", "wait 2");
+            Assert.Contains("under mask_4: Map_Ranking", play.Output.ToString());
+            Assert.Null(Play.Find("RankPopup"));
             Assert.Contains("FirstTimeFlow_4a_Jumpy_Sale_Invitation", play.Output.ToString());
             GameGLDControl gld = TallenorRoot.GetInstance<GameGLDControl>();
             Assert.Equal(GameRoleID.Tallenor2, gld.ClientUnit.SelectRoleData.RoleId);

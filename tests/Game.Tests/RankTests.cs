@@ -50,6 +50,8 @@ namespace Game.Tests
 
             play.Do("click Row10/rolename", "type ");
             Assert.Equal("Anna(You)", Row(10, "rolename"));
+            play.Do("click Row10/rolename", "type Bea");
+            Assert.Equal("Bea(You)", Row(10, "rolename"));
         }
 
         [Fact]

@@ -78,17 +78,36 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheFirstCouponVisitGuidesToASaleItemAndLeavingDuringTheSaleAsksFirst()
+        public void TheFirstCouponVisitGuidesToASaleItemThatAloneTakesInputAndLeavingDuringTheSaleAsksFirst()
         {
             Play play = new Play(() => Play.StepsDone(GameGLDFirstFlowState.SelectRole)).Do("wait 4", "click Map_Coupon", "wait 7");
-            Assert.NotNull(Play.Find("guide_root"));
+            Assert.NotNull(Play.Find("guide_root/sport_dress_002_001"));
             Assert.Contains("FirstTimeFlow_5a_Jumpy_Sale_Item_Invitation", play.Output.ToString());
+            play.Do("click Next", "wait 1");
+            Assert.Contains("under guide_root: Next", play.Output.ToString());
 
+            TapTokens(play.Do("click sport_dress_002_001", "wait 3", "click Popup_Close", "wait 1")).Do("wait 5");
+            Assert.Null(Play.Find("guide_root"));
             play.Do("click Next", "wait 1");
             Assert.NotNull(Play.Find("Canvas_Popup/dress_sale_pause"));
             play.Do("click sale_leave", "wait 4");
             Assert.Equal("Map", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             Assert.True(Gld.StateUnit.IsFirstFlowStateCompleted(GameGLDFirstFlowState.DressUpCoupon));
+        }
+
+        [Fact]
+        public void NothingOfTheCouponGuideOutlivesItsScene()
+        {
+            Play play = new Play(() => Play.StepsDone(GameGLDFirstFlowState.SelectRole)).Do("wait 4", "click Map_Coupon", "wait 7");
+            Assert.True(Augmentations.AsideControl.isShowing);
+            // The scene ends during the guide, the coupon step taken as done, as the sale's leave button would.
+            Gld.StateUnit.SetFirstFlowStateCompleted(GameGLDFirstFlowState.DressUpCoupon, true);
+            TallenorMainController.EnterScene(TallenorSceneID.Map);
+            play.Do("wait 10");
+            Assert.Null(Play.Find("guide_root"));
+            Assert.NotNull(Play.Find("GuideRoot/CCGuideManager/hand"));
+            play.Do("tap map_contest", "wait 4");
+            Assert.Equal("Contest", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.UI's controls (Unity UI): Scrollbar, ScrollRect, InputField and GridLayoutGroup, with
 // the values and events the game uses. Setting a value raises its onValueChanged, as in Unity; there is no layout.
+using UnityEngine.EventSystems;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -47,7 +48,7 @@ namespace UnityEngine.UI
         public void OnEndDrag(EventSystems.PointerEventData eventData) { }
     }
 
-    public class InputField : Behaviour
+    public class InputField : Behaviour, IPointerClickHandler
     {
         public class SubmitEvent : UnityEvent<string> { }
         public class OnChangeEvent : UnityEvent<string> { }
@@ -76,6 +77,9 @@ namespace UnityEngine.UI
         }
 
         public void ActivateInputField() => isFocused = true;
+
+        /// <summary>A click on the field starts its edit.</summary>
+        public void OnPointerClick(PointerEventData eventData) => ActivateInputField();
 
         /// <summary>The stand-in's own, for the player: typing ends, as the return key does.</summary>
         public void EndEdit()
