@@ -9,7 +9,7 @@ using TabTale;
 /// Runs the catwalk minigame. The role walks in, stops at each stage point for a photo shot, and
 /// walks out. This class also drives vote spawning and reports the like ratio.
 /// </summary>
-public class ContestCatwalkControl : GameView, IBackButtonListener
+public class ContestCatwalkControl : GameView 
 {
     #region Inject
     [Inject]
@@ -41,9 +41,6 @@ public class ContestCatwalkControl : GameView, IBackButtonListener
 
     [Inject]
     public GameGlobalData GlobalData { get; set; }
-
-    [Inject]
-    public BackButtonService backButtonService { get; set; }
     #endregion
 
     #region Repeat
@@ -132,7 +129,6 @@ public class ContestCatwalkControl : GameView, IBackButtonListener
         uiButtonClickSignal.AddListener(OnButtonClick);
         BarfinshSignal.AddListener(OnSkillFinished);
         onChangeSceneSingal.AddListener(OnChangeScene);
-        backButtonService.AddListener(this);
     }
 
     protected override void RemoveListeners()
@@ -145,7 +141,6 @@ public class ContestCatwalkControl : GameView, IBackButtonListener
         uiButtonClickSignal.RemoveListener(OnButtonClick);
         BarfinshSignal.RemoveListener(OnSkillFinished);
         onChangeSceneSingal.RemoveListener(OnChangeScene);
-        backButtonService.RemoveListener(this);
     }
 
     /// <summary>
@@ -199,17 +194,6 @@ public class ContestCatwalkControl : GameView, IBackButtonListener
         {
             ContestCatwalkPausePopup.Create();
         }
-    }
-
-    /// <summary>
-    /// The back key pauses the catwalk as its pause button does, while it plays and no guide shows.
-    /// </summary>
-    public bool HandleBackButtonPress()
-    {
-        if (!m_InPlay || InPlayGuide)
-            return false;
-        ContestCatwalkPausePopup.Create();
-        return true;
     }
 
     /// <summary>

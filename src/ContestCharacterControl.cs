@@ -200,8 +200,12 @@ public class ContestCharacterControl : GameView
 			yield return Move(role, path[i].position, speed, startRotate || i > 0, endRotate && i == path.Length - 1, rotateTime);
 	}
 
+	/// <summary>
+	/// The walk takes the time GetMoveTime reports for it, whatever else moves the role meanwhile.
+	/// </summary>
 	public IEnumerator Move(TallenorRoleEntity role, Vector3 target, float speed, bool startRotate, bool endRotate, float rotateTime)
 	{
+		float walkTime = (target - role.transform.position).magnitude / speed;
 		Vector3 way = target - role.transform.position;
 		way.y = 0f;
 		if (way.magnitude > 0f)
@@ -217,7 +221,7 @@ public class ContestCharacterControl : GameView
 			role.Animation.SwitchAnimation();
 		else
 			role.Animation.Play(ContestData.CA_Walk_02);
-		while (role.transform.position != target)
+		for (float t = 0f; t <= walkTime && role.transform.position != target; t += Time.deltaTime)
 		{
 			role.transform.position = Vector3.MoveTowards(role.transform.position, target, speed * Time.deltaTime);
 			yield return null;

@@ -102,10 +102,11 @@ public class ContestPlayControl : GameView
 		yield return m_CharacterControl.MoveOut();
 		m_CharacterControl.RemoveWalkParticle();
 		// _index is the 1-based vote count, so votes 1–4 bring in a new pair and the fifth ends
-		// the round.
+		// the round, its dropped stars collected as the complete button does.
 		if (_index < 5) {
 			StartCoroutine(MoveIn());
 		} else {
+            collectSingal.Dispatch();
             EnterNextStep();
 		}
 	}

@@ -125,7 +125,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePauseButtonFreezesTheCatwalkUntilResumedTheBackKeyPausesTooAndTheMapButtonLeaves()
+        public void ABarFilledWhileTheRoleWalksAwayFromTheExitStillEndsInTheWalkOutWithTheResultReckoned()
+        {
+            Play play = Catwalk().Do("click Popup_Close", "wait 7");
+            Transform role = TallenorRoot.GetInstance<TallenorRoleControl>().CurRole.transform;
+            float z = role.position.z;
+            play.Do("wait 0.1");
+            Assert.True(role.position.z > z);
+            TallenorRoot.GetInstance<ProcessBarFinishedSignal>().Dispatch();
+            play.Do("wait 30");
+            Assert.Contains("Contest_Catwalk_Minigame_Result", play.Output.ToString());
+            Assert.False(role.gameObject.activeSelf);
+            Assert.True(Play.Find("VoteCanvas").activeSelf);
+        }
+
+        [Fact]
+        public void ThePauseButtonFreezesTheCatwalkUntilResumedAndTheMapButtonLeaves()
         {
             Play play = Catwalk().Do("click Popup_Close", "wait 2", "click button_contest_catwalk_pause", "wait 1");
             Assert.NotNull(Play.Find("contest_catwalk_pause"));
@@ -137,9 +152,7 @@ namespace Game.Tests
             play.Do("click contest_pause_resume", "wait 1");
             Assert.Null(Play.Find("contest_catwalk_pause"));
             Assert.Equal(1f, Time.timeScale);
-            play.Do("back", "wait 1");
-            Assert.NotNull(Play.Find("contest_catwalk_pause"));
-            play.Do("click contest_pause_map", "wait 4");
+            play.Do("click button_contest_catwalk_pause", "wait 1", "click contest_pause_map", "wait 4");
             Assert.Equal("Map", Scene);
             Assert.Equal(1f, Time.timeScale);
         }
@@ -168,9 +181,13 @@ namespace Game.Tests
             play.Do(Rivals.IsCharacterWin_A() ? "tap Rival_B" : "tap Rival_A", "wait 1.5");
             Assert.True(Play.Find("StarBar/Bad2").activeSelf);
             Assert.Empty(Play.Find("StarDrop").GetComponentsInChildren<GameMoveStar>());
-            for (int vote = 3; vote <= 5; vote++)
+            for (int vote = 3; vote <= 4; vote++)
                 play.Do("wait 8", "click Vote_A");
-            play.Do("wait 8");
+            play.Do("wait 8", Rivals.IsCharacterWin_A() ? "click Vote_A" : "click Vote_B", "wait 1.5");
+            coins = Gld.RoleProfileUnit.MainRoleCurrencyAmount + Play.Find("StarDrop").GetComponentsInChildren<GameMoveStar>().Sum(star => star.m_StatusValue);
+            // The round's end also credits the result's basic and effect coins (150).
+            play.Do("wait 5");
+            Assert.Equal(coins + 150, Gld.RoleProfileUnit.MainRoleCurrencyAmount);
             Assert.False(Play.Find("VoteCanvas").activeSelf);
             Assert.True(Play.Find("ScoreCard1").activeSelf);
             Assert.Equal("Player", Play.Find<Text>("ScoreCard1/Name").text);
