@@ -40,7 +40,7 @@ namespace ZenmeNia
 		public LabelState m_LabelState;
 
 		/// <summary>
-		/// Runs when a watched video unlocks the item; without it the state is only shown again.
+		/// Runs when a watched video has unlocked the item and its state is shown again.
 		/// </summary>
 		protected Action onTempUnlocked;
 
@@ -171,10 +171,9 @@ namespace ZenmeNia
 		public void OnRvReleased()
 		{
 			m_StateModel.TempUnlockItem(m_StateData.itemId);
+			UpdateState();
 			if (onTempUnlocked != null)
 				onTempUnlocked();
-			else
-				UpdateState();
 		}
 	}
 }

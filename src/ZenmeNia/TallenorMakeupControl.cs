@@ -8,8 +8,9 @@ namespace ZenmeNia
 	/// Applies makeup to the role. Init makes an executor for each paint layer of the scene's
 	/// categories (a paint kit on the head's or the eyelashes' texture, or none for worn items).
 	/// A paint signal paints the current item where the screen position meets the face (or the
-	/// eyelashes), at the hit point's texture coordinates; the paint-end signal ends the stroke;
-	/// the clear signal wipes a category.
+	/// eyelashes), at the hit point's texture coordinates; the paint-end signal ends the stroke,
+	/// which counts (PlayPaintEndEffect) unless its paint never met the face; the clear signal
+	/// wipes a category.
 	/// </summary>
 	public class TallenorMakeupControl : GameView
 	{
@@ -33,6 +34,10 @@ namespace ZenmeNia
 
 		private MeshCollider m_HeadCollider;
 		private MeshCollider m_EyelashCollider;
+		// Whether the stroke asked to paint, and whether any of it met the face. Worn items (eye
+		// styles) do not paint.
+		private bool m_StrokeAsked;
+		private bool m_StrokePainted;
 
 		protected override void AddListeners()
 		{
@@ -120,9 +125,11 @@ namespace ZenmeNia
 				return;
 			MeshCollider target = category == TallenorMakeupCategory.Eyelash ? m_EyelashCollider : m_HeadCollider;
 			RaycastHit hit;
+			m_StrokeAsked = true;
 			if (target == null || !target.Raycast(Camera.main.ScreenPointToRay(screenPos), out hit, float.PositiveInfinity))
 				return;
 			m_CurrControlExecutor.PaintKit.Paint(hit.textureCoord);
+			m_StrokePainted = true;
 			PlayPaintEffect();
 		}
 
@@ -130,8 +137,9 @@ namespace ZenmeNia
 		{
 			if (m_CurrControlExecutor != null && m_CurrControlExecutor.PaintKit != null)
 				m_CurrControlExecutor.PaintKit.EndStroke();
-			if (m_CurrItemData != null && m_CurrItemData.Category == category)
+			if (m_CurrItemData != null && m_CurrItemData.Category == category && (m_StrokePainted || !m_StrokeAsked))
 				PlayPaintEndEffect();
+			m_StrokeAsked = m_StrokePainted = false;
 		}
 
 		private void OnClearSignal(TallenorMakeupCategory category)

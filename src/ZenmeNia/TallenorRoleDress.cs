@@ -18,13 +18,15 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// The ids of the items worn, in order, joined by '|'.
+		/// The ids of the items worn, in order, joined by '|'; the eye styles that the makeup scenes
+		/// put on are left out, so a change made there keeps what is recorded for the look.
 		/// </summary>
 		public string RecordKey
 		{
 			get
 			{
-				List<string> ids = m_Items.ConvertAll(item => item.ItemHolder.id);
+				List<string> ids = m_Items.FindAll(item => item.ItemHolder.category != "eyebrow" && item.ItemHolder.category != "eyeball")
+					.ConvertAll(item => item.ItemHolder.id);
 				ids.Sort(StringComparer.Ordinal);
 				return string.Join("|", ids.ToArray());
 			}

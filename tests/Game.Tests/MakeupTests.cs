@@ -70,6 +70,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWatchedVideoGivesTheItem()
+        {
+            Play play = Glitter().Do("drag Eyeshadow_002 to EyeArea", "wait 1");
+            Assert.Contains("rewarded video watched", play.Output.ToString());
+            Assert.Equal("500", Coins);
+            Assert.False(Active("Eyeshadow_002/State/getfree") || Active("Eyeshadow_002/State/price"));
+            Assert.Null(Play.Find("NeedBuyGoldPopup"));
+        }
+
+        [Fact]
+        public void AStrokeThatNeverMeetsTheFaceCountsForNothing()
+        {
+            Play play = Glitter().Do("drag Eyeshadow_004 -400 0", "wait 1", "drag Eyeshadow_004 -400 0", "wait 1", "click Back", "wait 7");
+            Assert.Equal("400", Coins);
+            Assert.DoesNotContain(GameGLDStylingStateType.Makeup, State.GetChangedStylingStateTypes());
+        }
+
+        [Fact]
         public void EyeStylesAreWornByTapOrDragOntoTheEyeAndClearingPutsTheFirstBack()
         {
             Play play = Glitter().Do("click Eyebrow", "wait 1", "click Eyebrow_004", "wait 1");
@@ -104,7 +122,8 @@ namespace Game.Tests
             play.Do("wait 5.5");
             Assert.True(Active("CCGuideManager/hand"));
 
-            play.Do("drag Eyeshadow_001 to EyeArea", "wait 1", "drag Eyeshadow_001 to EyeArea", "wait 1", "click Back", "wait 7");
+            play.Do("drag Eyeshadow_001 to EyeArea", "wait 1", "drag Eyeshadow_001 to EyeArea", "wait 1", "click Eyecolor", "wait 1",
+                "click Eyecolor_004", "wait 1", "click Back", "wait 7");
             Assert.Equal("Map", SceneManager.GetActiveScene().name);
             Assert.Contains(GameGLDStylingStateType.Makeup, State.GetChangedStylingStateTypes());
 
