@@ -13,10 +13,23 @@ namespace Game
 		public string MainRoleKey;
 		public List<GameGLDRoleProfileData> Profiles = new List<GameGLDRoleProfileData>();
 
+		private bool m_ShouldShowRanking;
+
 		/// <summary>
-		/// Set when the main role's place changed, until the ranking has shown it.
+		/// Set when the main role's place changed, until the ranking has shown it; clearing it is
+		/// saved, so the rise is shown once.
 		/// </summary>
-		public bool ShouldShowRanking;
+		public bool ShouldShowRanking
+		{
+			get { return m_ShouldShowRanking; }
+			set
+			{
+				bool cleared = m_ShouldShowRanking && !value;
+				m_ShouldShowRanking = value;
+				if (cleared)
+					Save();
+			}
+		}
 
 		protected override void OnLoaded()
 		{

@@ -12,7 +12,7 @@ namespace Game.Tests
         static string Row(int row, string part) => Play.Find<Text>($"Content/Row{row}/{part}").text;
 
         [Fact]
-        public void TheRowsShowTheRankingAndThePlayersRiseSlidesOnce()
+        public void TheRowsShowTheRankingAndThePlayersRiseSlidesOnceAcrossLaunches()
         {
             Play play = new Play(() =>
             {
@@ -37,6 +37,10 @@ namespace Game.Tests
             Assert.False(TallenorRoot.GetInstance<GameGLDControl>().RoleProfileUnit.ShouldShowRanking);
 
             play.Do("click popup_close_rank", "wait 1", "click Map_Ranking", "wait 3");
+            Assert.Equal("Player(You)", Row(8, "rolename"));
+            Assert.Equal(-750f, Play.Find("Content/Row8").transform.localPosition.y, 1);
+
+            new Play(dataDir: play.DataDir).Do("wait 4", "click Map_Ranking", "wait 0.5");
             Assert.Equal("Player(You)", Row(8, "rolename"));
             Assert.Equal(-750f, Play.Find("Content/Row8").transform.localPosition.y, 1);
         }
