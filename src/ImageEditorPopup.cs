@@ -284,9 +284,9 @@ public class ImageEditorPopup : GameView {
 			//calc angle
 			float v2dot = Vector2.Dot (vector2forward.normalized, vector2lastforward.normalized);
 			float angle = Mathf.Acos (v2dot);
-			// The slope comparison picks the turn direction; when x is zero the slopes become
-			// infinite or NaN.
-			if (vector2lastforward.y / vector2lastforward.x > vector2forward.y / vector2forward.x) {
+			// The sign of the cross product of last and now picks the turn direction: clockwise
+			// when negative.
+			if (vector2lastforward.x * vector2forward.y - vector2lastforward.y * vector2forward.x < 0) {
 				angle = -Mathf.Rad2Deg * angle;
 			} else {
 				angle = Mathf.Rad2Deg * angle;
