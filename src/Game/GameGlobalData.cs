@@ -12,7 +12,8 @@ namespace Game
 	public class GameGlobalData
 	{
 		/// <summary>
-		/// Whether this is the B version of the A/B test; the A version unless set.
+		/// Whether this is the B version of the A/B test: the player's group, which the game takes
+		/// from the SDK at its start.
 		/// </summary>
 		public static bool IsBVersion { get; set; }
 

@@ -94,6 +94,7 @@ namespace ZenmeNia
 		private void Awake()
 		{
 			Instance = this;
+			GameGlobalData.IsBVersion = ABTestService.Group == "B";
 			DontDestroyOnLoad(gameObject);
 			InjectionBinder binder = new Context().injectionBinder;
 			popManager = new ModalityManager { Root = m_CanvasPopup.transform };

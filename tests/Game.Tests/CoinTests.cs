@@ -79,13 +79,11 @@ namespace Game.Tests
         [Fact]
         public void InTheBVersionOneVideoUnlocksEveryRvItem()
         {
-            Play play = new Play(Play.FirstFlowDone).Do("wait 4");
+            Play play = new Play(Play.FirstFlowDone, abGroup: "B").Do("wait 4");
             GameButtonStateControl first = Item("rv_1", TallenorLockType.RV, 0);
             GameButtonStateControl priced = Item("rv_2", TallenorLockType.RV, 100);
             play.Do("wait 0.1");
-            GameGlobalData.IsBVersion = true;
-            try { first.Work(); }
-            finally { GameGlobalData.IsBVersion = false; }
+            first.Work();
 
             Assert.True(first.IsPurchased);
             Assert.False(priced.IsLocked);
@@ -120,9 +118,7 @@ namespace Game.Tests
             Assert.NotNull(Play.Find("Canvas_Popup/MiniStorePopup"));
             play.Do("click Popup_Close", "wait 0.5");
 
-            GameGlobalData.IsBVersion = true;
-            try { play.Do("click plus"); }
-            finally { GameGlobalData.IsBVersion = false; }
+            play = new Play(Play.FirstFlowDone, abGroup: "B").Do("wait 4", "click plus");
             Assert.Contains("Store: purchase of BuyGolds_B failed (unpaid)", play.Output.ToString());
         }
 

@@ -82,14 +82,17 @@ namespace Game.Tests
                 play.Do("wait 2", "click " + close, "wait 1");
             }
 
-            GameGlobalData.IsBVersion = true;
-            try { play.Do("click Map_Btn_Store"); }
-            finally { GameGlobalData.IsBVersion = false; }
-            Assert.Contains("Store: purchase of NoAds failed (unpaid)", play.Output.ToString());
-            Assert.False(TallenorMainController.isPopupShowing);
-
             play.Do("wait 4", "click Map_Coupon", "wait 4");
             Assert.Equal("Dressup_Sport", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void TheBGroupGetsTheAdFreeStoreIconAndItsStoreButtonSellsNoAds()
+        {
+            Play play = new Play(Play.FirstFlowDone, abGroup: "B").Do("wait 4", "click Map_Btn_Store");
+            Assert.Equal("map_adfree", Play.Find<Image>("StoreIcon").sprite.name);
+            Assert.Contains("Store: purchase of NoAds failed (unpaid)", play.Output.ToString());
+            Assert.False(TallenorMainController.isPopupShowing);
         }
 
         [Fact]

@@ -13,8 +13,10 @@ namespace Game.Tests
         readonly Player.Host m_Host;
 
         /// <param name="arrange">Runs on the data folder before the boot, to set the saved state.</param>
-        public Play(Action arrange = null, string dataDir = null)
+        /// <param name="abGroup">The A/B test group that the SDK stand-in answers (GAME_AB_GROUP).</param>
+        public Play(Action arrange = null, string dataDir = null, string abGroup = "A")
         {
+            Environment.SetEnvironmentVariable("GAME_AB_GROUP", abGroup);
             // The previous run ends first, so what its scenes save as they close goes to its own folder.
             Engine.Reset();
             DataDir = dataDir ?? Directory.CreateTempSubdirectory("game-test").FullName;
