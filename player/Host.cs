@@ -1,3 +1,5 @@
+// Stand-in for the host program (the Unity player): it boots the build and plays the typed commands as the
+// engine's input would (wait, click, tap, drag, back, type, show, scene, quit).
 using System;
 using System.Collections.Generic;
 using System.Globalization;

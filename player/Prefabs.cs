@@ -1,3 +1,5 @@
+// Stand-in for the game's prefab files (Unity assets): each prefab that the code instantiates, built in code with
+// the components and named children that the code reads.
 using Game;
 using UnityEngine.UI;
 using UnityEngine;

@@ -1,3 +1,4 @@
+// Stand-in for the host program's entry (the Unity player's start): boots build index 0 and reads commands.
 using System;
 
 namespace Player

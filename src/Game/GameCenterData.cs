@@ -16,6 +16,7 @@ namespace Game
 		private const string MakeUpKey = "GameCenter_MakeUp_";
 		private const string FashionDesignerKey = "GameCenter_FashionDesigner_";
 		private const int WinItemGold = 50;
+		private const string WinItemKey = "GameCenter_WinItem";
 		private const int TopModelGoal = 3;
 		private const int TopModelGold = 500;
 		private const string TopModelKey = "GameCenter_TopModelTimes";
@@ -67,11 +68,13 @@ namespace Game
 		}
 
 		/// <summary>
-		/// A sale item won in the tug-of-war: it pays gold each time.
+		/// A sale item won in the tug-of-war; true, with the gold it pays, the first time one is
+		/// won.
 		/// </summary>
 		public bool WinLastItem(out int gold)
 		{
-			gold = WinItemGold;
+			gold = PlayerPrefs.HasKey(WinItemKey) ? 0 : WinItemGold;
+			PlayerPrefs.SetInt(WinItemKey, 1);
 			return Pay(gold, "sale_win");
 		}
 

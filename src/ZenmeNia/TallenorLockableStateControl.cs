@@ -151,10 +151,12 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// Buys the item with its price.
+		/// Buys the item, in the Price label state only; false in every other state.
 		/// </summary>
 		public virtual bool Purchase()
 		{
+			if (m_LabelState != LabelState.Price)
+				return false;
 			m_StateModel.PurchaseItem(m_StateData.itemId);
 			UpdateState();
 			return true;

@@ -16,10 +16,11 @@ namespace TabTale
             onResult?.Invoke(true);
         }
 
+        /// <summary>Writes the location to the log; no ad is shown, and onShown is told so.</summary>
         public static void ShowInterstitial(string location, Action<bool> onShown)
         {
             Console.Out.WriteLine("Ads: interstitial " + location);
-            onShown?.Invoke(true);
+            onShown?.Invoke(false);
         }
     }
 

@@ -51,7 +51,7 @@ namespace Game.Tests
         [Fact]
         public void WinningTheTugOfWarBuysTheSaleItemAtItsSalePrice()
         {
-            Play play = Jumpy(new Play(Play.FirstFlowDone).Do("wait 4")).Do("click " + SaleTop, "wait 3");
+            Play play = Jumpy(new Play(Play.FirstFlowDone).Do("wait 4")).Do("click " + SaleTop, "wait 4");
             Assert.NotNull(Play.Find("Canvas_Popup/dressup_game_guide"));
             TapTokens(play.Do("click Popup_Close", "wait 1")).Do("wait 5");
             Assert.Equal(1, Gld.MiniGameUnit.GetMiniGameFinishCount(GameGLDMiniGameType.Tug_Win));
@@ -61,9 +61,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnlyTheFirstWinPaysItsAchievement()
+        {
+            Play play = Jumpy(new Play(() => { Play.FirstFlowDone(); PlayerPrefs.SetInt("GameCenter_WinItem", 1); }).Do("wait 4"))
+                .Do("click " + SaleTop, "wait 4");
+            TapTokens(play.Do("click Popup_Close", "wait 1")).Do("wait 5");
+            Assert.Equal(1, Gld.MiniGameUnit.GetMiniGameFinishCount(GameGLDMiniGameType.Tug_Win));
+            Assert.Equal("415", Coins);
+        }
+
+        [Fact]
         public void LosingMarksTheItemSoldOutAndPausingHoldsTheRound()
         {
-            Play play = Jumpy(new Play(Play.FirstFlowDone).Do("wait 4")).Do("click " + SaleTop, "wait 3", "back", "click Popup_Close", "wait 2", "back");
+            Play play = Jumpy(new Play(Play.FirstFlowDone).Do("wait 4")).Do("click " + SaleTop, "wait 4", "back", "click Popup_Close", "wait 2", "back");
             Assert.NotNull(Play.Find("Canvas_Popup/contest_catwalk_pause"));
             Assert.Equal(0f, Time.timeScale);
             play.Do("click contest_pause_resume", "wait 0.5");
@@ -86,7 +96,7 @@ namespace Game.Tests
             play.Do("click Next", "wait 1");
             Assert.Contains("under guide_root: Next", play.Output.ToString());
 
-            TapTokens(play.Do("click sport_dress_002_001", "wait 3", "click Popup_Close", "wait 1")).Do("wait 5");
+            TapTokens(play.Do("click sport_dress_002_001", "wait 4", "click Popup_Close", "wait 1")).Do("wait 5");
             Assert.Null(Play.Find("guide_root"));
             play.Do("click Next", "wait 1");
             Assert.NotNull(Play.Find("Canvas_Popup/dress_sale_pause"));
