@@ -205,8 +205,8 @@ public class ContestCharacterControl : GameView
 	/// </summary>
 	public IEnumerator Move(TallenorRoleEntity role, Vector3 target, float speed, bool startRotate, bool endRotate, float rotateTime)
 	{
-		float walkTime = (target - role.transform.position).magnitude / speed;
 		Vector3 way = target - role.transform.position;
+		float walkTime = way.magnitude / speed;
 		way.y = 0f;
 		if (way.magnitude > 0f)
 		{
