@@ -84,6 +84,8 @@ namespace ZenmeNia
 		{
 			get
 			{
+				if (m_StateModel == null)
+					return false;
 				if (m_StateModel.IsItemPurchased(m_StateData.itemId))
 					return true;
 				if (m_StateData.lockType == TallenorLockType.IAP && storeControl.IsPurchased(m_StateData.storeProductId))

@@ -70,6 +70,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void InTheBVersionATabBehindAVideoOpensOnTheClickThatWatchesIt()
+        {
+            Play play = Enter(new Play(Play.FirstFlowDone, abGroup: "B").Do("wait 4"), "map_contest", -1400f, "map_glitter");
+            Assert.True(Active("Eyelash/State/getfree"));
+            play.Do("click Eyelash", "wait 1");
+            Assert.Contains("rewarded video watched", play.Output.ToString());
+            Assert.DoesNotContain("Exception", play.Output.ToString());
+            Assert.Equal("btn_focus", Play.Find<UnityEngine.UI.Image>("Eyelash/BG").sprite.name);
+            Assert.Equal("Eyelash_001", Grid("ItemScroll")[0]);
+        }
+
+        [Fact]
         public void AWatchedVideoGivesTheItem()
         {
             Play play = Glitter().Do("drag Eyeshadow_002 to EyeArea", "wait 1");
