@@ -27,7 +27,7 @@ namespace Player
             Resources.RegisterPrefab("RateUsPopup", () =>
             {
                 GameObject popup = Popup<GameRateUsPopup>("RateUsPopup");
-                GameObject panel = popup.transform.GetChild(0).gameObject;
+                GameObject panel = popup.transform.Find("ScaleParent").gameObject;
                 foreach (string button in new[] { "Later", "RateNow", "AskMe" }) Button(panel, button);
                 GameObject check = Ui(panel, "AskTrue");
                 Set(popup.GetComponent<GameRateUsPopup>(), ("m_AskTrue", check));
@@ -48,8 +48,8 @@ namespace Player
             Resources.RegisterPrefab("debug/SkipRVPopup", () =>
             {
                 GameObject popup = Popup<GameDebugSkipRVPopup>("SkipRVPopup");
-                Button(popup.transform.GetChild(0).gameObject, "skip");
-                Button(popup.transform.GetChild(0).gameObject, "watch");
+                Button(popup.transform.Find("ScaleParent").gameObject, "skip");
+                Button(popup.transform.Find("ScaleParent").gameObject, "watch");
                 return popup;
             });
             foreach (string key in new[] { "MainStorePopup", "MiniStorePopup" })
@@ -61,7 +61,7 @@ namespace Player
             {
                 GameObject popup = Popup<SelectRolePopup>("SelectRolePopup");
                 foreach (GameRoleID role in System.Enum.GetValues(typeof(GameRoleID)))
-                    Button(popup.transform.GetChild(0).gameObject, "role_" + role);
+                    Button(popup.transform.Find("ScaleParent").gameObject, "role_" + role);
                 return popup;
             });
             Resources.RegisterPrefab("prefabs/Makeup_Category", () =>
@@ -101,7 +101,7 @@ namespace Player
             Resources.RegisterPrefab("dress_sale_pause", () =>
             {
                 GameObject popup = Popup<DressSalePausePopup>("dress_sale_pause");
-                Button(popup.transform.GetChild(0).gameObject, "sale_leave");
+                Button(popup.transform.Find("ScaleParent").gameObject, "sale_leave");
                 return popup;
             });
             Resources.RegisterPrefab("GragGame", GrabGame);
@@ -164,8 +164,8 @@ namespace Player
             Resources.RegisterPrefab("contest_catwalk_pause", () =>
             {
                 GameObject popup = Popup<ContestCatwalkPausePopup>("contest_catwalk_pause");
-                Button(popup.transform.GetChild(0).gameObject, "contest_pause_resume");
-                Button(popup.transform.GetChild(0).gameObject, "contest_pause_map");
+                Button(popup.transform.Find("ScaleParent").gameObject, "contest_pause_resume");
+                Button(popup.transform.Find("ScaleParent").gameObject, "contest_pause_map");
                 return popup;
             });
             foreach (string star in new[] { "processbar_movestar_dressup", "processbar_movestar_makeup", "goldStar" })
@@ -234,8 +234,8 @@ namespace Player
             Resources.RegisterPrefab("NeedBuyGoldPopup", () =>
             {
                 GameObject popup = Popup<NeedBuyGoldPopupView>("NeedBuyGoldPopup");
-                Button(popup.transform.GetChild(0).gameObject, "gocontest");
-                Button(popup.transform.GetChild(0).gameObject, "gostore");
+                Button(popup.transform.Find("ScaleParent").gameObject, "gocontest");
+                Button(popup.transform.Find("ScaleParent").gameObject, "gostore");
                 return popup;
             });
         }
@@ -262,17 +262,21 @@ namespace Player
             return role;
         }
 
-        /// <summary>The daily bonus: its panel ("BackGround") with the help text, the six day markers, three gift boxes
-        /// (100, 200 and 300 coins), the MoreAward, HaveDone and OpenAllItem buttons, the close button, the spot the
-        /// coins fly to, the anchor it flies in from, and the guide hand's holder.</summary>
+        /// <summary>The daily bonus: its shade and its panel ("BackGround") with the help text, the six day markers in a
+        /// row, three gift boxes (100, 200 and 300 coins) in a row below them, the MoreAward, HaveDone and OpenAllItem
+        /// buttons below those, the close button, the spot the coins fly to, the anchor it flies in from, and the guide
+        /// hand's holder.</summary>
         static GameObject DailyBonusPopup()
         {
             GameObject popup = Ui(null, "DailyBonusPopup");
+            Shade(popup);
             GameObject panel = Ui(popup, "BackGround");
             Text help = Ui(panel, "HelpText").AddComponent<Text>();
+            help.transform.localPosition = new Vector3(0f, 420f, 0f);
             for (int day = 1; day <= DailyBonusData.DayCount; day++)
             {
                 GameObject marker = Ui(panel, "Day" + day);
+                marker.transform.localPosition = new Vector3(-875f + 250f * day, 250f, 0f);
                 GameObject symbol = Ui(marker, "CompleteSymbol");
                 symbol.AddComponent<Image>();
                 Set(marker.AddComponent<DailyBonusProgressView>(), ("m_HaveCompletePanel", Panel(marker, "Done")),
@@ -283,23 +287,27 @@ namespace Player
             for (int i = 1; i <= 3; i++)
             {
                 GameObject gift = Ui(panel, "Gift" + i);
+                gift.transform.localPosition = new Vector3(-600f + 300f * i, 0f, 0f);
                 GameObject opened = Ui(gift, "Opened");
                 opened.SetActive(false);
                 gifts.Add(Set(gift.AddComponent<DailyRewardItemView>(), ("m_CoinNum", 100 * i), ("m_Closed", Ui(gift, "Closed")), ("m_Opened", opened)));
             }
             TallenorUITweenScaleButton more = Ui(panel, "MoreAward").AddComponent<TallenorUITweenScaleButton>();
+            more.transform.localPosition = new Vector3(-200f, -250f, 0f);
             Ui(more.gameObject, "Label").AddComponent<Text>();
             TallenorUITweenScaleButton done = Ui(panel, "HaveDone").AddComponent<TallenorUITweenScaleButton>();
+            done.transform.localPosition = new Vector3(200f, -250f, 0f);
             GameObject openAll = Button(panel, "OpenAllItem").gameObject;
-            Button(panel, "Popup_Close", TallenorUIButtonID.Popup_Close);
+            openAll.transform.localPosition = new Vector3(0f, -400f, 0f);
+            Button(panel, "Popup_Close", TallenorUIButtonID.Popup_Close).transform.localPosition = new Vector3(700f, 420f, 0f);
             Set(popup.AddComponent<DailyBonusPopupView>(), ("m_HelpText", help), ("m_ShowRvButton", more), ("m_HaveDoneButton", done),
                 ("m_OpenAllBoxButton", openAll), ("m_GiftItems", gifts), ("m_CoinMoveTarget", Ui(panel, "CoinTarget").transform),
                 ("m_AnchorObj", Ui(popup, "Anchor").transform), ("guideHandObj", Ui(popup, "GuideHand")));
             return popup;
         }
 
-        /// <summary>The rank list: its module (which binds RoleNameSetSignal while it is up) and its control, the
-        /// scrolled list of ten rows (100 high, in a grid) with their parts, the shield, the fly-in
+        /// <summary>The rank list: its module (which binds RoleNameSetSignal while it is up) and its control, its shade (the
+        /// mask button, "Mask"), the scrolled list of ten rows (100 high, in a grid) with their parts, the shield, the fly-in
         /// start, the rank-up effects, and the close button ("popup_close_rank").</summary>
         static GameObject RankPopup()
         {
@@ -329,7 +337,7 @@ namespace Player
             Set(popup.AddComponent<RankPopupControl>(), ("m_ScaleParent", panel), ("startPos", Ui(popup, "StartPos")),
                 ("Shield", Ui(popup, "Shield")), ("grid", content.transform), ("mRankScroll", rect),
                 ("rankUpEffect", new[] { Child(panel, "RankUpEffect").AddComponent<ParticleSystem>() }),
-                ("closeCloseAnim", close), ("m_MaskButton", Button(popup, "Mask")));
+                ("closeCloseAnim", close), ("m_MaskButton", Shade(popup, "Mask").gameObject.AddComponent<TallenorUINormalButton>()));
             return popup;
         }
 
@@ -455,7 +463,7 @@ namespace Player
         static GameObject ContestSelectScene()
         {
             GameObject popup = Popup<ContestSelectSceneControl>("contest_select_scene");
-            GameObject panel = popup.transform.GetChild(0).gameObject;
+            GameObject panel = popup.transform.Find("ScaleParent").gameObject;
             Ui(panel, "RotateArea").AddComponent<ContestSelectSceneRotateButton>();
             ContestSelectSceneItem[] items = new ContestSelectSceneItem[3];
             foreach (ContestStageType stage in System.Enum.GetValues(typeof(ContestStageType)))
@@ -484,7 +492,7 @@ namespace Player
         static GameObject ContestResult()
         {
             GameObject popup = Popup<ContestResultPopup>("contest_result");
-            GameObject panel = popup.transform.GetChild(0).gameObject;
+            GameObject panel = popup.transform.Find("ScaleParent").gameObject;
             GameObject main = Ui(panel, "MainPopup");
             main.transform.localPosition = new Vector3(-300f, 0f, 0f);
             Image grade = Panel(main, "Grade");
@@ -510,10 +518,15 @@ namespace Player
 
         internal static Image Panel(GameObject parent, string name) => Ui(parent, name).AddComponent<Image>();
 
-        /// <summary>An aside: its talking character (an animator with the role animation) and its text.</summary>
+        /// <summary>An aside over the whole popup canvas: its talking character (an animator with the role animation) and
+        /// its text.</summary>
         static GameObject Aside(string name)
         {
             GameObject aside = Ui(null, name);
+            RectTransform rect = aside.GetComponent<RectTransform>();
+            rect.anchorMin = Vector2.zero;
+            rect.anchorMax = Vector2.one;
+            rect.sizeDelta = Vector2.zero;
             GameObject character = Child(aside, "Character");
             character.AddComponent<Animator>();
             character.AddComponent<TallenorRoleAnimation>();
@@ -521,10 +534,22 @@ namespace Player
             return aside;
         }
 
-        /// <summary>A popup: the popup component, its scaled panel and a close button (Popup_Close).</summary>
+        /// <summary>What a popup has behind its panel: a graphic over the whole screen that takes the pointer, so the
+        /// UI beneath waits while the popup is up.</summary>
+        static Image Shade(GameObject popup, string name = "Shade")
+        {
+            Image shade = Panel(popup, name);
+            shade.color = Color.clear;
+            shade.rectTransform.sizeDelta = CanvasSize;
+            shade.transform.SetAsFirstSibling();
+            return shade;
+        }
+
+        /// <summary>A popup: the popup component, its shade, its scaled panel and a close button (Popup_Close).</summary>
         static GameObject Popup<T>(string key) where T : TallenorGenericPopupBase
         {
             GameObject popup = Ui(null, key);
+            Shade(popup);
             GameObject panel = Ui(popup, "ScaleParent");
             Set(popup.AddComponent<T>(), ("m_ScaleParent", panel));
             Button(panel, "Popup_Close", TallenorUIButtonID.Popup_Close);

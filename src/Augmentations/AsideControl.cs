@@ -2,6 +2,7 @@ using System;
 using Game;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using ZenmeNia;
 
 namespace Augmentations
@@ -55,6 +56,12 @@ namespace Augmentations
 				mask.name = "aside_mask";
 				mask.transform.SetAsFirstSibling();
 				mask.ButtonKey = "aside_mask";
+				// A clear graphic over the whole aside takes the pointer, so the UI behind waits for the tap.
+				Image shade = mask.gameObject.AddComponent<Image>();
+				shade.color = Color.clear;
+				shade.rectTransform.anchorMin = Vector2.zero;
+				shade.rectTransform.anchorMax = Vector2.one;
+				shade.rectTransform.sizeDelta = Vector2.zero;
 			}
 			TallenorRoot.GetInstance<TallenorUIButtonClickSignal>().AddListener(OnButtonClick);
 			TallenorRoleAnimation character = GetComponentInChildren<TallenorRoleAnimation>(true);

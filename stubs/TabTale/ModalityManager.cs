@@ -1,6 +1,6 @@
 // Stand-in for the modal popups of TabTale's SDK (IModalityManager, AppModalHandle, IModalMaskType): Add shows the
-// prefab at the handle's path under a parent object of its own, below Root; Close and CloseAllModals destroy
-// them and raise Closed.
+// prefab at the handle's path under a parent object of its own, below Root, over a dimming mask that takes the pointer
+// when the handle is Masked; Close and CloseAllModals destroy them and raise Closed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -53,6 +53,13 @@ namespace TabTale
             parent.transform.SetParent(Root, false);
             handle.Parent = parent;
             m_Open.Add(handle);
+            if (handle.MaskType == IModalMaskType.Masked)
+            {
+                UnityEngine.UI.Image mask = new GameObject("ModalMask").AddComponent<UnityEngine.UI.Image>();
+                mask.transform.SetParent(parent.transform, false);
+                mask.color = new Color(0f, 0f, 0f, 0.5f);
+                if (Root is RectTransform root) mask.rectTransform.sizeDelta = root.sizeDelta;
+            }
             GameObject modal = UnityEngine.Object.Instantiate(prefab, parent.transform, false);
             modal.name = prefab.name;
             return handle;

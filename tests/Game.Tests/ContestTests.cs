@@ -15,7 +15,7 @@ namespace Game.Tests
 
         /// <summary>Picks the Street stage and the Glam card; the catwalk's tutorial then shows.</summary>
         static Play Catwalk(System.Action arrange = null) =>
-            Contest(arrange).Do("click stage_Street", "wait 2", "click Popup_Save", "wait 3", "click card_Glam", "wait 10");
+            Contest(arrange).Do("click stage_Street", "wait 2", "click aside_mask", "click Popup_Save", "wait 3", "click aside_mask", "click card_Glam", "wait 10");
 
         /// <summary>Touches the likes that float up until that many were counted (or time runs out), each in the first
         /// frame it is seen.</summary>
@@ -72,7 +72,9 @@ namespace Game.Tests
         [Fact]
         public void APickedCardIsStoredAndStartsTheCatwalkWithItsEffects()
         {
-            Play play = Contest().Do("click stage_Street", "wait 2", "click Popup_Save", "wait 3", "click card_Super", "wait 1");
+            Play play = Contest().Do("click stage_Street", "wait 2", "click Popup_Save");
+            Assert.Contains("under aside_mask: Popup_Save", play.Output.ToString());
+            play.Do("click aside_mask", "click Popup_Save", "wait 3", "click aside_mask", "click card_Super", "wait 1");
             Assert.Equal(ContestEffectType.Super, Gld.ContestUnit.GetSpecialFxType());
             Assert.Contains("\"SpecialFxType\":2", PlayerPrefs.GetString("GLD_GameGLDContestUnit"));
             Assert.Null(Play.Find("EffectCards"));
@@ -85,7 +87,7 @@ namespace Game.Tests
         public void InTheFirstFlowOnlyTheGuidedCardCanBePicked()
         {
             Play play = new Play(() => Play.StepsDone(GameGLDFirstFlowState.SelectRole, GameGLDFirstFlowState.DressUpCoupon))
-                .Do("wait 10", "tap map_contest", "wait 4", "click stage_Street", "wait 2", "click Popup_Save", "wait 3", "click card_Glam", "wait 1");
+                .Do("wait 10", "tap map_contest", "wait 4", "click stage_Street", "wait 2", "click aside_mask", "click Popup_Save", "wait 3", "click aside_mask", "click card_Glam", "wait 1");
             Assert.NotNull(Play.Find("EffectCards"));
             play.Do("click card_Fireworks", "wait 1");
             Assert.Equal(ContestEffectType.Fireworks, Gld.ContestUnit.GetSpecialFxType());
@@ -148,6 +150,12 @@ namespace Game.Tests
             Vector3 at = TallenorRoot.GetInstance<TallenorRoleControl>().CurRole.transform.position;
             play.Do("wait 2");
             Assert.Equal(at, TallenorRoot.GetInstance<TallenorRoleControl>().CurRole.transform.position);
+            // The popup holds the likes beneath it.
+            PartyVoteControl votes = Object.FindObjectOfType<PartyVoteControl>();
+            string like = Play.Find("VoteItems").GetComponentInChildren<PartyVoteItem>().name;
+            play.Do("click VoteItems/" + like);
+            Assert.Contains("under Shade: VoteItems/" + like, play.Output.ToString());
+            Assert.Equal(0, votes.count_like);
 
             play.Do("click contest_pause_resume", "wait 1");
             Assert.Null(Play.Find("contest_catwalk_pause"));

@@ -42,6 +42,11 @@ namespace Game.Tests
         {
             Play play = Open().Do("click Gift1", "wait 1");
             Assert.True(Shown("MoreAward"));
+            // A second pick without the video reaches the box, which refuses it.
+            play.Do("click Gift2", "wait 1");
+            Assert.Contains("clicked Gift2", play.Output.ToString());
+            Assert.False(Shown("Gift2/Opened"));
+            Assert.Equal(600, Coins);
             play.Do("click MoreAward", "wait 0.5");
             Assert.Contains("Ads: rewarded video watched", play.Output.ToString());
             Assert.Equal("Choose another gift!", Help);
