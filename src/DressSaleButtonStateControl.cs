@@ -153,14 +153,13 @@ public class DressSaleButtonStateControl : GameButtonStateControl
 
         // Stock shrinks with the seconds since the price label appeared.
         int storage = m_SaleItemData.GetStorageCount((pastTime - m_ReducePastTime));
-        if (storage <= 0)
+        if (storage <= 0 && !m_InGuideState)
         {
             //无法点击
             m_ClickEnable = false;
         }
 
-        // During the guide the stored count is 1 whatever the time; m_ClickEnable was decided
-        // before this override.
+        // During the guide the stored count is 1 whatever the time, and clicking stays enabled.
         if (m_InGuideState)
         {
             storage = 1;

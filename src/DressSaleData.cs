@@ -19,7 +19,7 @@ public class DressSaleData{
 	public Dictionary<string, DressSaleCategoryData>  	m_SaleData;
 	
 	private List<string>								m_SaleSceneData;
-	private Dictionary<string , List<string>>			m_SaleCategoryData;
+	private Dictionary<string , List<string>>			m_SaleCategoryData = new Dictionary<string, List<string>>();
 	private DressSaleSaveData							m_SaleSaveData;
 	private List<string>								m_SoldOutData;
 

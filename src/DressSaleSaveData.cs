@@ -98,6 +98,7 @@ public class DressSaleSaveData{
             if (enableIAP.Count > 0){
                 var item = enableIAP.GetRandomItem();
                 sceneEnableList.Add(item.id);
+                enableIAP.Remove(item);
             } else {
                 randIndex ++;
             }

@@ -617,6 +617,7 @@ namespace Game
             if (itemButton == null)
             {
                 TallenorMainController.Instance.TouchEnable = true;
+                Destroy(m_GuideRoot.gameObject);
                 yield break;
             }
             else

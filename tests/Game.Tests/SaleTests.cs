@@ -61,6 +61,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABadTapAfterQuickGoodTapsLeavesTheBarBelowWhereItStood()
+        {
+            Play play = Jumpy(new Play(Play.FirstFlowDone).Do("wait 4")).Do("click " + SaleTop, "wait 4", "click Popup_Close", "wait 1");
+            DressSaleVoteControl vote = Object.FindObjectOfType<DressSaleVoteControl>();
+            Scrollbar bar = Play.Find("GragGame").GetComponentInChildren<Scrollbar>();
+            float start = bar.value;
+            for (int i = 0; i < 3; i++) vote.onTapClick(true);
+            play.Do("wait 0.1");
+            vote.onTapClick(false);
+            play.Do("wait 1.5");
+            Assert.True(bar.value < start, bar.value + " after " + start);
+        }
+
+        [Fact]
+        public void TheCouponGuideWithNothingToBuyLeavesTheUiFree()
+        {
+            Play play = new Play(() =>
+            {
+                Play.StepsDone(GameGLDFirstFlowState.SelectRole);
+                GameGLDUnit.Load<GameGLDRoleProfileUnit>().DecreaseMainRoleCurrency(500, true);
+            }).Do("wait 4", "click Map_Coupon", "wait 7");
+            Assert.Null(Play.Find("guide_root"));
+            play.Do("click Next", "wait 1");
+            Assert.DoesNotContain("under guide_root", play.Output.ToString());
+        }
+
+        [Fact]
         public void OnlyTheFirstWinPaysItsAchievement()
         {
             Play play = Jumpy(new Play(() => { Play.FirstFlowDone(); PlayerPrefs.SetInt("GameCenter_WinItem", 1); }).Do("wait 4"))
