@@ -188,7 +188,10 @@ public class RankItemControl : GameView
 		// An empty entry is not saved. The stored nickname is broadcast instead.
 		if (string.IsNullOrEmpty (text)) 
 		{
+			TallenorLoad.RemoveComponent<InputField> (m_NameButton.gameObject);
 			m_NameSingal.Dispatch(gldControl.RoleProfileUnit.MainRoleProfile.NickName);
+			m_NameButton.enabled = true;
+			m_NamePenButton.enabled = true;
 			return;
 		}
 		// The new name is saved first and then broadcast, so every listening row updates its text.

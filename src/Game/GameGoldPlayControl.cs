@@ -169,8 +169,15 @@ namespace Game
 			TallenorMainController.Instance.TouchEnable = false;
 			int tGoldCount = 3;
 			int tTotalCount = 3;
+            // A count already running is settled at its end value first, as in PlayGoldUpdate.
+            if (goldAnimCorou != null)
+            {
+                StopCoroutine(goldAnimCorou);
+                totalPrice = targetPrice;
+                LeanTween.cancel(m_Count.gameObject);
+            }
             targetPrice = totalPrice - itemPrice;
-			StartCoroutine (TextUpdate ());
+			goldAnimCorou = StartCoroutine (TextUpdate ());
 			while (tGoldCount >= 1) {
 				if (tGoldCount == 1) {
 					int tempPrice = itemPrice - perGoldPrice * (tTotalCount - 1);

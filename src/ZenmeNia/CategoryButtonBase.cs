@@ -79,6 +79,8 @@ namespace ZenmeNia
 			addButton();
 			if (defaultSelect)
 			{
+				if (curSelectButton != null)
+					curSelectButton.SetSelect(false);
 				SetSelect(true);
 				curSelectButton = this;
 				SelectAction();

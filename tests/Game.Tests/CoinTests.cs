@@ -103,6 +103,17 @@ namespace Game.Tests
 
             TallenorRoot.GetInstance<GoldUpdateSignal>().Dispatch(0, true);
             Assert.Equal("500", Play.Find<Text>("CoinCount").text);
+
+            // A purchase's count and an update's count that overlap, either way round, end on both changes.
+            Item("top_001", TallenorLockType.Non, 200).Work();
+            TallenorRoot.GetInstance<GoldUpdateSignal>().Dispatch(250, false);
+            play.Do("wait 1.5");
+            Assert.Equal("550", Play.Find<Text>("CoinCount").text);
+            TallenorRoot.GetInstance<GoldUpdateSignal>().Dispatch(250, false);
+            play.Do("wait 0.3");
+            Item("top_002", TallenorLockType.Non, 200).Work();
+            play.Do("wait 1.5");
+            Assert.Equal("600", Play.Find<Text>("CoinCount").text);
         }
 
         [Fact]
