@@ -31,7 +31,7 @@ public class MakeupGestureMove : MonoBehaviour
         if (_yield)
             yield return new WaitForSeconds(5);
 
-        // The return spot is taken after the optional delay, and stop() reuses it.
+        // The return spot is taken again after the optional delay, and stop() reuses it.
         oriPos = transform.position;
         // With 4 sprites at 0.2 s, one pass takes 0.8 + 0.7 + 0.2 = 1.7 s. Three passes take 5.1
         // s, then a 5 s pause follows.
@@ -64,14 +64,18 @@ public class MakeupGestureMove : MonoBehaviour
 
     public void StartGesture(bool _yield = false)
     {
-        // Stopping the old loop keeps only one animation running.
+        // Stopping the old loop keeps only one animation running; its hand goes back to rest first.
         if (hand != null)
-            StopCoroutine(hand);
+            stop();
+        oriPos = transform.position;
         hand = StartCoroutine(PlayAnimation(_yield));
     }
 
     public void stop()
     {
+        // Before any gesture there is nothing to stop, and no return spot.
+        if (hand == null)
+            return;
         transform.position = oriPos;
         m_Image.enabled = false;
         StopCoroutine(hand);

@@ -74,6 +74,11 @@ public class MakeupGuideControl : GameView {
 
     public void PlayPosGuide(TallenorMakeupCategory category, int index = -1)
     {
+        // A blink still running stops, its target off, before this one starts.
+        if (m_PosGuide != null)
+            StopCoroutine(m_PosGuide);
+        if (m_GuideTarget != null)
+            m_GuideTarget.SetActive(false);
         switch (category)
         {
             case TallenorMakeupCategory.Painting:
@@ -109,8 +114,10 @@ public class MakeupGuideControl : GameView {
                 break;
 
         }
-        StartCoroutine(Play());
+        m_PosGuide = StartCoroutine(Play());
     }
+
+    Coroutine m_PosGuide;
 
     IEnumerator Play()
     {
@@ -302,6 +309,8 @@ public class MakeupGuideControl : GameView {
     {
         // The drag hint always points at the near anchor, whatever the camera distance.
         InitTargetPosition(category, true);
+        if (finger != null)
+            StopCoroutine(finger);
         finger = StartCoroutine(PlayFignerEffect(start));
         m_InFingerGuide = true;
     }

@@ -94,7 +94,9 @@ namespace Game
         }
         private Transform InitStartPosition()
         {
-            // Buttons farther than this sentinel are never chosen.
+            // The list is fetched from the parent, as MakeupGuideControl does. Buttons farther than
+            // this sentinel are never chosen.
+            itemDataList = GetComponentInParent<GameMakeupUIControl>().ButtonList;
             float min = 1000000;
             Transform trans = null;
             foreach (var item in itemDataList)
