@@ -81,9 +81,9 @@ public class ContestCameraControl : MonoBehaviour
         if (clip == null) yield break;
         float length = CCTool.GetAnimLength(this.gameObject, clip.name);
         int allframe = (int)(length * 30);
-        // Counts down from allframe, sampling from the clip end back towards its start.
+        // Counts down from allframe, sampling from the clip end back to its start.
         float currframe = allframe;
-        while (currframe >= 0)
+        while (currframe > 0)
         {
             if (Time.timeScale == 0)
             {

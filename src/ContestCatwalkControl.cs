@@ -379,6 +379,9 @@ public class ContestCatwalkControl : GameView
             yield return m_CharacterControl.Move(m_RoleEntity, trans.position, 1.5f, startRotateEnable, true, 0.3f);
             StopCoroutine(m_WalkCoroutine);
             m_CameraControl.Stop();
+            // A full bar has started the walk-out: the walk around ends with this leg.
+            if (m_MoveoutStarted)
+                yield break;
             InWalk = false;
             yield return new WaitForSeconds(0.3f);
             yield return PlayCameraShot();

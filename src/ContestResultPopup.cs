@@ -248,6 +248,8 @@ public class ContestResultPopup : TallenorGenericPopupBase
             StopCoroutine(m_PlayCoroutine);
         }
         StopAllCoroutines();
+        // The count-ups' value tweens run on this object; they stop too.
+        LeanTween.cancel(this.gameObject);
         InPlayScore = false;
         TallenorAudio.StopOnTarget(this.gameObject);
 
@@ -296,9 +298,9 @@ public class ContestResultPopup : TallenorGenericPopupBase
     int CreateCoinNum = 8;
     private bool haveAnim;
     /// <summary>
-    /// Splits num across 8 flying coins. The first seven take Random.Range(5, num / 8) each and the
-    /// last takes what remains, so the parts sum to num. E.g. num 800: seven of 50 make 350, and
-    /// the last coin carries 450.
+    /// Splits num across 8 flying coins. The first seven take Random.Range(5, num / 8) each (num / 8
+    /// when that is under 5) and the last takes what remains, so the parts sum to num. E.g. num
+    /// 800: seven of 50 make 350, and the last coin carries 450.
     /// </summary>
     IEnumerator AddCoinAnim(int num)
     {
@@ -312,7 +314,7 @@ public class ContestResultPopup : TallenorGenericPopupBase
             }
             if (i != CreateCoinNum - 1)
             {
-                randomNum = Random.Range(5, num / CreateCoinNum);
+                randomNum = Random.Range(Mathf.Min(5, num / CreateCoinNum), num / CreateCoinNum);
                 coinRemainNum -= randomNum;
             }
             else

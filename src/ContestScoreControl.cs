@@ -103,7 +103,7 @@ public class ContestScoreControl : GameView
                 float time = addScore / speed;
                 yield return StartCoroutine(CountScore(addScore, time));
             }
-            else if (endScore > m_EndScore - 20)
+            else if (endScore >= m_EndScore - 20)
             {
                 addScore = Random.Range(1, 5);
                 float speed = 20;

@@ -199,6 +199,7 @@ public class PartyVoteControl : GameView
         {
             count_like++;
             StartCoroutine(PlayEffect(pos, m_ParticleEnd.position));
+            m_CurIndex++;
             if (m_CurIndex > Max_Count)
             {
                 m_CurIndex = 10;
@@ -235,6 +236,7 @@ public class PartyVoteControl : GameView
         {
             return;
         }
+        m_CurIndex--;
     }
 
     public int GetScore()

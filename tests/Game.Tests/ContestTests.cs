@@ -135,9 +135,14 @@ namespace Game.Tests
             play.Do("wait 0.1");
             Assert.True(role.position.z > z);
             TallenorRoot.GetInstance<ProcessBarFinishedSignal>().Dispatch();
-            play.Do("wait 30");
+            play.Do("wait 8");
+            Vector3 left = role.position;
+            play.Do("wait 22");
             Assert.Contains("Contest_Catwalk_Minigame_Result", play.Output.ToString());
             Assert.False(role.gameObject.activeSelf);
+            // The walk around ended with the walk-out: no more legs, and no more likes float up.
+            Assert.Equal(left, role.position);
+            Assert.Empty(Play.Find("VoteItems").GetComponentsInChildren<PartyVoteItem>());
             Assert.True(Play.Find("VoteCanvas").activeSelf);
         }
 
