@@ -270,9 +270,10 @@ public class HairSalonRoleControl : GameView
                                 
         m_Role.Dress.SetDressItemsActiveByCoverLayer(TallenorDressCoverLayer.Head_Glasses, true);
         m_Role.Dress.SetDressItemsActiveByCategory("headphone", true);//耳机
-        // Only a head collider added by OnAniFinish is destroyed.
+        // Only a head collider added by OnAniFinish is destroyed, with the mesh baked for it.
         if (m_HeadCollider != null && !NoDestroy)
         {
+            Destroy(m_HeadCollider.sharedMesh);
             Destroy(m_HeadCollider);
         }
         if (m_BodyCollider!=null)
