@@ -245,6 +245,9 @@ public class ContestPlayControl : GameView
     {
         get
         {
+            // While touch is off the event system is disabled and none is current: no UI is touched.
+            if (UnityEngine.EventSystems.EventSystem.current == null)
+                return false;
             if (Application.platform == RuntimePlatform.Android ||
                 Application.platform == RuntimePlatform.IPhonePlayer)
             {

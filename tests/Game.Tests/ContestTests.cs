@@ -240,6 +240,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATapDuringTheResultsCountShowsTheFinalFiguresAtOnce()
+        {
+            Play play = VoteRound();
+            int coins = Gld.RoleProfileUnit.MainRoleCurrencyAmount;
+            play.Do(Rivals.IsCharacterWin_A() ? "click Vote_B" : "click Vote_A", "wait 0.5", "click contest_vote_complete", "wait 21");
+            Assert.NotNull(Play.Find("contest_result"));
+            play.Do("wait 3", "tap Rival_A", "wait 0.1");
+            string total = "+" + (Gld.RoleProfileUnit.MainRoleCurrencyAmount - coins);
+            Assert.Equal(total, Play.Find<Text>("MainPopup/AllScore").text);
+            Assert.DoesNotContain("", new[] { "ScoreGrade", "ScoreDressup", "ScoreMakeup", "ScoreHair", "ScoreEffect", "Fans" }.Select(t => Play.Find<Text>("MainPopup/" + t).text));
+            string[] shown = new[] { "ScoreGrade", "ScoreDressup", "ScoreEffect" }.Select(t => Play.Find<Text>("MainPopup/" + t).text).ToArray();
+            play.Do("wait 0.5");
+            Assert.Equal(shown, new[] { "ScoreGrade", "ScoreDressup", "ScoreEffect" }.Select(t => Play.Find<Text>("MainPopup/" + t).text));
+        }
+
+        [Fact]
         public void FewerPlaceChancesGiveALowerPlaceOnlyTheStylingDonePaysAndNewFansMoveTheRanking()
         {
             new Play(Play.FirstFlowDone);
