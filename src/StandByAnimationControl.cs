@@ -5,26 +5,26 @@ using UnityEngine;
 /// </summary>
 public class StandByAnimationControl : StateMachineBehaviour {
 
-    GameObject StandBy;
+    GameObject Tooth;
 
      public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         base.OnStateEnter(animator, stateInfo, layerIndex);
         // Looked up once and then cached. FindChild searches only direct children of the
         // animator's object.
-        if (StandBy == null)
+        if (Tooth == null)
         {
-            StandBy = animator.transform.FindChild("tooth").gameObject;
+            Tooth = animator.transform.FindChild("tooth").gameObject;
         }
-        StandBy.SetActive(false);
+        Tooth.SetActive(false);
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        if (StandBy == null)
+        if (Tooth == null)
         {
-            StandBy = animator.transform.FindChild("tooth").gameObject;
+            Tooth = animator.transform.FindChild("tooth").gameObject;
         }
-        StandBy.SetActive(true);
+        Tooth.SetActive(true);
     }
 }

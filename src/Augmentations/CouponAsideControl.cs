@@ -1,3 +1,5 @@
+using ZenmeNia;
+
 namespace Augmentations
 {
 	/// <summary>
@@ -9,7 +11,7 @@ namespace Augmentations
 
 		public static CouponAsideControl Create()
 		{
-			CouponAsideControl aside = ZenmeNia.TallenorLoad.InstantiateOrCreate<CouponAsideControl>("aside/Coupon", ZenmeNia.TallenorMainController.Instance.popManager.Root, ZenmeNia.TallenorLoad.TransStayOption.Non);
+			CouponAsideControl aside = TallenorLoad.InstantiateOrCreate<CouponAsideControl>("aside/Coupon", TallenorMainController.Instance.popManager.Root, TallenorLoad.TransStayOption.Non);
 			aside.Init(AsideType.None, false);
 			instance = aside;
 			aside.onFinish = () => instance = null;

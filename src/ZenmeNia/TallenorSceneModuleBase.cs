@@ -8,8 +8,9 @@ namespace ZenmeNia
 	/// <summary>
 	/// Base of a scene's module: it sits on the scene's root, so its bindings live as long as the
 	/// scene. It belongs to the scene loaded, whose name is its scene id, and makes that the
-	/// current scene; views can have it injected, and the signals of the scene's progress bar and its stars. The scene's UI (m_SceneUI) is shown on the
-	/// game's UI canvas while the scene lives.
+	/// current scene; it binds itself, for views to inject, and the signals of the scene's progress
+	/// bar and its stars. The scene's UI (m_SceneUI) is shown on the game's UI canvas while the
+	/// scene lives.
 	/// </summary>
 	public class TallenorSceneModuleBase : TallenorModuleBase
 	{

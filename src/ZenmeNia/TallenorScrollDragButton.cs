@@ -1,3 +1,4 @@
+using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -17,7 +18,7 @@ namespace ZenmeNia
 			Vertical,
 		}
 
-		[UnityEngine.SerializeField]
+		[SerializeField]
 		protected DragType m_DefaultDragType = DragType.Horizontal;
 
 		private ScrollRect m_Scroll;
@@ -36,7 +37,7 @@ namespace ZenmeNia
 
 		public override void OnBeginDrag(PointerEventData eventData)
 		{
-			CurMoveType = UnityEngine.Mathf.Abs(eventData.delta.x) >= UnityEngine.Mathf.Abs(eventData.delta.y) ? DragType.Horizontal : DragType.Vertical;
+			CurMoveType = Mathf.Abs(eventData.delta.x) >= Mathf.Abs(eventData.delta.y) ? DragType.Horizontal : DragType.Vertical;
 			if (CurMoveType != m_DefaultDragType || m_InDrag || !m_DragEnable)
 			{
 				m_Scroll = GetComponentInParent<ScrollRect>();
