@@ -6,8 +6,7 @@ public class MakeupClearButton : TallenorScrollDragButton {
     private MakeupClearTag m_ClearTag;
 
     public static MakeupClearButton CreateClearButton (Transform parent) {
-        MakeupClearButton component = TallenorLoad.InstantiateOrCreate<MakeupClearButton> ("prefabs/makeup_item_clear", parent);
-        return component;
+        return TallenorLoad.InstantiateOrCreate<MakeupClearButton> ("prefabs/makeup_item_clear", parent);
     }
 
     public void SetData (TallenorMakeupCategory category) {
@@ -45,7 +44,7 @@ public class MakeupClearButton : TallenorScrollDragButton {
     public MakeupClearSignal makeupClearSignal { get; set; }
 
     private TallenorMakeupCategory  CurCategory;
-    Game.GameMakeupSceneManage manager;
+    GameMakeupSceneManage manager;
     /// <summary>
     /// Looks up the scene manager once on the first drag and reuses it, so a scene without one
     /// fails here.

@@ -26,9 +26,9 @@ public class MakeupGestureMove : MonoBehaviour
 
     }
 
-    private IEnumerator PlayAnimation(bool _yield = false)
+    private IEnumerator PlayAnimation(bool delayed = false)
     {
-        if (_yield)
+        if (delayed)
             yield return new WaitForSeconds(5);
 
         // The return spot is taken again after the optional delay, and stop() reuses it.
@@ -62,13 +62,13 @@ public class MakeupGestureMove : MonoBehaviour
         }
     }
 
-    public void StartGesture(bool _yield = false)
+    public void StartGesture(bool delayed = false)
     {
         // Stopping the old loop keeps only one animation running; its hand goes back to rest first.
         if (hand != null)
             stop();
         oriPos = transform.position;
-        hand = StartCoroutine(PlayAnimation(_yield));
+        hand = StartCoroutine(PlayAnimation(delayed));
     }
 
     public void stop()

@@ -153,16 +153,16 @@ public class MakeupGuideControl : GameView {
     {
         hand = StartCoroutine(StartKeepTime());
     }
-    private UnityEngine.Coroutine hand;
+    private Coroutine hand;
     private void getMakeupCategoryButton(MakeupCategoryButton pButton)
     {
         // A new category click resets the guide index.
         m_GuideIndex=0;
         category = pButton.CategoryData.Category;
         // Only the very first category click gets the shorter delay.
-        if (One)
+        if (m_IsFirstCategory)
         {
-            One = false;
+            m_IsFirstCategory = false;
             hand = StartCoroutine(StartKeepTime(true));
         }
         else
@@ -349,5 +349,5 @@ public class MakeupGuideControl : GameView {
             m_InFingerGuide = false;
         }
     }
-    private bool One = true;
+    private bool m_IsFirstCategory = true;
 }

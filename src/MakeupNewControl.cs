@@ -250,9 +250,9 @@ public class MakeupNewControl : TallenorMakeupControl
 
     private IEnumerator ClearIE()
     {
-        foreach (var temp in ControlExecutorDic)
+        foreach (var layerExecutor in ControlExecutorDic)
         {
-            if (temp.Key==TallenorMakeupPaintLayer.Eye)
+            if (layerExecutor.Key==TallenorMakeupPaintLayer.Eye)
             {
                 // DressID is set only by an item click, so before any click the eye and brow dress
                 // is left alone.
@@ -264,7 +264,7 @@ public class MakeupNewControl : TallenorMakeupControl
                     SetSelectButton(button);
                 }
             }
-            else if (temp.Key == TallenorMakeupPaintLayer.EyeBrow)
+            else if (layerExecutor.Key == TallenorMakeupPaintLayer.EyeBrow)
             {
                 if (DressID != null)
                 {
@@ -275,15 +275,15 @@ public class MakeupNewControl : TallenorMakeupControl
                 }
             }
 
-            else if (temp.Key == TallenorMakeupPaintLayer.Head_Layer1)
+            else if (layerExecutor.Key == TallenorMakeupPaintLayer.Head_Layer1)
             {
                 // This clears both canvas layers, then puts back the layer that the current
                 // category paints on, so further painting lands on the right layer.
-                temp.Value.PaintKit.SetCurrentCanvasLayer(0);
-                temp.Value.ClearPatting();
-                temp.Value.PaintKit.SetCurrentCanvasLayer(1);
-                temp.Value.ClearPatting();
-                if (m_CurrControlExecutor == temp.Value)
+                layerExecutor.Value.PaintKit.SetCurrentCanvasLayer(0);
+                layerExecutor.Value.ClearPatting();
+                layerExecutor.Value.PaintKit.SetCurrentCanvasLayer(1);
+                layerExecutor.Value.ClearPatting();
+                if (m_CurrControlExecutor == layerExecutor.Value)
                 {
                     if (m_CurrCategoryData.PaintData is TallenorMakeupCategoryPaintData_PaintTexture)
                     {
@@ -294,7 +294,7 @@ public class MakeupNewControl : TallenorMakeupControl
             }
             else
             {
-                temp.Value.ClearPatting();
+                layerExecutor.Value.ClearPatting();
             }
             // Each executor is reset on its own step, about 0.01 s apart.
             yield return new WaitForSeconds(0.01f);
@@ -305,14 +305,14 @@ public class MakeupNewControl : TallenorMakeupControl
     public void PlayEndClear()
     {
 
-        foreach (var temp in ControlExecutorDic.Keys)
+        foreach (var layer in ControlExecutorDic.Keys)
         {
-            if (temp == TallenorMakeupPaintLayer.Head_Layer2)
+            if (layer == TallenorMakeupPaintLayer.Head_Layer2)
             {
                 // The Head_Layer2 executor is handed back to MakeupRoleData and removed before the
                 // Clear loop, so it is not cleared and a later Init can add the key again.
-                MakeupRoleData.Instance.MakeupEyeControlExecutorBase = ControlExecutorDic[temp];
-                ControlExecutorDic.Remove(temp);
+                MakeupRoleData.Instance.MakeupEyeControlExecutorBase = ControlExecutorDic[layer];
+                ControlExecutorDic.Remove(layer);
                 // Leaving the loop right after Remove keeps the enumerator over Keys from stepping
                 // past a modified collection.
                 break;

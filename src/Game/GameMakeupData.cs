@@ -118,7 +118,7 @@ namespace Game
             }
             // One change-texture paint data instance is shared by eyebrow and eye colour, so
             // changing its fields affects both categories.
-            TallenorMakeupCategoryPaintData_ChangeTexture cpdc = new TallenorMakeupCategoryPaintData_ChangeTexture();
+            TallenorMakeupCategoryPaintData_ChangeTexture changeTexturePaintData = new TallenorMakeupCategoryPaintData_ChangeTexture();
 
 			TallenorMakeupCategoryData cheekCA = new TallenorMakeupCategoryData();
 			cheekCA.Category = TallenorMakeupCategory.Cheek;
@@ -197,7 +197,7 @@ namespace Game
 			eyebrowCA.m_IconNormalPath = "Sprite/category/makeup_icon_eyebrow";
 			eyebrowCA.m_IconSelectedPath = "Sprite/category/makeup_icon_eyebrow_s";
 			eyebrowCA.m_ItemPrefabsPath = "prefabs/Makeup_Item_Eyebrow";
-			eyebrowCA.PaintData = cpdc;
+			eyebrowCA.PaintData = changeTexturePaintData;
 			eyebrowCA.PaintLayer = TallenorMakeupPaintLayer.EyeBrow;
 
 			TallenorMakeupCategoryData eyecolorCA = new TallenorMakeupCategoryData();
@@ -205,7 +205,7 @@ namespace Game
 			eyecolorCA.m_IconNormalPath = "Sprite/category/makeup_icon_eyecolor";
 			eyecolorCA.m_IconSelectedPath = "Sprite/category/makeup_icon_eyecolor_s";
 			eyecolorCA.m_ItemPrefabsPath = "prefabs/Makeup_Item_EyeColor";
-			eyecolorCA.PaintData = cpdc;
+			eyecolorCA.PaintData = changeTexturePaintData;
 			eyecolorCA.PaintLayer = TallenorMakeupPaintLayer.Eye;
 
 			// Insertion order is the order categories appear in each list.
@@ -332,11 +332,9 @@ namespace Game
                 item = new TallenorMakeupItemData();
                 item.m_Index = i;
                 item.Category = TallenorMakeupCategory.Eyebrow;
-                var toIcon = string.Format("Sprite/eyebrow/facemorph_eyebrow_{0:D3}", i + 1);
-                item.m_IconPaths = new string[] {toIcon};
+                item.m_IconPaths = new string[] {string.Format("Sprite/eyebrow/facemorph_eyebrow_{0:D3}", i + 1)};
 
-                var toPath = string.Format("texture/eyebrow/eyebrow_{0:d3}", i + 1);
-                item.m_TexturePath = toPath;
+                item.m_TexturePath = string.Format("texture/eyebrow/eyebrow_{0:d3}", i + 1);
                 items.Add(item);
             }
             m_ItemDatas.Add(TallenorMakeupCategory.Eyebrow, items);
@@ -349,13 +347,11 @@ namespace Game
                 item = new TallenorMakeupItemData();
                 item.m_Index = i;
                 item.Category = TallenorMakeupCategory.Eyecolor;
-                var toIcon = string.Format("Sprite/eyecolor/facemorph_eyecolor_{0:d3}", i + 1);
-                item.m_IconPaths = new string[] {toIcon};
+                item.m_IconPaths = new string[] {string.Format("Sprite/eyecolor/facemorph_eyecolor_{0:d3}", i + 1)};
 
                 // Eye colour icons come from the eyecolor folder, but textures come from
                 // texture/eyeball.
-                var toPath = string.Format("texture/eyeball/eyeball_{0:d3}", i + 1);
-                item.m_TexturePath = toPath;
+                item.m_TexturePath = string.Format("texture/eyeball/eyeball_{0:d3}", i + 1);
                 items.Add(item);
             }
             m_ItemDatas.Add(TallenorMakeupCategory.Eyecolor, items);
@@ -368,12 +364,12 @@ namespace Game
                 item = new TallenorMakeupItemData();
                 item.m_Index = i;
                 item.Category = TallenorMakeupCategory.Eyelash;
-                var icon1 = string.Format("Sprite/eyelash/eyelash_{0:d3}", i + 1);
-                var icon2 = string.Format("Sprite/eyelash/eyelash_brush_{0:d3}", i + 1);
-                item.m_IconPaths = new string[] {icon1, icon2};
+                item.m_IconPaths = new string[]{
+                    string.Format("Sprite/eyelash/eyelash_{0:d3}", i + 1),
+                    string.Format("Sprite/eyelash/eyelash_brush_{0:d3}", i + 1)
+                };
 
-                var toPath = string.Format("texture/eyelash/eyelash_{0:d3}", i + 1);
-                item.m_TexturePath = toPath;
+                item.m_TexturePath = string.Format("texture/eyelash/eyelash_{0:d3}", i + 1);
                 items.Add(item);
             }
             m_ItemDatas.Add(TallenorMakeupCategory.Eyelash, items);
@@ -386,11 +382,9 @@ namespace Game
                 item = new TallenorMakeupItemData();
                 item.m_Index = i;
                 item.Category = TallenorMakeupCategory.Eyeline;
-                var toIcon = string.Format("Sprite/eyeline/makeup_eyeline_{0:d3}", i + 1);
-                item.m_IconPaths = new string[] {toIcon};
+                item.m_IconPaths = new string[] {string.Format("Sprite/eyeline/makeup_eyeline_{0:d3}", i + 1)};
 
-                var toPath = string.Format("texture/eyeline/eyeline_{0:d3}", i + 1);
-                item.m_TexturePath = toPath;
+                item.m_TexturePath = string.Format("texture/eyeline/eyeline_{0:d3}", i + 1);
                 items.Add(item);
             }
             m_ItemDatas.Add(TallenorMakeupCategory.Eyeline, items);
@@ -403,12 +397,12 @@ namespace Game
                 item = new TallenorMakeupItemData();
                 item.m_Index = i;
                 item.Category = TallenorMakeupCategory.Eyeshadow;
-                var icon1 = string.Format("Sprite/eyeshadow/makeup_eyeshadow_{0:d3}", i + 1);
-                var icon2 = string.Format("Sprite/eyeshadow/makeup_eyeshadow_shua_{0:d3}", i + 1);
-                item.m_IconPaths = new string[] {icon1, icon2};
+                item.m_IconPaths = new string[]{
+                    string.Format("Sprite/eyeshadow/makeup_eyeshadow_{0:d3}", i + 1),
+                    string.Format("Sprite/eyeshadow/makeup_eyeshadow_shua_{0:d3}", i + 1)
+                };
                 
-                var toPath = string.Format("texture/eyeshadow/eyeshadow_{0:d3}", i + 1);
-                item.m_TexturePath = toPath;
+                item.m_TexturePath = string.Format("texture/eyeshadow/eyeshadow_{0:d3}", i + 1);
                 items.Add(item);
 
             }

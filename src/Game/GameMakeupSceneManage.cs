@@ -508,30 +508,30 @@ namespace Game
         public void Clean()
         {
 
-            var m_HeadGo = m_CurRole.Body.GetRenderer(TallenorRoleRendererID.Head).gameObject;
-            ResetTexture(this.m_HeadTexture, m_HeadGo);
-            ResetTexture(this.m_HeadDetailLayer, m_HeadGo, "_LayerTex1");
-            ResetTexture(this.m_EyeShadowTexture, m_HeadGo, "_LayerTex2");
-            ResetTexture(this.LayerTex3, m_HeadGo, "_LayerTex3");
-            var m_LashGo = m_CurRole.Body.GetRenderer(TallenorRoleRendererID.Eyelash).gameObject;
-            ResetTexture(this.m_EyelashTexture, m_LashGo);
+            var headGo = m_CurRole.Body.GetRenderer(TallenorRoleRendererID.Head).gameObject;
+            ResetTexture(this.m_HeadTexture, headGo);
+            ResetTexture(this.m_HeadDetailLayer, headGo, "_LayerTex1");
+            ResetTexture(this.m_EyeShadowTexture, headGo, "_LayerTex2");
+            ResetTexture(this.LayerTex3, headGo, "_LayerTex3");
+            var lashGo = m_CurRole.Body.GetRenderer(TallenorRoleRendererID.Eyelash).gameObject;
+            ResetTexture(this.m_EyelashTexture, lashGo);
         }
 
         void ResetTexture(Texture2D _DefaultTexture, GameObject _targetGO, string layer = null)
         {
             if (_DefaultTexture != null)
             {
-                var _GO = _targetGO.GetComponentInChildren<SkinnedMeshRenderer>();
+                var targetRenderer = _targetGO.GetComponentInChildren<SkinnedMeshRenderer>();
                 if (string.IsNullOrEmpty(layer))
                 {
                     // An empty or null layer name sets the main texture. Reading .material gives
                     // this renderer its own material instance. A null default texture leaves the
                     // layer unchanged.
-                    _GO.material.mainTexture = _DefaultTexture;
+                    targetRenderer.material.mainTexture = _DefaultTexture;
                 }
                 else
                 {
-                    _GO.material.SetTexture(layer, _DefaultTexture);
+                    targetRenderer.material.SetTexture(layer, _DefaultTexture);
                 }
             }
         }
@@ -554,9 +554,9 @@ namespace Game
                 collider = eyelash.gameObject.AddComponent<MeshCollider>();
             }
             // A fresh Mesh is baked on each call and assigned as the collider's sharedMesh.
-            var m_bakemesh = new Mesh();
-            eyelash.BakeMesh(m_bakemesh);
-            collider.sharedMesh = m_bakemesh;
+            var bakedMesh = new Mesh();
+            eyelash.BakeMesh(bakedMesh);
+            collider.sharedMesh = bakedMesh;
         }
         #endregion
     }

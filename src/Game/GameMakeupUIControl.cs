@@ -132,8 +132,6 @@ namespace Game
 
             string prefabpath = MakeupData.GetCategoryData(category).m_ItemPrefabsPath;
 
-            int IndexTexture = MakeupRoleData.Instance.GetTextureIndex(category);
-
             // Buttons from the previous category are removed by m_ItemScroll.Clear. This clears
             // only the lookup list.
             m_ButtonList.Clear();

@@ -24,8 +24,6 @@ namespace Game
         [Inject]
         public TallenorDressStateModel dressStateModel { get; set; }
         [Inject]
-        public GameGlobalData GlobalData {get;set;}
-        [Inject]
         public GameGlobalData gameGlobalData { get; set; }
         private GameButtonStateControl m_ButtonStateControl;
 
@@ -60,11 +58,11 @@ namespace Game
             ChangeStatus();
             // Eyeline is hidden in the MakeupEyes scene and Eyeshadow in the MakeupFace scene.
             // Hidden tabs return before state setup, so their m_ButtonStateControl stays null.
-            if(m_CategoryData.Category == TallenorMakeupCategory.Eyeline && GlobalData.CurSceneID == TallenorSceneID.MakeupEyes)
+            if(m_CategoryData.Category == TallenorMakeupCategory.Eyeline && gameGlobalData.CurSceneID == TallenorSceneID.MakeupEyes)
             {
                 gameObject.SetActive(false);
             }
-            if(m_CategoryData.Category == TallenorMakeupCategory.Eyeshadow && GlobalData.CurSceneID == TallenorSceneID.MakeupFace)
+            if(m_CategoryData.Category == TallenorMakeupCategory.Eyeshadow && gameGlobalData.CurSceneID == TallenorSceneID.MakeupFace)
             {
                 gameObject.SetActive(false);
             }

@@ -87,9 +87,7 @@ namespace Game
         #region Init
         public static MakeupItemButton Create(string prefabsPath, Transform parent)
         {
-            MakeupItemButton button = TallenorLoad.Instantiate<MakeupItemButton>(prefabsPath, parent);
-
-            return button;
+            return TallenorLoad.Instantiate<MakeupItemButton>(prefabsPath, parent);
         }
 
         public void InitInfo(TallenorMakeupItemData data)
@@ -128,8 +126,6 @@ namespace Game
 
         TallenorLockableItemData GetButtonStateData()
         {
-            int levelRange = 80; //等级差80
-
             List<int[]> priceList = new List<int[]>
             {
                 new int[]{ 120,100,180},

@@ -11,7 +11,7 @@ namespace Game
         /// </summary>
         private static MakeupRoleData _this;
 
-        private Dictionary<TallenorMakeupCategory, int> m_SavaData;
+        private Dictionary<TallenorMakeupCategory, int> m_SaveData;
         public TallenorMakeupControlExecutorBase MakeupEyeControlExecutorBase;
         public string DressKey;
 
@@ -19,9 +19,9 @@ namespace Game
         {
             // Both tracked categories start at index 0, so a fresh character reads as already
             // wearing style 0 of each.
-            m_SavaData = new Dictionary<TallenorMakeupCategory, int>();
-            m_SavaData.Add(TallenorMakeupCategory.Eyebrow, 0);
-            m_SavaData.Add(TallenorMakeupCategory.Eyecolor, 0);
+            m_SaveData = new Dictionary<TallenorMakeupCategory, int>();
+            m_SaveData.Add(TallenorMakeupCategory.Eyebrow, 0);
+            m_SaveData.Add(TallenorMakeupCategory.Eyecolor, 0);
         }
 
         public static MakeupRoleData Instance
@@ -45,13 +45,13 @@ namespace Game
             if (category != TallenorMakeupCategory.Eyebrow && category != TallenorMakeupCategory.Eyecolor)
                 return;
 
-            if (m_SavaData.ContainsKey(category))
+            if (m_SaveData.ContainsKey(category))
             {
-                m_SavaData[category] = textureIndex;
+                m_SaveData[category] = textureIndex;
             }
             else
             {
-                m_SavaData.Add(category, textureIndex);
+                m_SaveData.Add(category, textureIndex);
             }
         }
 
@@ -64,10 +64,10 @@ namespace Game
             if (category != TallenorMakeupCategory.Eyebrow && category != TallenorMakeupCategory.Eyecolor)
                 return false;
 
-            if (!m_SavaData.ContainsKey(category))
+            if (!m_SaveData.ContainsKey(category))
                 return false;
 
-            return m_SavaData[category] == textureIndex;
+            return m_SaveData[category] == textureIndex;
         }
         public void SetData(TallenorMakeupItemData data)
         {
@@ -85,9 +85,9 @@ namespace Game
         /// </summary>
         public int GetTextureIndex(TallenorMakeupCategory category)
         {
-            if (!m_SavaData.ContainsKey(category))
+            if (!m_SaveData.ContainsKey(category))
                 return -1;
-            return m_SavaData[category];
+            return m_SaveData[category];
         }
     }
 }
