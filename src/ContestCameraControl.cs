@@ -57,7 +57,7 @@ public class ContestCameraControl : MonoBehaviour
                 continue;
             }
             currframe++;
-            clip.SampleAnimation(this.gameObject, ((float)currframe / allframe) * length);
+            clip.SampleAnimation(this.gameObject, (currframe / allframe) * length);
             // Aims the rig at the target, then copies its local position and world rotation onto
             // the main camera.
             m_MoveTrans.LookAt(m_LookTrans.position);
@@ -91,8 +91,8 @@ public class ContestCameraControl : MonoBehaviour
                 continue;
             }
             currframe--;
-            clip.SampleAnimation(this.gameObject, ((float)currframe / allframe) * length);
-            clip.SampleAnimation(this.gameObject, ((float)currframe / allframe) * length);
+            clip.SampleAnimation(this.gameObject, (currframe / allframe) * length);
+            clip.SampleAnimation(this.gameObject, (currframe / allframe) * length);
             m_MoveTrans.LookAt(m_LookTrans.position);
             Camera.main.transform.localPosition = m_MoveTrans.localPosition;
             Camera.main.transform.eulerAngles = m_MoveTrans.eulerAngles;

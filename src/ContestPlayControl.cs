@@ -318,15 +318,15 @@ public class ContestPlayControl : GameView
         // r is drawn from either the 40–50 or the 51–61 range, and o = 100 − r. If r comes out as
         // 50, neither comparison holds: the vote counts as not winning and the other side is set
         // as winner.
-        int r = CCRandom.Bool ? CCRandom.Range(40,50) : CCRandom.Range(51,61);
-        int o = 100-r;
-        m_Score_A.SetScore(r);
-        m_Score_B.SetScore(o);
+        int scoreA = CCRandom.Bool ? CCRandom.Range(40,50) : CCRandom.Range(51,61);
+        int scoreB = 100-scoreA;
+        m_Score_A.SetScore(scoreA);
+        m_Score_B.SetScore(scoreB);
 
-        if (button.ButtonID == TallenorUIButtonID.Contest_Vote_A && r>o){
+        if (button.ButtonID == TallenorUIButtonID.Contest_Vote_A && scoreA>scoreB){
             TallenorAudio.PlaySound(TallenorAudioID.Contest_Cheering);
             m_CharacterControl.SetWin_A();
-        }else if (button.ButtonID == TallenorUIButtonID.Contest_Vote_B&& r<o){
+        }else if (button.ButtonID == TallenorUIButtonID.Contest_Vote_B&& scoreA<scoreB){
             TallenorAudio.PlaySound(TallenorAudioID.Contest_Cheering);
             m_CharacterControl.SetWin_B();
         }else{

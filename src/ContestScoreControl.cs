@@ -152,12 +152,12 @@ public class ContestScoreControl : GameView
         while (true)
         {
             m_SpendTime += Time.deltaTime;
-            float persent = m_SpendTime / _time;
+            float percent = m_SpendTime / _time;
             if (m_SpendTime > _time)
             {
-                persent = 1f;
+                percent = 1f;
             }
-            curScore = start + (int)(persent * addScore);
+            curScore = start + (int)(percent * addScore);
             SetScore(curScore);
             if (curScore == end)
             {

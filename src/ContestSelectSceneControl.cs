@@ -46,9 +46,9 @@ public class ContestSelectSceneControl : TallenorGenericPopupBase
         if (!ContestData.InGuide) {
             return;
         }
-        CCGuideManager c = CCGuideManager.Create(readyAnim.transform);
-        c.ShowHandClick(readyAnim.transform.position);
-        c.transform.SetLocal_Y(-20);
+        CCGuideManager guide = CCGuideManager.Create(readyAnim.transform);
+        guide.ShowHandClick(readyAnim.transform.position);
+        guide.transform.SetLocal_Y(-20);
     }
 
     /// <summary>
@@ -57,10 +57,10 @@ public class ContestSelectSceneControl : TallenorGenericPopupBase
     /// </summary>
     void InitRawImage()
     {
-        GameObject o = new GameObject("Raw_Camera");
-        o.transform.position = new Vector3(-20, 1.26f, 2.05f);
-        o.transform.localEulerAngles = new Vector3(10.94f, -180, 0);
-        m_RawCamera = o.AddComponent<Camera>();
+        GameObject rawCameraObject = new GameObject("Raw_Camera");
+        rawCameraObject.transform.position = new Vector3(-20, 1.26f, 2.05f);
+        rawCameraObject.transform.localEulerAngles = new Vector3(10.94f, -180, 0);
+        m_RawCamera = rawCameraObject.AddComponent<Camera>();
         m_RawCamera.farClipPlane = 3f;
         m_RawCamera.fieldOfView = 51f;
         m_RawCamera.backgroundColor = new Color(1, 1, 1, 0);
