@@ -97,7 +97,7 @@ public class HairPaintTool
         {
             // Frees the previous pattern texture before this tool drops its reference.
             Resources.UnloadUnusedAssets();
-            m_PatternTexture = newTex as Texture2D;
+            m_PatternTexture = newTex;
             m_PaintKit.CurrentPattern = new TallenorMakeupPattern(m_PatternTexture, TallenorMakeupPattern.FillMode.CanvasArea);
         }
     }

@@ -24,7 +24,7 @@ public class HairSalonCombView : HairSalonBaseItem
 
     private bool isCanDrag = true;
 
-    private int tempValue = 1;
+    private int maxValue = 1;
     private float speed = 1f;
 
     protected override void Awake()
@@ -79,11 +79,11 @@ public class HairSalonCombView : HairSalonBaseItem
         value += speed * Time.deltaTime;
         // Clamped so the equality test below can be reached exactly; at speed 1 about one second
         // of contact fills it.
-        value = Mathf.Clamp(value, 0f, tempValue);
+        value = Mathf.Clamp(value, 0f, maxValue);
 
 
-        // Exact comparison works only because the clamp snaps value to tempValue.
-        if (value == tempValue)
+        // Exact comparison works only because the clamp snaps value to maxValue.
+        if (value == maxValue)
         {
             ShowBugPop();
         }

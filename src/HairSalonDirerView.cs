@@ -142,13 +142,13 @@ public class HairSalonDirerView: HairSalonBaseItem
 	{
 		Ray inputRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 		// Distance along the ray to the plane z = -0.23. For example, origin z = -10 and direction
-		// z = 1 give k = 9.77. The y value is then clamped to at least 0.15.
-		float k = ( - 0.23f - inputRay.origin.z) / inputRay.direction.z;
-		Vector3 v33_Pos = inputRay.GetPoint(k);
-		if ( v33_Pos.y < 0.15f)
+		// z = 1 give a distance of 9.77. The y value is then clamped to at least 0.15.
+		float distance = ( - 0.23f - inputRay.origin.z) / inputRay.direction.z;
+		Vector3 targetPos = inputRay.GetPoint(distance);
+		if ( targetPos.y < 0.15f)
 		{
-			v33_Pos.y = 0.15f;
+			targetPos.y = 0.15f;
 		}
-		m_MoveObj.transform.position = v33_Pos;
+		m_MoveObj.transform.position = targetPos;
 	}
 }

@@ -59,20 +59,20 @@ public class HairSalonDyeWaterHideControl : MonoBehaviour
     /// <summary>
     /// Keys 1..10 match the fields s16..s25 in order; each list holds one renderer.
     /// </summary>
-    Dictionary<int, List<SkinnedMeshRenderer>> dic = new Dictionary<int, List<SkinnedMeshRenderer>>();
+    Dictionary<int, List<SkinnedMeshRenderer>> m_WaterRenderers = new Dictionary<int, List<SkinnedMeshRenderer>>();
 
     void Awake()
     {
-        dic.Add(1, new List<SkinnedMeshRenderer>() { s16 });
-        dic.Add(2, new List<SkinnedMeshRenderer>() { s17 });
-        dic.Add(3, new List<SkinnedMeshRenderer>() { s18 });
-        dic.Add(4, new List<SkinnedMeshRenderer>() { s19 });
-        dic.Add(5, new List<SkinnedMeshRenderer>() { s20 });
-        dic.Add(6, new List<SkinnedMeshRenderer>() { s21 });
-        dic.Add(7, new List<SkinnedMeshRenderer>() { s22 });
-        dic.Add(8, new List<SkinnedMeshRenderer>() { s23 });
-        dic.Add(9, new List<SkinnedMeshRenderer>() { s24 });
-        dic.Add(10, new List<SkinnedMeshRenderer>() { s25 });
+        m_WaterRenderers.Add(1, new List<SkinnedMeshRenderer>() { s16 });
+        m_WaterRenderers.Add(2, new List<SkinnedMeshRenderer>() { s17 });
+        m_WaterRenderers.Add(3, new List<SkinnedMeshRenderer>() { s18 });
+        m_WaterRenderers.Add(4, new List<SkinnedMeshRenderer>() { s19 });
+        m_WaterRenderers.Add(5, new List<SkinnedMeshRenderer>() { s20 });
+        m_WaterRenderers.Add(6, new List<SkinnedMeshRenderer>() { s21 });
+        m_WaterRenderers.Add(7, new List<SkinnedMeshRenderer>() { s22 });
+        m_WaterRenderers.Add(8, new List<SkinnedMeshRenderer>() { s23 });
+        m_WaterRenderers.Add(9, new List<SkinnedMeshRenderer>() { s24 });
+        m_WaterRenderers.Add(10, new List<SkinnedMeshRenderer>() { s25 });
     }
 
     public void HideByIndex(int index)
@@ -97,10 +97,7 @@ public class HairSalonDyeWaterHideControl : MonoBehaviour
 
     private void Hide(int index)
     {
-        List<SkinnedMeshRenderer> list = dic[index];
-
-        SkinnedMeshRenderer temp = list[0];
-        Color color = Color.white;
+        List<SkinnedMeshRenderer> list = m_WaterRenderers[index];
         Color targetColor = Color.white;
 
         targetColor.a = 0;
@@ -111,7 +108,7 @@ public class HairSalonDyeWaterHideControl : MonoBehaviour
             {
                 // Only the first renderer's tween carries the callback, passing the key to set the
                 // final alpha.
-                LeanTween.color(temp.gameObject, targetColor, 1f).setOnComplete(ClearWaterComplete).setOnCompleteParam(index);
+                LeanTween.color(list[0].gameObject, targetColor, 1f).setOnComplete(ClearWaterComplete).setOnCompleteParam(index);
                 continue;
             }
 
@@ -126,7 +123,7 @@ public class HairSalonDyeWaterHideControl : MonoBehaviour
         int index = (int)obj;
         Color clearColor = Color.white;
         clearColor.a = 0;
-        List<SkinnedMeshRenderer> list = dic[index];
+        List<SkinnedMeshRenderer> list = m_WaterRenderers[index];
         for (int i = 0; i < list.Count; i++)
         {
             // Writing the material forces alpha 0 even if the tween left it slightly off.
@@ -136,10 +133,10 @@ public class HairSalonDyeWaterHideControl : MonoBehaviour
 
     void OnDestroy()
     {
-        if (dic != null)
+        if (m_WaterRenderers != null)
         {
-            dic.Clear();
-            dic = null;
+            m_WaterRenderers.Clear();
+            m_WaterRenderers = null;
         }
     }
 }

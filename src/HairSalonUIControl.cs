@@ -79,7 +79,6 @@ public class HairSalonUIControl : TabTale.GameView
         // Scrolling is disabled while the grid slides out, clears and refills, so user input
         // cannot fight the tween.
         m_ItemScroll.ScrollRect.enabled = false;
-        RectTransform rectTrans = m_ItemScroll.GridGroup.GetComponent<RectTransform>();
         // Slides the grid out of view over 0.3 s; the wait below matches that duration before
         // clearing.
         CCAction.MoveLocalY(m_ItemScroll.GridGroup.gameObject, -1675, 0.3f);
