@@ -91,7 +91,7 @@ public class ImageEditorPopup : GameView {
 		// The row origin is the panel's top-left corner, stepping toward bottom-right along the
 		// normalized diagonal.
 		StickerPanelSize = stickerPanel.GetComponent<RectTransform> ().GetSize ();
-		DefaulePos = new Vector2 (-StickerPanelSize.x / 2, StickerPanelSize.y / 2);
+		DefaultPos = new Vector2 (-StickerPanelSize.x / 2, StickerPanelSize.y / 2);
 		directionVector = new Vector2 (StickerPanelSize.x, -StickerPanelSize.y).normalized;
 	}
 
@@ -269,24 +269,23 @@ public class ImageEditorPopup : GameView {
 		if (mCurSelectSticker != null) {
 
 			//get the sticker screen pos 
-			Vector3 gameobjectScreent = rendercamera.WorldToScreenPoint (mCurSelectSticker.transform.position);
+			Vector3 stickerScreenPos = rendercamera.WorldToScreenPoint (mCurSelectSticker.transform.position);
 			//calc now and last vector2 size;
-			Vector2 vector2forward = eventData.position - new Vector2 (gameobjectScreent.x, gameobjectScreent.y);
-			Vector2 vector2lastforward = vector2forward - eventData.delta;
-			float lastfloat = mCurSelectSticker.transform.localScale.x;
+			Vector2 direction = eventData.position - new Vector2 (stickerScreenPos.x, stickerScreenPos.y);
+			Vector2 lastDirection = direction - eventData.delta;
 			// Example: a distance going from 100 to 120 px multiplies the scale by 1.2, clamped to
 			// 0.3–3.
-			float ratio = vector2forward.magnitude / vector2lastforward.magnitude;
+			float ratio = direction.magnitude / lastDirection.magnitude;
 			float newScale = ratio * mCurSelectSticker.transform.localScale.x;
 			newScale = Mathf.Clamp (newScale, 0.3f, 3);
 			mCurSelectSticker.transform.localScale = Vector3.one * newScale;
 
 			//calc angle
-			float v2dot = Vector2.Dot (vector2forward.normalized, vector2lastforward.normalized);
-			float angle = Mathf.Acos (v2dot);
+			float dot = Vector2.Dot (direction.normalized, lastDirection.normalized);
+			float angle = Mathf.Acos (dot);
 			// The sign of the cross product of last and now picks the turn direction: clockwise
 			// when negative.
-			if (vector2lastforward.x * vector2forward.y - vector2lastforward.y * vector2forward.x < 0) {
+			if (lastDirection.x * direction.y - lastDirection.y * direction.x < 0) {
 				angle = -Mathf.Rad2Deg * angle;
 			} else {
 				angle = Mathf.Rad2Deg * angle;
@@ -302,7 +301,7 @@ public class ImageEditorPopup : GameView {
 
 	}
 
-	private Vector2 DefaulePos;
+	private Vector2 DefaultPos;
 	private Vector2 directionVector;
 
 	void OnStickerDragEnd(){
@@ -324,12 +323,12 @@ public class ImageEditorPopup : GameView {
 	/// bottom edge, it goes back to the row origin and the row stops advancing.
 	/// </summary>
 	Vector3 stickerPos(Vector2 textureSize){
-		Vector2 miniPos = DefaulePos + new Vector2 (textureSize.x / 2, -textureSize.y / 2) + directionVector * 20f;
+		Vector2 miniPos = DefaultPos + new Vector2 (textureSize.x / 2, -textureSize.y / 2) + directionVector * 20f;
 		if (miniPos.x > StickerPanelSize.x / 2 || miniPos.y < -StickerPanelSize.y / 2) {
-			return new Vector3 (DefaulePos.x, DefaulePos.y, 0);
+			return new Vector3 (DefaultPos.x, DefaultPos.y, 0);
 		}
-		DefaulePos += directionVector * 20;
-		Vector2 newPos = DefaulePos + new Vector2 (textureSize.x / 2, -textureSize.y / 2);
+		DefaultPos += directionVector * 20;
+		Vector2 newPos = DefaultPos + new Vector2 (textureSize.x / 2, -textureSize.y / 2);
 		return new Vector3 (newPos.x, newPos.y, 0);
 
 	}

@@ -5,16 +5,16 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 public class PhotoStickerItemButton : PhotoItemButton {
-	private mDragType dragType;
+	private DragType dragType;
 	private Transform mRecordParent;
 	public Transform mDragPanel;
 	private Camera renderCamera;
 
 	public Action<StickerDragButton> OnSelectSticker;
 
-	private enum mDragType{
+	private enum DragType{
 		/// <summary>
-		/// Neither value is used in the code shown.
+		/// Neither value is used.
 		/// </summary>
 		DragFromStart,
 		DragFree
