@@ -319,18 +319,18 @@ public class DressGrabbagControl : GameView, IBackButtonListener
 		// Gives "win", "lose" or "draw", so the last event is named e.g. "Sale_win".
 		string result = m_ResultType.ToString().ToLower();
 
-		Dictionary<string,object> eventMap1 = new Dictionary<string, object>();
-		eventMap1.Add("Scene_name_Result",string.Format("{0}_{1}",curSceneName,result));
-		eventMap1.Add("Sales_Won",GldControl.MiniGameUnit.GetMiniGameFinishCount(GameGLDMiniGameType.Tug_Win));
-		eventMap1.Add("Sales_Lost",GldControl.MiniGameUnit.GetMiniGameFinishCount(GameGLDMiniGameType.Tug_Lose));
-		eventMap1.Add("Sales_draw",GldControl.MiniGameUnit.GetMiniGameFinishCount(GameGLDMiniGameType.Tug_Draw));
-		TallenorFlurry.LogEvent ("Sale_minigame_completed",eventMap1);
+		Dictionary<string,object> completedEventMap = new Dictionary<string, object>();
+		completedEventMap.Add("Scene_name_Result",string.Format("{0}_{1}",curSceneName,result));
+		completedEventMap.Add("Sales_Won",GldControl.MiniGameUnit.GetMiniGameFinishCount(GameGLDMiniGameType.Tug_Win));
+		completedEventMap.Add("Sales_Lost",GldControl.MiniGameUnit.GetMiniGameFinishCount(GameGLDMiniGameType.Tug_Lose));
+		completedEventMap.Add("Sales_draw",GldControl.MiniGameUnit.GetMiniGameFinishCount(GameGLDMiniGameType.Tug_Draw));
+		TallenorFlurry.LogEvent ("Sale_minigame_completed",completedEventMap);
 
-		Dictionary<string,object> eventMap2 = new Dictionary<string, object>();
-		eventMap2.Add("Scene_name",curSceneName);
-		eventMap2.Add("Sales_Count",GldControl.MiniGameUnit.GetMiniGameFinishCount(GameGLDMiniGameType.Tug));
+		Dictionary<string,object> resultEventMap = new Dictionary<string, object>();
+		resultEventMap.Add("Scene_name",curSceneName);
+		resultEventMap.Add("Sales_Count",GldControl.MiniGameUnit.GetMiniGameFinishCount(GameGLDMiniGameType.Tug));
 
-		TallenorFlurry.LogEvent ("Sale_" + result,eventMap2);  
+		TallenorFlurry.LogEvent ("Sale_" + result,resultEventMap);  
 	}
 
 	IEnumerator PlayGameSound()
@@ -436,7 +436,7 @@ public class DressGrabbagControl : GameView, IBackButtonListener
 					// Runs per frame, so speed depends on frame rate. At 30 fps the bar loses
 					// baseSpeed percent of its length per second (baseSpeed 30 gives 0.01 per
 					// frame). It floors at 0.
-					float end = Mathf.Max (m_TestScrollBar.value - (float)m_TugData.baseSpeed / 100f / 30f, 0f);
+					float end = Mathf.Max (m_TestScrollBar.value - m_TugData.baseSpeed / 100f / 30f, 0f);
 					m_TestScrollBar.value = end;
 				}
 			}

@@ -196,8 +196,8 @@ public class DressSaleData{
 		// Writes the shared instance, not necessarily this object, under a key separate from
 		// DressSaleSaveData's.
 		string jsonString = JsonMapper.ToJson (m_Instance);
-        GameRecordStateModel gr = TallenorRoot.GetInstance<GameRecordStateModel>();
-        gr.SetData(SALE_SAVE_KEY, jsonString);
+        GameRecordStateModel recordModel = TallenorRoot.GetInstance<GameRecordStateModel>();
+        recordModel.SetData(SALE_SAVE_KEY, jsonString);
         Debug.LogErrorFormat("{0}", jsonString);
 	}
 	

@@ -133,15 +133,15 @@ public class DressSaleSaveData{
 	//保存数据
 	static private void Save(DressSaleSaveData data){
 		string jsonString = JsonMapper.ToJson (data);
-		var gr = TallenorRoot.GetInstance<GameRecordStateModel> ();	    
-	    gr.SetData(SALE_SAVE_KEY, jsonString);
+		var recordModel = TallenorRoot.GetInstance<GameRecordStateModel> ();	    
+	    recordModel.SetData(SALE_SAVE_KEY, jsonString);
 	}
 	
 	//读取保存
 	static public DressSaleSaveData Load(DressSaleControl saleControl){
 		DressSaleSaveData data;
-		var gr = TallenorRoot.GetInstance<GameRecordStateModel> ();	    
-	    string jsonString = gr.GetString(SALE_SAVE_KEY);
+		var recordModel = TallenorRoot.GetInstance<GameRecordStateModel> ();	    
+	    string jsonString = recordModel.GetString(SALE_SAVE_KEY);
 
         bool failed = false;
 		// Missing, "{}" or unparsable data all lead to a fresh pick, which is also saved.

@@ -172,7 +172,7 @@ public class DressSaleVoteControl : GameView
     {
         // Share of spawned good tokens that were tapped, e.g. 8 taps of 10 spawned gives 0.8; 0
         // before any spawned.
-        return count_like_all == 0 ? 0f : (float)count_like / (float)count_like_all;
+        return count_like_all == 0 ? 0f : (float)count_like / count_like_all;
     }
 
     //good

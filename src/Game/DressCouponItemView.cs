@@ -40,14 +40,14 @@ namespace Game
             m_NewIcon.gameObject.SetActive(!pInPanel);
             UpdateTime(CouponItemData.TotalTime);
 
-            var lan = TallenorMainController.PluginManager.Language;
+            var language = TallenorMainController.PluginManager.Language;
 
-            bool isEnglish = (lan == TallenorLanguage.English);
+            bool isEnglish = (language == TallenorLanguage.English);
 
             // English shows percent off: Discount 0.3 gives 30. Other languages show the price
             // left in tenths: 0.3 gives 7.
-            float dis = isEnglish ? CouponItemData.Discount * 100 : (10 - CouponItemData.Discount * 10);
-            m_TextDisValue.text = string.Format(GameLocalization.Get("txt_discount_value"), dis);
+            float discount = isEnglish ? CouponItemData.Discount * 100 : (10 - CouponItemData.Discount * 10);
+            m_TextDisValue.text = string.Format(GameLocalization.Get("txt_discount_value"), discount);
         }
 
         public void UpdateTime(int pSec)

@@ -50,8 +50,7 @@ namespace Game {
 		}
 
 		public static TallenorDressupItemButton Create(string prefabsPath, Transform parent) {
-			TallenorDressupItemButton btn = ZenmeNia.TallenorLoad.Instantiate<TallenorDressupItemButton>(prefabsPath, parent, ZenmeNia.TallenorLoad.TransStayOption.Non);
-			return btn;
+			return ZenmeNia.TallenorLoad.Instantiate<TallenorDressupItemButton>(prefabsPath, parent, ZenmeNia.TallenorLoad.TransStayOption.Non);
 		}
 
 		/// <summary>
@@ -262,26 +261,26 @@ namespace Game {
 		/// Particle_shoes.
 		/// </summary>
 		private void PlayEffect(string id) {
-			string par = string.Empty;
+			string particlePath = string.Empty;
 			
 			if( id.Contains("top") ) { 
-				par = "Particle_top";
+				particlePath = "Particle_top";
 			}
 			
 			if( id.Contains("bottom") ) {
-				par = "particle_bottom";
+				particlePath = "particle_bottom";
 			}
 			
 			if( id.Contains("sock") ) { 
-				par = "particle_bottom";
+				particlePath = "particle_bottom";
 			}
 			
 			if( id.Contains("shoe") ) {
-				par = "Particle_shoes";
+				particlePath = "Particle_shoes";
 			}
 			
 			if( id.Contains("glasses") ) {
-				par = "Particle_accessories";
+				particlePath = "Particle_accessories";
 			}
 			
 			var modelSet = roleControl.CurRole.Dress.GetDressItem(id);
@@ -295,9 +294,9 @@ namespace Game {
 					GetComponentInParent<GameDressupSceneManage3D>().Par = ZenmeNia.TallenorLoad.Instantiate("Particle_suit", smr.transform, ZenmeNia.TallenorLoad.TransStayOption.Non);
 				}
 				
-				if( par != string.Empty ) {
+				if( particlePath != string.Empty ) {
 					
-					Instantiate(Resources.Load(par));
+					Instantiate(Resources.Load(particlePath));
 				
 				}
 				
@@ -347,7 +346,5 @@ namespace Game {
 			  	DressSaleData.Instance.AddSoldoutData(m_DressItemData.id);
 			}
 		}
-
-		private static Dictionary<string, int> bpk;
 	}
 }
