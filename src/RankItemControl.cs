@@ -84,8 +84,7 @@ public class RankItemControl : GameView
 			rankNumtext.gameObject.SetActive (false);
 			RankNumIcon.gameObject.SetActive (true);
 
-			string s = string.Format ("rank_{0}", rank);
-			TallenorSprite.SetSprite (RankNumIcon, s);
+			TallenorSprite.SetSprite (RankNumIcon, string.Format ("rank_{0}", rank));
 		} else {
 			rankNumtext.gameObject.SetActive (true);
 			RankNumIcon.gameObject.SetActive (false);
@@ -130,8 +129,7 @@ public class RankItemControl : GameView
 			rankNumtext.gameObject.SetActive (false);
 			RankNumIcon.gameObject.SetActive (true);
 			
-			string s = string.Format ("rank_{0}", rank);
-			TallenorSprite.SetSprite (RankNumIcon, s);
+			TallenorSprite.SetSprite (RankNumIcon, string.Format ("rank_{0}", rank));
 		} else {
 			rankNumtext.gameObject.SetActive (true);
 			RankNumIcon.gameObject.SetActive (false);
@@ -167,14 +165,14 @@ public class RankItemControl : GameView
 
 	public void SetNameEdit()
 	{
-		string n = roleName.text;
-		n = n.Replace ("(You)", string.Empty);
+		string shownName = roleName.text;
+		shownName = shownName.Replace ("(You)", string.Empty);
 		// The InputField is added on demand and uses the existing name Text as its display.
 		InputField input = m_NameButton.gameObject.AddComponent<InputField> ();
 		// The limit applies to the name without the "(You)" suffix, which is stripped above.
 		input.characterLimit = 13;
 		input.textComponent = roleName;
-		input.text = n;
+		input.text = shownName;
 		input.ActivateInputField ();
 		input.onEndEdit.AddListener(OnSubmitName);
 		input.onValueChanged.AddListener (OnNameValueChanged);

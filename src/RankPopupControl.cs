@@ -122,8 +122,8 @@ public class RankPopupControl : TallenorGenericPopupBase
 		float tmpY = cellSize.y * (rank - 1) + cellSize.y / 2 - showItemPanelSize.y / 2;
 		tmpY = Mathf.Clamp (tmpY, minY, maxY);
 		// The duration grows with distance. An offset of zero or less still gets 0.1 s.
-		var t = tmpY<=0?0.1f:tmpY/mScrollContentSize.y;
-		LeanTween.moveLocalY(mContent, tmpY, t).setEase(LeanTweenType.easeOutQuad).onComplete = () => {
+		var moveTime = tmpY<=0?0.1f:tmpY/mScrollContentSize.y;
+		LeanTween.moveLocalY(mContent, tmpY, moveTime).setEase(LeanTweenType.easeOutQuad).onComplete = () => {
 			mRankScroll.enabled = true;
 			if(gldControl.RoleProfileUnit.MainRoleProfile.RankingChange>0)
 			{
@@ -195,8 +195,8 @@ public class RankPopupControl : TallenorGenericPopupBase
 				} else if (RankInRange (index)) {
 					// Rows between the two ranks show the order before the change. For example, on
 					// a move from 5 to 3, rows 3 and 4 show today's ranks 4 and 5.
-					int repair = needShowEffect?1:-1;
-					rank.SetData (gldControl.RoleProfileUnit.GetRoleProfile (list [i + repair]), index);
+					int shift = needShowEffect?1:-1;
+					rank.SetData (gldControl.RoleProfileUnit.GetRoleProfile (list [i + shift]), index);
 				} else {
 					rank.SetData (gldControl.RoleProfileUnit.GetRoleProfile (list [i]), index);
 				}
@@ -266,11 +266,11 @@ public class RankPopupControl : TallenorGenericPopupBase
 			var showIndex = i + 1;
 			if (RankInRange (showIndex)) {
 				RankItemControl rankItem = grid.GetChild (i).GetComponent<RankItemControl> ();
-				int repair = needShowEffect ? 1 : -1;
+				int shift = needShowEffect ? 1 : -1;
 				// Each row in between moves one cell the opposite way, down when the main role
 				// rises.
-				var posy = rankItem.transform.localPosition.y - repair * cellSize.y;
-				var index = showIndex + repair;
+				var posy = rankItem.transform.localPosition.y - shift * cellSize.y;
+				var index = showIndex + shift;
 				needUpdateIndexItems.Add (index, rankItem);
 				LeanTween.moveLocalY (rankItem.gameObject, posy, animtime);
 			}

@@ -180,7 +180,6 @@ namespace Game
 			goldAnimCorou = StartCoroutine (TextUpdate ());
 			while (tGoldCount >= 1) {
 				if (tGoldCount == 1) {
-					int tempPrice = itemPrice - perGoldPrice * (tTotalCount - 1);
 					yield return StartCoroutine (GoldMoveAnim ());
 				} else {
 					StartCoroutine (GoldMoveAnim ());

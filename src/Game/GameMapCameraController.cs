@@ -279,12 +279,12 @@ namespace Game
                 {
                     return;
                 }
-                Collider c = TallenorRay.RaycastByScreenPos(pTapGesture.Position);
-                if (c == null)
+                Collider hitCollider = TallenorRay.RaycastByScreenPos(pTapGesture.Position);
+                if (hitCollider == null)
                 {
                     return;
                 }
-                string name = c.transform.name;
+                string name = hitCollider.transform.name;
                 if (!MapData.MapBtnNameIdDict.ContainsKey(name))
                 {
                     return;
@@ -295,17 +295,17 @@ namespace Game
                 }
                 m_IsConfirmTraget = true;
                 TallenorAudio.PlayOnTarget(gameObject, TallenorAudioID.Open_Coins);
-                TallenorLoad.InstantiateOrCreate("MapBtnParticle").transform.position = c.transform.position;
-                MapBtnClickSignal.Dispatch(m_LockBtnId, c.transform.position);
+                TallenorLoad.InstantiateOrCreate("MapBtnParticle").transform.position = hitCollider.transform.position;
+                MapBtnClickSignal.Dispatch(m_LockBtnId, hitCollider.transform.position);
             }
             else if (m_IsTouchEnable)
             {
-                Collider c = TallenorRay.RaycastByScreenPos(pTapGesture.Position);
-                if (c == null)
+                Collider hitCollider = TallenorRay.RaycastByScreenPos(pTapGesture.Position);
+                if (hitCollider == null)
                 {
                     return;
                 }
-                string name = c.transform.name;
+                string name = hitCollider.transform.name;
                 if (!MapData.MapBtnNameIdDict.ContainsKey(name))
                 {
                     return;
@@ -314,9 +314,9 @@ namespace Game
                 Vector3 cam_pos = m_CameraTransform.parent.TransformPoint(m_CameraCenterPos);
                 // The particle goes 95% of the way from the camera centre to the building, so it
                 // sits just in front of the building on the camera's side.
-                Vector3 tarPos = Vector3.Lerp(cam_pos, c.transform.position, 0.95f);
+                Vector3 tarPos = Vector3.Lerp(cam_pos, hitCollider.transform.position, 0.95f);
                 TallenorLoad.InstantiateOrCreate("MapBtnParticle").transform.position = tarPos;
-                MapBtnClickSignal.Dispatch(MapData.MapBtnNameIdDict[name], c.transform.position);
+                MapBtnClickSignal.Dispatch(MapData.MapBtnNameIdDict[name], hitCollider.transform.position);
                 if (m_ContestGuide != null)
                 {
                     m_ContestGuide.HideHandClick();
