@@ -83,7 +83,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object
         {
-            T copy = (T)Instantiate((Object)original, parent, true, false);
+            T copy = (T)Instantiate(original, parent, true, false);
             Transform t = copy as Transform ?? (copy as Component)?.transform ?? (copy as GameObject)?.transform;
             if (t != null) { t.position = position; t.rotation = rotation; }
             Engine.Awaken(t?.gameObject);
